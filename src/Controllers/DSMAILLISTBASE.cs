@@ -1,0 +1,56 @@
+using System.Windows.Forms;
+
+using Zentevik.GALNENIA.SpeechExec.Common;
+using Zentevik.GALNENIA.SpeechExec.Shared;
+using Zentevik.GALNENIA.SpeechExec.Common.ExceptionHandling.Exceptions;
+
+using Zentevik.GALNENIA.SpeechExec.ErrorProvider;
+using Zentevik.GALNENIA.SpeechExec.DpMgr;
+using Zentevik.GALNENIA.SpeechExec.DpMgr.Secure;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.GUI;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Dialogs;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Filters;
+
+using Zentevik.GALNENIA.SpeechExec.DpMgr.SecureGUI;
+using Zentevik.GALNENIA.SpeechExec.DpMgr.SecureGUI.DirectoryControls;
+using Zentevik.GALNENIA.SpeechExec.UICommon;
+using Zentevik.GALNENIA.SpeechExec.UICommon.ExceptionHandling;
+using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.DictController.CustomDod.JobInformation;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Properties;
+using Zentevik.GALNENIA.SpeechExec.DictController.CustomDod;
+using Zentevik.SpeechExec.ErrorProvider;
+using Zentevik.SpeechExec.Security;
+using Zentevik.SpeechExec.Security.ClearTextPassword;
+using Zentevik.GALNENIA.SpeechExec.Shared.AuthDialog;
+using Zentevik.GALNENIA.SpeechExec.Security;
+using Zentevik.GALNENIA.SpeechExec.Security.ClearTextPassword;
+using Zentevik.GALNENIA.SpeechExec.Security.ClearTextPassword.Exceptions;
+
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
+{
+	/// <summary>
+	/// Summary description for DSMAILLISTBASE.
+	/// </summary>
+	public class DSMAILLISTBASE : DSFILELIST
+	{
+		/// <summary>
+		/// Shared base for the mail folder lists (outbox and sent items); it adds nothing to
+		/// DSFILELIST beyond tracing, so mail-list behaviour common to both folders belongs here
+		/// rather than in either subclass.
+		/// </summary>
+		public DSMAILLISTBASE()
+		{
+			// Only traces construction; any set-up of the grid or its columns is left to
+			// DSFILELIST and the derived mail lists.
+			Trace.LogEnter("DSMAILLISTBASE","DSMAILLISTBASE");
+		}
+	}
+	
+}
