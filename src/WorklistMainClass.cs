@@ -473,7 +473,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
               DPMController.deinitialize();
               PlayRecController.deinitialize();
               PlayStopToggleHelper.deleteTempFiles();
-              SRController.deinitialize();
+              Controllers.SRController.deinitialize();
               DeliveryController.deinitialize();
 
               // Free SpeechMike2 opened editors
@@ -636,7 +636,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
         private static void ShowEnterpriseLicenseWarningMessage(string message)
         {
             FormManager.MsgBox(message,
-                    ResManWLStrings.GetString(WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC),
+                    WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 

@@ -57,7 +57,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard { internal stat
 namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard.Exceptions { internal static class NamespaceMarker { } }
 namespace Zentevik.GALNENIA.SpeechExec.Dict.Types { internal static class NamespaceMarker { } }
 namespace Zentevik.GALNENIA.SpeechExec.DictClient { internal static class NamespaceMarker { } }
-namespace Zentevik.GALNENIA.SpeechExec.DictContWrapper { internal static class NamespaceMarker { } }
 namespace Zentevik.GALNENIA.SpeechExec.DictController { internal static class NamespaceMarker { } }
 namespace Zentevik.GALNENIA.SpeechExec.DictController.CustomDod { internal static class NamespaceMarker { } }
 namespace Zentevik.GALNENIA.SpeechExec.DictController.CustomDod.ExtendedProperties { internal static class NamespaceMarker { } }

@@ -702,7 +702,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 			stopConnectedIconDelayerTimerSafe();
 			
 			// Reset optical drive letter in the SpeechExec.config, so that the delivery profiles cannot handle the optical DPM device any more.
-			DictContWrapper.DictFileMan.DPM2Path	=	"";
+			DictContWrapper.DPM2Path	=	"";
 
 			// Note: It is important not to call SpeechExec.config changing events before the whole dict. ctrl. is set to get proper dependend functionalities!
 			

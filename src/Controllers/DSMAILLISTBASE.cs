@@ -9,12 +9,9 @@ using Zentevik.GALNENIA.SpeechExec.DpMgr;
 using Zentevik.GALNENIA.SpeechExec.DpMgr.Secure;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.GUI;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Dialogs;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Filters;
 
 using Zentevik.GALNENIA.SpeechExec.DpMgr.SecureGUI;
 using Zentevik.GALNENIA.SpeechExec.DpMgr.SecureGUI.DirectoryControls;

@@ -34,7 +34,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.DpMgr;
 using Zentevik.GALNENIA.SpeechExec.DpMgr.Secure;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Dialogs;
 using Zentevik.Shared.SpeechMike4Win;
 
 

@@ -11,7 +11,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Delivery;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools;

@@ -6,7 +6,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.SR;
 using Zentevik.GALNENIA.SpeechExec.Common.Services;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 
-using Zentevik.GALNENIA.SpeechExec.DictContWrapper;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.CommonDictationUtility;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Session;

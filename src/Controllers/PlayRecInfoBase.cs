@@ -1,4 +1,5 @@
 using System;
+using Zentevik.GALNENIA.SpeechExec.Dictation;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
     /// <summary>

@@ -111,7 +111,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
             SRFileLists audioFormatFileLists = checkAudioFormats(fileLists.AvailableFiles);
 
             // customer VALIDATION is needed if the list of excluded files is not empty
-            if (audioFormatFileLists.ExcludedFiles.Count > 0) {
+            if (fileLists.ExcludedFiles.Count > 0 || audioFormatFileLists.ExcludedFiles.Count > 0) {
                 using (FrmSRAvailExcludedDictList frmSRAvailExclDictList = new FrmSRAvailExcludedDictList()) {
                     frmSRAvailExclDictList.addExcludedFiles(fileLists.ExcludedFiles, ResManWLStrings.GetString(WLResIDs.SR_EXCL_REASON_UNAVAILABLE_FILE));
                     frmSRAvailExclDictList.addExcludedFiles(audioFormatFileLists.ExcludedFiles, ResManWLStrings.GetString(WLResIDs.SR_EXCL_REASON_UNSUPPORTED_AUDIO_FORMAT));

@@ -11,10 +11,8 @@ using Zentevik.GALNENIA.SpeechExec.DPM;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Dlg;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Dlg;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
     
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {

@@ -193,10 +193,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
 						// The same wrapper is stored under three keys: the watcher handle for
 						// controller events, the folder ID for callers, and the lower-cased path
-						// for lookups from file specs. Removal must drop all three together.
+						// for lookups from file specs (wrapper.Path, with the trailing backslash
+						// getWrapperByPath adds). Removal must drop all three together.
 						Hashtable.Synchronized( m_hshDSByHandle )[ wrapper.DirWatchHandle ] = wrapper;
 						Hashtable.Synchronized( m_hshDSByID )[ wrapper.ID ]					= wrapper;
-						Hashtable.Synchronized( m_hshDSByPath )[ sFolderPath ]				= wrapper;
+						Hashtable.Synchronized( m_hshDSByPath )[ wrapper.Path ]				= wrapper;
 
 						checkFolderDS( wrapper );
 					}

@@ -15,7 +15,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Help;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Dynarch;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources.ToolbarIcons;
@@ -48,7 +47,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 
 		protected FrmDPMDownloadFileList () 
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Utility.Trace.LogEnter ("FrmDPMDownloadFileList", "FrmDPMDownloadFileList");
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter ("FrmDPMDownloadFileList", "FrmDPMDownloadFileList");
 
 			//
 			// Required designer support
@@ -111,7 +110,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		/// <param name="arrDictationInfos"></param>
 		public FrmDPMDownloadFileList ( Zentevik.GALNENIA.SpeechExec.DictController.IDictationProperty[] arrDictationInfos ) : this ()
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Utility.Trace.LogEnter ("FrmDPMDownloadFileList", "FrmDPMDownloadFileList");
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter ("FrmDPMDownloadFileList", "FrmDPMDownloadFileList");
 
 			if ( DesignMode )
 			{
@@ -126,7 +125,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		/// </summary>
 		protected override void Dispose ( bool disposing )
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Utility.Trace.LogEnter ( "FrmDPMDownloadFileList", "Dispose", "{0}", disposing );
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter ( "FrmDPMDownloadFileList", "Dispose", "{0}", disposing );
 			if( disposing )
 			{
 				clearChildBindings ( this );

@@ -34,7 +34,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		{
 			Trace.LogEnter("FrmSummary", "FrmSummary");
 			InitializeComponent();
-			this.HelpWrapperObject = Help.I;
+			this.HelpWrapperObject = Worklist.Help.I;
 			// The data source is bound before InitGrid because InitGrid reads Bands[0].Columns by
 			// index and expects the LOGENTRY columns to be present.
 			m_ds = new DSLOG();

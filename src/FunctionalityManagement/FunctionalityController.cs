@@ -177,7 +177,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             //(11) Play Special instruction
             allFunc.addFunctionality(FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR, false, new DelVoidFunctionality(FunctionalityHandlers.hiddenPlaySelectedDictationSpecialInstruction));
             //(13) Speech Recognition
-            allFunc.addFunctionality(FunctionalityID.MNU_FILE_SPEECH_RECOGNITION, false, SRController.I.IsAnySREnabled, new DelVoidFunctionality(FunctionalityHandlers.sendSelectedDictationsToSR));
+            allFunc.addFunctionality(FunctionalityID.MNU_FILE_SPEECH_RECOGNITION, false, Controllers.SRController.I.IsAnySREnabled, new DelVoidFunctionality(FunctionalityHandlers.sendSelectedDictationsToSR));
             //(14) Open Dictation
             allFunc.addFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION, false,new DelVoidFunctionality(FunctionalityHandlers.openSimplePlayer));
             //(15) Send Now

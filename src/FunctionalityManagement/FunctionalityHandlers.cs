@@ -543,7 +543,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 				if (arrSelected.Length == 0)
 					return;
 
-				SRController.I.doSR(arrSelected);
+				Controllers.SRController.I.doSR(arrSelected);
 
 				// Realizing a simple busy loop (loop 10 x with sleep 50ms and Application.DoEvents())
 				// with the sole purpose of lessening the screen problems after closing the

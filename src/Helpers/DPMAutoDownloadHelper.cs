@@ -23,7 +23,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
-using QuickAccess = Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.UserSettController.QuickAccess;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.UserSettController;
 
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
@@ -751,7 +751,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                     // attached more than once across iterations.
                     dictPropUI.CloseDialogBox += new DictPropDialogButtonPressedEventHandler(onDictPropsDialog_CloseDialogBox);
 
-                    DictContWrapper.DictPropUI.EditDictationPropertiesVisibilityAndOrder += new EditDictationPropertiesVisibilityAndOrderEventHandler(ChangeDictPropsVisibilityAndOrderHelper.I.OnEditDictationPropertiesVisibilityAndOrder);
+                    dictPropUI.EditDictationPropertiesVisibilityAndOrder += new EditDictationPropertiesVisibilityAndOrderEventHandler(ChangeDictPropsVisibilityAndOrderHelper.I.OnEditDictationPropertiesVisibilityAndOrder);
                     try
                     {
                         dictPropUI.ShowDialogBox(WorklistMainClass.I.MainForm);

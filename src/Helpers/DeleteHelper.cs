@@ -9,7 +9,6 @@ using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Shared.Diagnostics;
 using ECR = Zentevik.GALNENIA.SpeechExec.EventChannel;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
-using UIState = Zentevik.GALNENIA.SpeechExec.Worklist.GUI.GUIStateManager;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
@@ -22,8 +21,7 @@ using Zentevik.GALNENIA.SpeechExec.InsertionHelper;
 
 using PH = Zentevik.GALNENIA.SpeechExec.Common.Utility.PathHelper;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using Zentevik.GALNENIA.SpeechExec.Worklist.General;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility.Exceptions;
 

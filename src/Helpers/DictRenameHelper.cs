@@ -6,7 +6,8 @@ using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow.WorkflowManager;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Workflow.WorkflowManager;
 
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
@@ -17,10 +18,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 	internal sealed class DictRenameHelper
 	{
         /// <summary>
-        /// This is shared static state that createNewFullFileName reads; it must be set to the file
-        /// being renamed before the OK handler runs, or that call throws.
+        /// This is shared static state that createNewFullFileName reads; renameDictation sets it
+        /// to the file being renamed before the dialog opens.
         /// </summary>
-        static DictFiles m_dictFile = null;
+        static DictFiles m_dictFile;
 
         /// <summary>
         /// Private constructor.
@@ -28,6 +29,42 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
         private DictRenameHelper()
         {
         }
+        /// <summary>
+        /// Asks for a new name of the dictation (without folder and extension) and renames the
+        /// dictation with all its files (sound, property XML, special instruction) through the
+        /// dictation library. The dialog stays open until the name is valid or the user cancels.
+        /// </summary>
+        /// <param name="sDictFileSpec">full path of the dictation's sound file</param>
+        /// <returns>the new full path, or "" when the dictation was not renamed</returns>
+        internal static string renameDictation(string sDictFileSpec)
+        {
+            Trace.LogEnter("DictRenameHelper", "renameDictation", "{0}", sDictFileSpec);
+
+            m_dictFile = new DictFiles(sDictFileSpec);
+            using (FrmTextInput frm = new FrmTextInput())
+            {
+                frm.Text = ResManWLStrings.GetString(WLResIDs.FORM_TITLE_RENAME_DICTATION);
+                frm.TextInput = m_dictFile.OrigDictFileName;
+                frm.OKButtonClick += new CancelEventHandler(onDictRenameOKButtonClicked);
+
+                if (frm.ShowDialog(FormManager.I.TopMostForm) != DialogResult.OK)
+                {
+                    return "";
+                }
+
+                string sNewName = frm.TextInput.Trim();
+                // The same name (also in another case) leaves the dictation as it is.
+                if (sNewName == "" || sNewName.ToLower() == m_dictFile.OrigDictFileName.ToLower())
+                {
+                    return "";
+                }
+
+                string sNewFileSpec = createNewFullFileName(sNewName);
+                Controllers.DictContWrapper.DictFileMan.Move(sDictFileSpec, sNewFileSpec);
+                return sNewFileSpec;
+            }
+        }
+
         /// <summary>
         /// Event handler for the OK button of the dialog: Checks if the specified name is valid. If it is, 
         /// the dialog closes and the name change is carried out.

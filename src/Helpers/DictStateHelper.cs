@@ -12,7 +12,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow.WorkflowManager;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
 
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers

@@ -2,7 +2,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 {
 	using System;
 	using System.Collections;
-	using System.Diagnostics;
 	using System.IO;
 	using System.Runtime.InteropServices;
 	using System.Windows.Forms;
@@ -38,8 +37,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 	using Zentevik.GALNENIA.SpeechExec.UICommon.CommonHelpers;
 	using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Exceptions;
+	using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;

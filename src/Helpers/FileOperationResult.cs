@@ -9,7 +9,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 	using Zentevik.GALNENIA.SpeechExec.DictController;
 	using Zentevik.GALNENIA.SpeechExec.Worklist;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
+	using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;

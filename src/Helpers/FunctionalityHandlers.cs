@@ -5,7 +5,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 	using System.Collections.Generic;
 	using System.Collections.Specialized;
 	using System.Data;
-	using System.Diagnostics;
 	using System.Windows.Forms;
 
 	using Zentevik.GALNENIA.FWorks.OS.FWAudioCom;
@@ -51,14 +50,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 	using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 	using Zentevik.GALNENIA.SpeechExec.UpdaterSupport.Base;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.DataStore;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Exceptions;
+	using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.RemoteFileListing;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.TaskDialog;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
@@ -203,7 +198,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					FileOpThreadParam oParam = null;
 					// Moves are done before archiving. If the user aborts here, the method returns
 					// before the archive step, so archiving never runs.
-					oParam = DictCopyHelper.copyDictations(srcDicts, strDestPaths, true /*bThreaded*/, true /*bOnlyMove*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_MOVING));
+					oParam = DictCopyHelper.copyDictations(srcDicts, strDestPaths, true /*bDeleteSourceFiles*/, true /*bRunInNewThread*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_MOVING));
 
 					//	if the user aborted then return (stop synchronization)
 					if (oParam != null && oParam.UserAborted)
@@ -222,7 +217,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					string[] srcDicts = new string[lstArchive.Count];
 					lstArchive.CopyTo(srcDicts);
 					FileOpThreadParam oParam = null;
-					oParam = DictCopyHelper.copyDictations(strCommArchiveDir /* destination folder */, srcDicts, true /*bThreaded*/, true /*bOnlyMove*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_ARCHIVING));
+					oParam = DictCopyHelper.copyDictations(strCommArchiveDir /* destination folder */, srcDicts, true /*bDeleteSourceFiles*/, true /*bRunInNewThread*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_ARCHIVING));
 
 					//	if the user aborted then return (stop synchronization)
 					if (oParam != null && oParam.UserAborted)

@@ -26,14 +26,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 	using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 	using Zentevik.GALNENIA.SpeechExec.UpdaterSupport.Base;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.DataStore;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Exceptions;
+	using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DictContWrapper;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.RemoteFileListing;
-	using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.TaskDialog;
 	using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 	using Zentevik.GALNENIA.UI.Resources;
 

@@ -8,7 +8,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
-using Zentevik.GALNENIA.SpeechExec.Worklist.UserCommunication;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Common;
@@ -25,7 +24,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.DictPropUI;
 using Zentevik.GALNENIA.SpeechExec.Shared;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow.AutoAssign;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.DictationPropertyEditor;
 using FileOpDialogs = Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
@@ -432,6 +430,37 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Workflow
         }
 
         #endregion isDictationEncrypted
+
+        #region convertExistingDictation
+        /// <summary>
+        /// Converts an existing dictation into the given audio format before it is used, with
+        /// the progress window of ConvertHelper. The original is replaced by the converted file;
+        /// when its name changed (other extension), dictFiles is set to the new file. A dictation
+        /// already in that format counts as converted.
+        /// </summary>
+        /// <returns>false when the conversion failed or was cancelled</returns>
+        internal static bool convertExistingDictation(WAVEFORMATEX targetAudioFormat, ref DictFiles dictFiles)
+        {
+            Trace.LogEnter("WorkflowManager", "convertExistingDictation", "{0}", dictFiles.OrigDictFileSpec);
+
+            string sSource = dictFiles.OrigDictFileSpec;
+            System.Collections.Specialized.NameValueCollection result =
+                ConvertHelper.convertDictations(new string[] { sSource }, true, true, targetAudioFormat);
+
+            // The result maps each converted source to its target; no entry means failed or
+            // cancelled.
+            string[] arrTargets = result == null ? null : result.GetValues(sSource);
+            if (arrTargets == null || arrTargets.Length == 0 || arrTargets[0] == null || arrTargets[0] == "")
+            {
+                return false;
+            }
+            if (arrTargets[0].ToLower() != sSource.ToLower())
+            {
+                dictFiles = new DictFiles(arrTargets[0]);
+            }
+            return true;
+        }
+        #endregion convertExistingDictation
 
         #region isDictationReadOnly
         ///<summary>

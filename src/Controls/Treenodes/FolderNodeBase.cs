@@ -16,8 +16,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.DataSources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
@@ -34,12 +32,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
 		// Folder type which determines images
 		private FolderType m_folderType;
 		// Various images
-		protected Image m_imgAvailable = FolderTreeInitHelper.getNodeImage(FolderIcons.FolderIconsEnum.folder);
+		protected Image m_imgAvailable = FolderTreeInitHelper.getNodeImage(Resources.FolderIcons.FolderIconsEnum.folder);
 		/// <summary>
 		/// Both images start as the plain folder icon until determineImages picks type specific
 		/// ones.
 		/// </summary>
-		protected Image m_imgUnAvailable = FolderTreeInitHelper.getNodeImage(FolderIcons.FolderIconsEnum.folder);
+		protected Image m_imgUnAvailable = FolderTreeInitHelper.getNodeImage(Resources.FolderIcons.FolderIconsEnum.folder);
 
 		// Set to TRUE to make the node removable
 		protected bool m_bRemovable = false;
@@ -333,7 +331,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
 		}
 
 		/// <summary>Returns an icon for the user defined folder</summary>
-		protected Image getNodeIconImage(FolderIcons.FolderIconsEnum iconID)
+		protected Image getNodeIconImage(Resources.FolderIcons.FolderIconsEnum iconID)
 		{
 			Trace.LogEnter("FolderNodeBase", "getNodeIconImage");
 			return FolderTreeInitHelper.getNodeImage(iconID);

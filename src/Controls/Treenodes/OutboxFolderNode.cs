@@ -21,7 +21,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
         protected override void determineImages()
         {
             Trace.LogEnter("OutboxFolderNode", "determineImages");
-            m_imgAvailable = m_imgUnAvailable = FolderTreeInitHelper.getNodeImage(FolderIcons.FolderIconsEnum.outbox);
+            m_imgAvailable = m_imgUnAvailable = FolderTreeInitHelper.getNodeImage(Resources.FolderIcons.FolderIconsEnum.outbox);
         }
     }
 }

@@ -15,8 +15,6 @@ using Zentevik.GALNENIA.SpeechExec.Common.DataCaching.WorklistDS;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.DataSources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;

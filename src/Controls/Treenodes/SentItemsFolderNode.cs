@@ -19,7 +19,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
         protected override void determineImages()
         {
             Trace.LogEnter("SentItemsFolderNode", "determineImages");
-            m_imgAvailable = m_imgUnAvailable = FolderTreeInitHelper.getNodeImage(FolderIcons.FolderIconsEnum.send);
+            m_imgAvailable = m_imgUnAvailable = FolderTreeInitHelper.getNodeImage(Resources.FolderIcons.FolderIconsEnum.send);
         }
     }
 }

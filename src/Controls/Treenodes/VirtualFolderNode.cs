@@ -22,7 +22,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
             // Setting the name also sets the node text, starting from the default typist tray
             // text.
             CustomizableName = ResManWLStrings.GetString(WLResIDs.TYPIST_TRAY_DEFAULT_TEXT);
-            base.Image = getNodeIconImage(FolderIcons.FolderIconsEnum.typist_tray);
+            base.Image = getNodeIconImage(Resources.FolderIcons.FolderIconsEnum.typist_tray);
         }
 
         internal virtual string CustomizableName

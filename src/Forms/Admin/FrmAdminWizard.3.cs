@@ -410,6 +410,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 
         #region Event propagation functions
 
+        #region attachHelpers
+
+		/// <summary>
+		/// Connects the settings panel's requests for dictation property selections to the
+		/// property helpers (initialized by WorklistMainClass.initializeAdmin before this call),
+		/// and its visibility and order request to this form's own event.
+		/// </summary>
+		internal void attachHelpers()
+		{
+			Trace.LogEnter("FrmAdminWizard", "attachHelpers");
+
+			sett.EditUserDefaultDictationProperties += new EditUserDefaultDictationPropertiesEventHandler(Helpers.UserDefaultPropertiesHelper.I.OnEditUserDefaultDictationProperties);
+			sett.EditPlayRecUserLabels += new RequestDictationPropertiesEventHandler(Helpers.PlayRecUserLabelsHelper.I.OnSelectDictationProperties);
+			sett.EditRenameByDictationProperties += new EditRenameByDictationPropertiesEventHandler(Helpers.RenameByDictPropsHelper.I.OnEditRenameByDictationProperties);
+			sett.EditCreateFinishedSubfolderPropertiesIDs += new RequestDictationPropertiesEventHandler(Helpers.CreateFinishedSubfoldersByDictPropsConfigHelper.I.OnSelectDictationProperties);
+			sett.EditBarcodeTargetPropertiesIDs += new RequestDictationPropertiesEventHandler(Helpers.ScanBarcodeToDictPropsHelper.I.OnSelectDictationProperties);
+			sett.EditDictationPropertiesVisibilityAndOrder += new EditDictationPropertiesVisibilityAndOrderEventHandler(sett_EditDictationPropertiesVisibilityAndOrder);
+		}
+        #endregion
+
         #region sett_EditDictationPropertiesVisibilityAndOrder
 
 		/// <summary>

@@ -20,7 +20,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Settings.Settings.Profiles;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIControls.Utility;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Infragistics.Win;
@@ -144,10 +143,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
                 sett.SettingsObject.saveToFile();
 				
                 
-				// Only in user-settings mode is the administrator asked whether to edit another
-				// user's settings. The default button is No, so the dialog defaults to closing the
+				// Only in user administration mode is the administrator asked whether to edit
+				// another user's settings. The default button is No, so the dialog defaults to closing the
 				// wizard.
-				if (m_WizardType == SettingsWorkingStyleEnum.UserSettings && 
+				if (m_WizardType == SettingsWorkingStyleEnum.UserAdmin && 
 					DialogResult.Yes == MessageBox.Show(this, 
 						ResManWLStrings.GetString(WLResIDs.MESSAGE_CONFIRM_EDITING_ANOTHER_USERS_SETTINGS_FROM_ADMIN), 
 						m_sMessageBoxCaption,
@@ -722,6 +721,59 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             fillUserSelGrid();
             SetGridColumnCaptions();
             txtSelectedUserSettingsFile.Text = "";
+		}
+
+		// fillUserSelGrid
+		//==============================================
+		/// <summary>
+		/// Lists every user settings file (*.xml) of the user settings folder with the displayed
+		/// user name of each role. A file that cannot be read as user settings is left out.
+		/// htUserNamesByUserConfigFiles gets the user name of each listed file, unless it already
+		/// holds one (a copied file keeps the name of the user it was copied from).
+		/// </summary>
+		private void fillUserSelGrid()
+		{
+			Trace.LogEnter(nameof(FrmAdminWizard), nameof(fillUserSelGrid));
+
+			m_dsUsers.USR.Clear();
+			string sFolder = ResolvedUserSettingsPath;
+			if (!Directory.Exists(sFolder))
+			{
+				m_dsUsers.AcceptChanges();
+				return;
+			}
+
+			string[] arrFiles = Directory.GetFiles(sFolder, "*.xml");
+			Array.Sort(arrFiles, StringComparer.OrdinalIgnoreCase);
+			foreach (string sFile in arrFiles)
+			{
+				try
+				{
+					string sAuthorName = getDisplayedUserName(sFile, enWorklistUserRoleEnum.Author);
+					string sTranscriptionistName = getDisplayedUserName(sFile, enWorklistUserRoleEnum.Transcriptionist);
+					m_dsUsers.USR.AddUSRRow(sAuthorName, sTranscriptionistName, sFile);
+					if (!htUserNamesByUserConfigFiles.ContainsKey(sFile))
+					{
+						htUserNamesByUserConfigFiles.Add(sFile, sAuthorName != "" ? sAuthorName : DirectoryHelper.getFileNameWithoutExtension(sFile));
+					}
+				}
+				catch (Exception ex)
+				{
+					Trace.LogWarning("fillUserSelGrid: " + sFile + " skipped: " + ex.Message);
+				}
+			}
+			m_dsUsers.AcceptChanges();
+		}
+
+		/// <summary>
+		/// The displayed user name stored for the role in a user settings file.
+		/// </summary>
+		private string getDisplayedUserName(string sFile, enWorklistUserRoleEnum role)
+		{
+			UICommon.UserSettings.UserSettings settTmp = new UICommon.UserSettings.UserSettings(false, role, false, IsInTranscribe);
+			settTmp.initFromFile(sFile, false);
+			StringSettingItem item = settTmp.getItem(Common.Constants.SettingIDs.User_DisplayedName) as StringSettingItem;
+			return (item == null || item.Value == null) ? "" : item.Value;
 		}
         #endregion GotoLastTab events implementation
 

@@ -112,7 +112,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
         private int transcriptionistColumnMinWidth;
 
         // internal class member variables
-        internal SettingsWorkingStyleEnum WizardType { get; set; }
         string m_sMessageBoxCaption = "";
         internal event ButtonBrowseEventHandler ButtonBrowseEvent;
         /// <summary>

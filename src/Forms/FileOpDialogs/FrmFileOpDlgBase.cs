@@ -45,7 +45,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 
 		public FrmFileOpDlgBase()
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Trace.LogEnter("FrmFileOpDlgBase", "FrmFileOpDlgBase");
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("FrmFileOpDlgBase", "FrmFileOpDlgBase");
 			InitializeComponent();
 			RestoreSizeInFirstPaint = false;
 			// This must follow InitializeComponent, because the DialogIcon setter writes to
@@ -55,7 +55,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 		
 		protected override void Dispose(bool disposing)
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Trace.LogEnter("FrmFileOpDlgBase", "Dispose", "{0}", disposing);
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("FrmFileOpDlgBase", "Dispose", "{0}", disposing);
 			if (disposing && (components != null))
 			{
 				components.Dispose();
@@ -436,15 +436,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 		
 		private void onCommonButtonClick(object sender, System.EventArgs e)
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Trace.LogEnter("FrmFileOpDlgBase", "onCommonButtonClick");
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("FrmFileOpDlgBase", "onCommonButtonClick");
 
 			// Every button closes the dialog with DialogResult.Cancel, so callers must read
 			// FileOpDialogResult rather than the ShowDialog return value. Any sender other than
 			// the four named buttons, including btnCancel from the Escape key, maps to CANCEL.
 			FileOpDialogResult = (sender == btnYes ? enFileOpDialogResult.YES :
-				(sender == btnYesAll ? enFileOpDialogResult.YESALL :
+				(sender == btnYesAll ? enFileOpDialogResult.YES_ALL :
 				(sender == btnNo ? enFileOpDialogResult.NO :
-				(sender == btnNoAll ? enFileOpDialogResult.NOALL :
+				(sender == btnNoAll ? enFileOpDialogResult.NO_ALL :
 				(enFileOpDialogResult.CANCEL)))));
 
 			DialogResult = System.Windows.Forms.DialogResult.Cancel;
@@ -452,7 +452,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 
 		protected void SetAutoCloseTimer(bool bAutoCloseEnabled, int iAutoCloseIntervalSeconds)
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Trace.LogEnter("FrmFileOpDlgBase", "SetAutoCloseTimer",
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("FrmFileOpDlgBase", "SetAutoCloseTimer",
 				"{0}, {1}",
 				bAutoCloseEnabled, iAutoCloseIntervalSeconds);
 
@@ -490,7 +490,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 		/// </summary>
 		private void timerAutoClose_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
-			Zentevik.GALNENIA.SpeechExec.Common.Trace.LogEnter("FrmFileOpDlgBase", "timerAutoClose_Elapsed");
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("FrmFileOpDlgBase", "timerAutoClose_Elapsed");
 			if (!Modal)
 			{
 				Close();
@@ -510,7 +510,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 		{
 			// The timer is armed before base.ShowDialog blocks, so the countdown covers the whole
 			// time the dialog is shown.
-			Zentevik.GALNENIA.SpeechExec.Common.Trace.LogEnter("FrmFileOpDlgBase", "ShowDialog");
+			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("FrmFileOpDlgBase", "ShowDialog");
 
 			// If we have an automatic time then we want to start the timer
 			// before showing the dialog.

@@ -11,7 +11,6 @@ using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
-using Zentevik.GALNENIA.SpeechExec.Worklist.GALNENIAViewer;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources.ToolbarIcons;
 
