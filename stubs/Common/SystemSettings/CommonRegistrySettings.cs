@@ -80,10 +80,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
             get { return m_role; }
         }
 
-        /// <summary>Installation folder with trailing separator (registry "InstallationPath", default &lt;data root&gt;/Program).</summary>
+        /// <summary>Installation folder with trailing separator (registry "InstallationPath", default the folder of the program's files).</summary>
         public string InstallationPath
         {
-            get { return Utility.DirectoryHelper.addMissingBackslash(readValue("InstallationPath", Path.Combine(DataRootPath, "Program"))); }
+            get { return Utility.DirectoryHelper.addMissingBackslash(readValue("InstallationPath", AppDomain.CurrentDomain.BaseDirectory)); }
         }
 
         /// <summary>UI language, e.g. "en" (registry "UILanguage", default "en").</summary>

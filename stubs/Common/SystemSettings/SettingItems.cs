@@ -193,10 +193,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems
         /// <summary>The kind of folder.</summary>
         public FolderType Type { get; set; }
 
-        /// <summary>The folder path (the value of the entry).</summary>
+        /// <summary>The folder path (the value of the entry), with a trailing separator as the tree nodes keep it.</summary>
         public string Path
         {
-            get { return Value; }
+            get { return Utility.DirectoryHelper.addMissingBackslash(Value); }
             set { Value = value; }
         }
 
