@@ -480,7 +480,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 			string	sPath	=	ConfigurationManager.AppSettings["DPM.DrivePath"];
 			if (string.IsNullOrEmpty(sPath))
 			{
-				sPath	=	Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Zentevik"), "SpeechExec"), "DPM");
+				sPath	=	Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "zentevik"), "speechexec"), "dpm");
 			}
 			return Path.GetFullPath(Environment.ExpandEnvironmentVariables(sPath));
 		}

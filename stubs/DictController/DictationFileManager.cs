@@ -173,7 +173,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 			get
 			{
 				return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-					"SpeechExec"), "RecycleBin");
+					"speechexec"), "recyclebin");
 			}
 		}
 

@@ -71,12 +71,19 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 		private bool m_bPollingEnabled = false;
 		private int m_iPollingInterval = 10000;
 		private Timer m_pollTimer;
+		private readonly System.Windows.Forms.Control m_uiThreadControl;
 
 		#endregion
 
+		/// <summary>
+		/// The events are raised on the thread that created the controller (the program's UI
+		/// thread), in the order the changes were found.
+		/// </summary>
 		internal DirectoryController(DictationPropertyControl control)
 		{
 			m_control = control;
+			m_uiThreadControl = new System.Windows.Forms.Control();
+			IntPtr hCreated = m_uiThreadControl.Handle;
 		}
 
 		#region IDirectoryController
@@ -322,7 +329,14 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 			}
 			foreach (Change c in lstChanges)
 			{
-				raise(wd.Handle, c);
+				if (m_uiThreadControl.InvokeRequired)
+				{
+					m_uiThreadControl.BeginInvoke((System.Windows.Forms.MethodInvoker)delegate { raise(wd.Handle, c); });
+				}
+				else
+				{
+					raise(wd.Handle, c);
+				}
 			}
 		}
 

@@ -333,7 +333,7 @@ namespace Infragistics.Win.UltraWinTree
             {
                 if (m_view.Text == value) return;
                 m_view.Text = value ?? "";
-                if (IsShown && ParentCollection.Comparison != null) { hide(); show(); }
+                if (IsShown && ParentCollection.Comparison != null) reposition();
             }
         }
 
@@ -442,6 +442,26 @@ namespace Infragistics.Win.UltraWinTree
                 applyFont();
                 updateIndicator();
                 if (m_bExpanded && m_view.TreeView != null) m_view.Expand();
+            }
+            finally
+            {
+                if (t != null) t.m_iSuppressNative--;
+            }
+        }
+
+        /// <summary>Moves the shown TreeNode to its sorted place; selection and expansion stay, no events.</summary>
+        private void reposition()
+        {
+            UltraTree t = Tree;
+            TreeNode selected = t == null ? null : t.SelectedViewNode;
+            bool bExpanded = m_view.IsExpanded;
+            if (t != null) t.m_iSuppressNative++;
+            try
+            {
+                m_view.Remove();
+                ParentCollection.ViewNodes.Insert(ParentCollection.viewIndexOf(this), m_view);
+                if (bExpanded) m_view.Expand();
+                if (selected != null) ((TreeView)t).SelectedNode = selected;
             }
             finally
             {

@@ -98,7 +98,7 @@ namespace Zentevik.GALNENIA.SpeechExec.SR
 			string	sFolder	=	ConfigurationManager.AppSettings["SR.LogFolder"];
 			if (string.IsNullOrEmpty(sFolder))
 			{
-				sFolder		=	Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Zentevik"), "SpeechExec"), "SR");
+				sFolder		=	Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "zentevik"), "speechexec"), "sr");
 			}
 			sFolder		=	Environment.ExpandEnvironmentVariables(sFolder);
 			Directory.CreateDirectory(sFolder);

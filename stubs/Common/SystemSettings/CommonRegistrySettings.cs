@@ -54,7 +54,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
             }
         }
 
-        /// <summary>Root of all the program's data folders (registry "DataRoot", default &lt;home&gt;/SpeechExec).</summary>
+        /// <summary>Root of all the program's data folders (registry "DataRoot", default &lt;home&gt;/speechexec: the program lower-cases the paths it compares, so the folders it creates are named in lower case).</summary>
         public static string DataRootPath
         {
             get
@@ -62,7 +62,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                 string s = readValue("DataRoot", "");
                 if (s == "")
                 {
-                    s = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "SpeechExec");
+                    s = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "speechexec");
                 }
                 return s;
             }
@@ -95,13 +95,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         /// <summary>Folder the user settings are kept in besides the local copy (registry "UserSettingsPath", default &lt;data root&gt;/RoamingSettings).</summary>
         public string UserSettingsPath
         {
-            get { return readValue("UserSettingsPath", Path.Combine(DataRootPath, "RoamingSettings")); }
+            get { return readValue("UserSettingsPath", Path.Combine(DataRootPath, "roamingsettings")); }
         }
 
         /// <summary>The system default settings file (registry "SystemDefaultSettingsFile", default &lt;data root&gt;/System/SystemDefaultSettings.xml).</summary>
         public string SystemDefaultSettingsFile
         {
-            get { return readValue("SystemDefaultSettingsFile", Path.Combine(Path.Combine(DataRootPath, "System"), "SystemDefaultSettings.xml")); }
+            get { return readValue("SystemDefaultSettingsFile", Path.Combine(Path.Combine(DataRootPath, "system"), "SystemDefaultSettings.xml")); }
             set { writeValue("SystemDefaultSettingsFile", value ?? ""); }
         }
 
@@ -114,13 +114,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         /// <summary>The supported audio formats table (registry "SupportedAudioFormatsFile", default &lt;data root&gt;/System/SupportedAudioFormats.txt).</summary>
         public string SupportedAudioFormatsFile
         {
-            get { return readValue("SupportedAudioFormatsFile", Path.Combine(Path.Combine(DataRootPath, "System"), "SupportedAudioFormats.txt")); }
+            get { return readValue("SupportedAudioFormatsFile", Path.Combine(Path.Combine(DataRootPath, "system"), "SupportedAudioFormats.txt")); }
         }
 
         /// <summary>Folder or URL the software updater looks for updates in (registry "UpdateServer", default &lt;data root&gt;/Updates).</summary>
         public string UpdateServer
         {
-            get { return readValue("UpdateServer", Path.Combine(DataRootPath, "Updates")); }
+            get { return readValue("UpdateServer", Path.Combine(DataRootPath, "updates")); }
         }
 
         /// <summary>Full path of the running program.</summary>

@@ -302,27 +302,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         public static FolderItem[] createDefaultFolders(enWorklistUserRoleEnum role)
         {
             List<FolderItem> list = new List<FolderItem>();
-            string sBase = Path.Combine(DATA_ROOT_TOKEN, "Dictations");
+            string sBase = Path.Combine(DATA_ROOT_TOKEN, "dictations");
             bool bAuthor = role == enWorklistUserRoleEnum.Author;
             if (bAuthor)
             {
-                list.Add(defaultFolder(FolderType.AUTH_SUSPENDED_FOLDER, Path.Combine(sBase, "Suspended"), true));
-                list.Add(defaultFolder(FolderType.AUTH_FINISH_FOLDER, Path.Combine(sBase, "Finished"), true));
-                list.Add(defaultFolder(FolderType.AUTH_ARCHIVE_FOLDER, Path.Combine(sBase, "Archive"), true));
+                list.Add(defaultFolder(FolderType.AUTH_SUSPENDED_FOLDER, Path.Combine(sBase, "suspended"), true));
+                list.Add(defaultFolder(FolderType.AUTH_FINISH_FOLDER, Path.Combine(sBase, "finished"), true));
+                list.Add(defaultFolder(FolderType.AUTH_ARCHIVE_FOLDER, Path.Combine(sBase, "archive"), true));
             }
             else
             {
-                list.Add(defaultFolder(FolderType.TRAN_PENDING_FOLDER, Path.Combine(sBase, "Pending"), true));
-                list.Add(defaultFolder(FolderType.TRAN_SUSPENDED_FOLDER, Path.Combine(sBase, "TranscriptionSuspended"), true));
-                list.Add(defaultFolder(FolderType.TRAN_ARCHIVE_FOLDER, Path.Combine(sBase, "TranscriptionArchive"), true));
+                list.Add(defaultFolder(FolderType.TRAN_PENDING_FOLDER, Path.Combine(sBase, "pending"), true));
+                list.Add(defaultFolder(FolderType.TRAN_SUSPENDED_FOLDER, Path.Combine(sBase, "transcriptionsuspended"), true));
+                list.Add(defaultFolder(FolderType.TRAN_ARCHIVE_FOLDER, Path.Combine(sBase, "transcriptionarchive"), true));
             }
-            list.Add(defaultFolder(FolderType.INBOX_FOLDER, Path.Combine(sBase, "Inbox"), true));
-            list.Add(defaultFolder(FolderType.OUTBOX_FOLDER, Path.Combine(sBase, "Outbox"), true));
-            list.Add(defaultFolder(FolderType.SENT_FOLDER, Path.Combine(sBase, "Sent"), true));
+            list.Add(defaultFolder(FolderType.INBOX_FOLDER, Path.Combine(sBase, "inbox"), true));
+            list.Add(defaultFolder(FolderType.OUTBOX_FOLDER, Path.Combine(sBase, "outbox"), true));
+            list.Add(defaultFolder(FolderType.SENT_FOLDER, Path.Combine(sBase, "sent"), true));
             list.Add(defaultFolder(FolderType.DPM_FOLDER, "", true));
-            list.Add(defaultFolder(FolderType.TEMP_FOLDER, Path.Combine(sBase, "Temp"), false));
-            list.Add(defaultFolder(FolderType.BACKUP_FOLDER, Path.Combine(sBase, "Backup"), false));
-            list.Add(defaultFolder(FolderType.LOCAL_WORK_FOLDER, Path.Combine(sBase, "LocalWork"), false));
+            list.Add(defaultFolder(FolderType.TEMP_FOLDER, Path.Combine(sBase, "temp"), false));
+            list.Add(defaultFolder(FolderType.BACKUP_FOLDER, Path.Combine(sBase, "backup"), false));
+            list.Add(defaultFolder(FolderType.LOCAL_WORK_FOLDER, Path.Combine(sBase, "localwork"), false));
             foreach (FolderItem fi in list)
             {
                 fi.Role = (int)role;

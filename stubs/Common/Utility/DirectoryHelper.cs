@@ -10,7 +10,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
     /// <summary>
     /// Path building, existence and write checks, copy/delete with read-only handling, and the
     /// well-known folders of the user (all under CommonRegistrySettings.DataRootPath, which
-    /// defaults to "SpeechExec" in the user's home).
+    /// defaults to "speechexec" in the user's home).
     /// </summary>
     public static class DirectoryHelper
     {
@@ -21,19 +21,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
         /// <summary>Root of the user's local files (settings, caches), with a trailing separator.</summary>
         public static string USER_ROOT_FOLDER
         {
-            get { return ensureFolder(Path.Combine(CommonRegistrySettings.DataRootPath, "User")); }
+            get { return ensureFolder(Path.Combine(CommonRegistrySettings.DataRootPath, "user")); }
         }
 
         /// <summary>Folder of cached configuration files, with a trailing separator.</summary>
         public static string CONFIG_CACHE_FOLDER
         {
-            get { return ensureFolder(Path.Combine(USER_ROOT_FOLDER, "ConfigCache")); }
+            get { return ensureFolder(Path.Combine(USER_ROOT_FOLDER, "configcache")); }
         }
 
         /// <summary>Folder of the user's local preference files, with a trailing separator.</summary>
         public static string LOCAL_USER_PREF_FOLDER
         {
-            get { return ensureFolder(Path.Combine(USER_ROOT_FOLDER, "Preferences")); }
+            get { return ensureFolder(Path.Combine(USER_ROOT_FOLDER, "preferences")); }
         }
 
         /// <summary>Folder of the running program (no trailing separator).</summary>
@@ -75,7 +75,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
         public static void migrateOldUserDirectories()
         {
             string sOld = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SpeechExec"), "User");
-            string sNew = Path.Combine(CommonRegistrySettings.DataRootPath, "User");
+            string sNew = Path.Combine(CommonRegistrySettings.DataRootPath, "user");
             try
             {
                 if (Directory.Exists(sOld) && !Directory.Exists(sNew) && !dirCompareByPath(sOld, sNew))
