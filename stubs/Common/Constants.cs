@@ -173,7 +173,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Constants
         public static readonly SettingID WL_PurgingDays = new SettingID("WL_PurgingDays", SettingValueType.Int, "30");
         public static readonly SettingID WL_PurgingEnabled = new SettingID("WL_PurgingEnabled", SettingValueType.Bool, "False");
         public static readonly SettingID WL_ShowAppWhenDPMConnected = new SettingID("WL_ShowAppWhenDPMConnected", SettingValueType.Bool, "True");
-        public static readonly SettingID WL_ShowAppWhenFinishingOrSuspendingTranscription = new SettingID("WL_ShowAppWhenFinishingOrSuspendingTranscription", SettingValueType.Bool, "False");
+        public static readonly SettingID WL_ShowAppWhenFinishingOrSuspendingTranscription = new SettingID("WL_ShowAppWhenFinishingOrSuspendingTranscription", SettingValueType.Bool, "True");
         public static readonly SettingID WL_StartupDelayAutoStartup = new SettingID("WL_StartupDelayAutoStartup", SettingValueType.Bool, "False");
         public static readonly SettingID WL_StartupDelaySeconds = new SettingID("WL_StartupDelaySeconds", SettingValueType.Int, "5");
         public static readonly SettingID WL_StartupHiddenMode = new SettingID("WL_StartupHiddenMode", SettingValueType.Bool, "False");

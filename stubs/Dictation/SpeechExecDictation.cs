@@ -183,7 +183,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
 		private long m_lOnlineMs = 0;
 		private DateTime m_dtLastTick;
 		private System.Threading.Timer m_timer;
-		private SynchronizationContext m_syncContext;
 		private FrmPlayer m_window;
 
 		#endregion
@@ -551,7 +550,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
 
 		private void startMoving(enAudioState newState)
 		{
-			m_syncContext = SynchronizationContext.Current;
 			lock (m_lock)
 			{
 				m_dtLastTick = DateTime.Now;
@@ -638,18 +636,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
 			}
 		}
 
-		/// <summary>Runs an action on the thread that started the movement when it has a message loop.</summary>
+		/// <summary>
+		/// Runs an action on the player's timer thread: like the device component, the player raises
+		/// its end-of-playback events on its own thread and the program marshals them (Mono's
+		/// WindowsFormsSynchronizationContext posts to the thread that made the first control, here
+		/// the ended splash-screen thread, so posting through it is never delivered).
+		/// </summary>
 		private void post(SendOrPostCallback action)
 		{
-			SynchronizationContext ctx = m_syncContext;
-			if (ctx != null)
-			{
-				ctx.Post(action, null);
-			}
-			else
-			{
-				action(null);
-			}
+			action(null);
 		}
 
 		private void setState(enAudioState newState)

@@ -316,6 +316,24 @@ namespace Infragistics.Win.UltraWinToolbars
         public StateButtonMenuDisplayStyle MenuDisplayStyle { get; set; }
         public string OptionSetKey { get; set; }
 
+        /// <summary>
+        /// A click on a toolbar button toggles the state before ToolClick, as the library does; a
+        /// popup menu item does not (the program toggles popup state buttons itself).
+        /// </summary>
+        protected override ToolStripItem createItemCore(bool bOnToolbar)
+        {
+            if (!bOnToolbar) return base.createItemCore(bOnToolbar);
+            ToolStripButton item = new ToolStripButton();
+            item.Click += delegate
+            {
+                StateButtonTool root = (StateButtonTool)Root;
+                root.m_bChecked = !root.m_bChecked;
+                root.refreshAllInstances();
+                if (ToolbarsManager != null) ToolbarsManager.raiseToolClick(this);
+            };
+            return item;
+        }
+
         internal override void updateItem(ToolStripItem item)
         {
             base.updateItem(item);
