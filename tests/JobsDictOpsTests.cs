@@ -11,6 +11,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
@@ -217,12 +218,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             answerNewest(f => answerPropertyDialog(f, "Comments", "said in the player"));
             answerNewest(f => { button(f, "Close").PerformClick(); return true; });
             run(FunctionalityID.MNU_FILE_OPEN_DICTATION);
-            m_program.Ui(() => { if (!m_program.MainForm.Visible) m_program.MainForm.Visible = true; });
 
             List<string> seen = m_program.TakeSeenDialogs();
             Assert.True(sOpened != null && sOpened.EndsWith("player1.wav"), string.Join("; ", seen));
             Assert.Equal("said in the player", propertyOnDisk(sWav, "Comments"));
             Assert.False(m_program.Ui(() => Controllers.PlayRecController.I.IsPlayerVisible));
+            Assert.True(m_program.Ui(() => m_program.MainForm.Visible), "the worklist stays hidden after the player");
         }
 
         /// <summary>J23: Play/Stop plays the selected dictation hidden; the button follows the player's state.</summary>
@@ -249,6 +250,188 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             clickToolbar(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE);
             Assert.False(m_program.Ui(() => Controllers.PlayRecController.I.IsFileOpen));
             Assert.False(toolChecked(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE));
+        }
+
+        /// <summary>
+        /// J24: the properties dialog saves an edited property; its "Fields..." button hides a
+        /// property for the next showing (ChangeDictPropsVisibilityAndOrderHelper).
+        /// </summary>
+        [Fact]
+        public void J24_Properties_SavedAndFieldChoiceKept()
+        {
+            string sDir = makeFolder("dictops_j24");
+            string sWav = makeDictation(sDir, "props1.wav");
+            select(sDir, 1, "props1.wav");
+
+            answerNewest(f =>
+            {
+                f.BeginInvoke((MethodInvoker)delegate { button(f, "Fields...").PerformClick(); });
+                return true;
+            });
+            answerNewest(f =>
+            {
+                FrmCheckBoxListWithSeparator frm = (FrmCheckBoxListWithSeparator)f;
+                object[] items = frm.Items;
+                int i = Array.FindIndex(items, o => ((VisPropCheckItem)o).UniqueID == "Keyword");
+                frm.SetItemChecked(i, false);
+                button(frm, "OK").PerformClick();
+                return true;
+            });
+            answerNewest(f => answerPropertyDialog(f, "Title", "edited title"));
+            run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
+            m_program.TakeSeenDialogs();
+
+            Assert.Equal("edited title", propertyOnDisk(sWav, "Title"));
+            Assert.Contains("Keyword", m_program.Ui(() => UserSettController.QuickAccess.Dict_HiddenDictPropIDs).Split(','));
+
+            // the next showing leaves the hidden property out
+            bool bKeywordShown = true;
+            answerNewest(f =>
+            {
+                bKeywordShown = field<Dictionary<string, Control>>(f, "m_editors").ContainsKey("Keyword");
+                f.DialogResult = DialogResult.Cancel;
+                return true;
+            });
+            run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
+            m_program.TakeSeenDialogs();
+            Assert.False(bKeywordShown);
+            m_program.Ui(() => { UserSettController.QuickAccess.Dict_HiddenDictPropIDs = ""; });
+        }
+
+        /// <summary>J25: a delivered dictation shows its delivery information.</summary>
+        [Fact]
+        public void J25_DeliveryInformation_Shown()
+        {
+            string sDir = makeFolder("dictops_j25");
+            string sWav = makeDictation(sDir, "sent1.wav");
+            m_program.Ui(() =>
+            {
+                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
+                prop.SetCustomProperty("Delivery", "E-mail to typist@localhost");
+                prop.SaveDictationProperties();
+            });
+            select(sDir, 1, "sent1.wav");
+
+            string sShown = null;
+            m_program.Answer(f => { sShown = f.Text; f.DialogResult = DialogResult.OK; return true; });
+            run(FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO);
+            m_program.TakeSeenDialogs();
+            Assert.Equal("Delivery Information", sShown);
+        }
+
+        /// <summary>J26: deleting two dictations (progress window, worker thread) moves them to the recycle bin.</summary>
+        [Fact]
+        public void J26_Delete_ToRecycleBin()
+        {
+            string sDir = makeFolder("dictops_j26");
+            string sWav1 = makeDictation(sDir, "del1.wav");
+            string sWav2 = makeDictation(sDir, "del2.wav");
+            makeDictation(sDir, "keep.wav");
+            select(sDir, 3, "del1.wav", "del2.wav");
+            setBoolSetting(SettingIDs.WL_DeleteToRecycleBin, true);
+            try
+            {
+                m_program.Answer(DialogResult.Yes);
+                run(FunctionalityID.MNU_EDIT_DELETE_DICT);
+            }
+            finally
+            {
+                setBoolSetting(SettingIDs.WL_DeleteToRecycleBin, false);
+            }
+            m_program.TakeSeenDialogs();
+
+            Assert.False(File.Exists(sWav1) || File.Exists(sWav2) || File.Exists(sWav1 + ".xml"));
+            Assert.True(File.Exists(Path.Combine(sDir, "keep.wav")));
+            string sBin = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "speechexec", "recyclebin");
+            string[] binned = Directory.GetFiles(sBin, "*", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
+            Assert.Contains("del1.wav", binned);
+            Assert.Contains("del2.wav.xml", binned);
+            Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1), "rows not removed");
+        }
+
+        /// <summary>J27: renaming a dictation renames its audio and property files.</summary>
+        [Fact]
+        public void J27_Rename_MovesAllParts()
+        {
+            string sDir = makeFolder("dictops_j27");
+            string sWav = makeDictation(sDir, "old.wav");
+            select(sDir, 1, "old.wav");
+
+            m_program.Answer(f =>
+            {
+                ((FrmTextInput)f).TextInput = "new name";
+                button(f, "OK").PerformClick();
+                return true;
+            });
+            run(FunctionalityID.MNU_EDIT_RENAME_DICT);
+            m_program.TakeSeenDialogs();
+
+            Assert.False(File.Exists(sWav) || File.Exists(sWav + ".xml"));
+            Assert.True(File.Exists(Path.Combine(sDir, "new name.wav")));
+            Assert.Equal("dictops", propertyOnDisk(Path.Combine(sDir, "new name.wav"), "Author"));
+            Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1
+                && (string)MainGridController.ActiveGrid.Rows[0].Cells["WL_FILENAME"].Value == "new name.wav"), "grid not updated");
+        }
+
+        /// <summary>J28: the chosen state is written into the property file of each selected dictation.</summary>
+        [Fact]
+        public void J28_ChangeState_WrittenToPropertyFiles()
+        {
+            string sDir = makeFolder("dictops_j28");
+            string sWav1 = makeDictation(sDir, "st1.wav");
+            string sWav2 = makeDictation(sDir, "st2.wav");
+            select(sDir, 2, "st1.wav", "st2.wav");
+
+            m_program.Answer(f =>
+            {
+                field<RadioButton>(f, "radTranFin").Checked = true;
+                f.BeginInvoke((MethodInvoker)delegate { field<Button>(f, "btnOK").PerformClick(); });
+                return true;
+            });
+            answerNewest(f => { f.DialogResult = DialogResult.OK; return true; });
+            run(FunctionalityID.MNU_EDIT_CHANGE_STATE);
+            m_program.TakeSeenDialogs();
+
+            string sFinished = ((int)enDictationState.Transcriptionist_Finished).ToString();
+            Assert.Equal(sFinished, propertyOnDisk(sWav1, "Status"));
+            Assert.Equal(sFinished, propertyOnDisk(sWav2, "Status"));
+        }
+
+        /// <summary>J29: converting to another PCM format rewrites the WAV file in that format.</summary>
+        [Fact]
+        public void J29_Convert_RewritesWav()
+        {
+            string sDir = makeFolder("dictops_j29");
+            string sWav = makeDictation(sDir, "conv1.wav", 1000);
+            select(sDir, 1, "conv1.wav");
+
+            string sChosen = null;
+            m_program.Answer(f =>
+            {
+                ListBox list = (ListBox)field<ListBox>(f, "m_list");
+                for (int i = 0; i < list.Items.Count; i++)
+                {
+                    Common.Audio.SupportedFormats.SupportedAudioFormat fmt = (Common.Audio.SupportedFormats.SupportedAudioFormat)list.Items[i];
+                    if (fmt.WaveFormatEx.wFormatTag == 1 && fmt.WaveFormatEx.nSamplesPerSec != 8000)
+                    {
+                        list.SelectedIndex = i;
+                        sChosen = fmt.WaveFormatEx.nSamplesPerSec.ToString();
+                        break;
+                    }
+                }
+                button(f, "OK").PerformClick();
+                return true;
+            });
+            run(FunctionalityID.MNU_FILE_CONVERT);
+            m_program.TakeSeenDialogs();
+
+            Assert.NotNull(sChosen);
+            using (BinaryReader r = new BinaryReader(File.OpenRead(sWav)))
+            {
+                r.ReadBytes(24);
+                Assert.Equal(sChosen, r.ReadInt32().ToString());
+            }
+            Assert.True(File.Exists(sWav + ".xml"));
         }
     }
 }

@@ -114,6 +114,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			}
 			UserSettController.QuickAccess.Dict_HiddenDictPropIDs = new HiddenDictPropertiesInfo(collNewHidden).HiddenPropertyIDsAsCommaSeparatedString;
 			UserSettController.QuickAccess.Dict_DictPropsOrder = new HiddenDictPropertiesInfo(collNewOrder).HiddenPropertyIDsAsCommaSeparatedString;
+			// The property dialog's callers store its HiddenPropertyIDs and PropertiesOrder into these
+			// settings when it closes, so the dialog gets the new choice too.
+			DictContWrapper.DictPropUI.HiddenPropertyIDs = collNewHidden;
+			DictContWrapper.DictPropUI.PropertiesOrder = collNewOrder;
 		}
 
 		private static StringCollection toCollection(string sCommaSeparatedIDs)
