@@ -313,10 +313,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             select(sDir, 1, "sent1.wav");
 
             string sShown = null;
-            m_program.Answer(f => { sShown = f.Text; f.DialogResult = DialogResult.OK; return true; });
+            m_program.Answer(f => { sShown = f.Text + ": " + field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
             run(FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO);
             m_program.TakeSeenDialogs();
-            Assert.Equal("Delivery Information", sShown);
+            Assert.NotNull(sShown);
+            Assert.StartsWith("Delivery Information: sent1.wav", sShown);
+            Assert.Contains("E-mail to typist@localhost", sShown);
         }
 
         /// <summary>J26: deleting two dictations (progress window, worker thread) moves them to the recycle bin.</summary>
