@@ -103,6 +103,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// <summary>Runs the functionality of a menu item as its click does.</summary>
         private void run(FunctionalityID id)
         {
+            Assert.True(m_program.WaitFor(() => FunctionalityController.isFunctionalityEnabled(id), 3000), id.ID + " stays disabled");
             m_program.Ui(() => FunctionalityController.executeFunctionality(id.ID));
         }
 
@@ -170,6 +171,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// <summary>Clicks the tool of the functionality on the main toolbar, as the user does.</summary>
         private void clickToolbar(FunctionalityID id)
         {
+            Assert.True(m_program.WaitFor(() => FunctionalityController.isFunctionalityEnabled(id), 3000), id.ID + " stays disabled");
             m_program.Ui(() =>
             {
                 ToolStripItem item = toolItems(m_program.MainForm).FirstOrDefault(i =>

@@ -38,6 +38,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		/// flood the message queue.
 		/// </summary>
 		private bool			m_bRefreshQueued	= false;
+		/// <summary>
+		/// The thread that made the dialog (the UI thread). The worker compares against it instead
+		/// of InvokeRequired: Mono answers InvokeRequired false while the handle is still being
+		/// created, and the worker would then touch the controls itself.
+		/// </summary>
+		private readonly System.Threading.Thread m_uiThread = System.Threading.Thread.CurrentThread;
 		#endregion
 
 		#region Constructor
@@ -187,7 +193,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 				{
 					return;
 				}
-				if (this.InvokeRequired)
+				if (System.Threading.Thread.CurrentThread != m_uiThread)
 				{
 					this.Invoke(new MethodInvoker(this.closeIfEnded));
 				}
@@ -215,7 +221,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 				{
 					return;
 				}
-				if (!this.InvokeRequired)
+				if (System.Threading.Thread.CurrentThread == m_uiThread)
 				{
 					refreshControls();
 					return;
