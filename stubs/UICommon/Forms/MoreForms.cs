@@ -152,6 +152,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 	public class FrmFolderInputTree : FrmDialogBase
 	{
 		private TreeView m_tree;
+		private string m_sChosenFolder = "";
 
 		public FrmFolderInputTree()
 		{
@@ -206,15 +207,22 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 			}
 		}
 
-		/// <summary>Path of the chosen folder; "" when none.</summary>
+		/// <summary>Path of the chosen folder; "" when none. Kept from OK on, as the tree loses
+		/// its selection when the dialog closes (Mono).</summary>
 		public string SelectedPhysFolder
 		{
-			get { return m_tree.SelectedNode == null ? "" : (string)m_tree.SelectedNode.Tag; }
+			get
+			{
+				if (m_sChosenFolder != "")
+					return m_sChosenFolder;
+				return m_tree.SelectedNode == null ? "" : (string)m_tree.SelectedNode.Tag;
+			}
 		}
 
 		protected override bool onOKClicking()
 		{
-			return SelectedPhysFolder != "";
+			m_sChosenFolder = SelectedPhysFolder;
+			return m_sChosenFolder != "";
 		}
 	}
 
