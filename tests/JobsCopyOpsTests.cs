@@ -29,15 +29,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         #region Helpers
 
-        /// <summary>A new, empty folder below the inbox, shown in the tree.</summary>
+        /// <summary>The folders of these tests, below the inbox; made together so that the tree's
+        /// sub-folder list (cached a few seconds) is read once.</summary>
+        private static readonly string[] FOLDERS = { "copyops j30 src", "copyops j30 dst", "copyops j31 src", "copyops j31 dst",
+            "copyops j32 src", "copyops j32 dst", "copyops j33", "copyops j34 src", "copyops j34 dst" };
+        private static bool s_bFoldersMade;
+
+        /// <summary>One of the folders of <see cref="FOLDERS"/>, empty, shown in the tree.</summary>
         private string makeFolder(string sName)
         {
+            Assert.Contains(sName, FOLDERS);
             PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
+            if (!s_bFoldersMade)
+            {
+                foreach (string sFolder in FOLDERS)
+                    Directory.CreateDirectory(Path.Combine(inbox.FolderPath, sFolder));
+                s_bFoldersMade = true;
+            }
             string sPath = Path.Combine(inbox.FolderPath, sName);
-            if (Directory.Exists(sPath))
-                Directory.Delete(sPath, true);
-            Directory.CreateDirectory(sPath);
-            Assert.True(m_program.WaitFor(() => { inbox.refreshInfo(); return findNode(sPath) != null; }), "no tree node for " + sPath);
+            foreach (string sFile in Directory.GetFiles(sPath))
+                File.Delete(sFile);
+            Assert.True(m_program.WaitFor(() => findNode(sPath) != null || (inbox.refreshInfo() && false)), "no tree node for " + sPath);
             return sPath;
         }
 
@@ -155,6 +167,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return null;
         }
 
+        /// <summary>Raises a drag event of a control as WinForms does (OnDragEnter, OnDragOver, OnDragDrop).</summary>
+        private static void raiseDrag(Control c, string sEvent, DragEventArgs e)
+        {
+            typeof(Control).GetMethod("On" + sEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+        }
+
+        /// <summary>The screen point in the middle of a folder's node in the folder tree.</summary>
+        private static System.Drawing.Point nodeScreenPoint(TreeView tree, PhysFolderNode node)
+        {
+            TreeNode view = allNodes(tree.Nodes).First(n => n.Tag == node);
+            view.EnsureVisible();
+            System.Drawing.Rectangle r = view.Bounds;
+            return tree.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
         #endregion
 
         /// <summary>
@@ -185,6 +212,76 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j30b.wav")));
             Assert.True(File.Exists(Path.Combine(sDst, "j30b.wav")));
             Assert.Equal(new[] { "j30c.wav", "j30c.wav.xml" }, Directory.GetFiles(sSrc).Select(Path.GetFileName).OrderBy(s => s));
+        }
+        /// <summary>
+        /// J31: Edit > Cut puts the selected dictation on the clipboard as a file drop with the
+        /// "cut" drop effect; Edit > Paste in another folder moves it there with its property file.
+        /// Edit > Copy then Paste copies.
+        /// </summary>
+        [Fact]
+        public void CutAndPasteMovesCopyAndPasteCopies()
+        {
+            string sSrc = makeFolder("copyops j31 src");
+            string sDst = makeFolder("copyops j31 dst");
+            makeDictation(sSrc, "j31cut.wav", "Anna");
+            makeDictation(sSrc, "j31copy.wav", "Bert");
+            showFolder(sSrc, 2);
+            selectRows("j31cut.wav");
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_CUT));
+            string[] arrClip = m_program.Ui(() => (string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop));
+            Assert.Contains(Path.Combine(sSrc, "j31cut.wav.xml"), arrClip);
+
+            showFolder(sDst, 0);
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_PASTE));
+            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j31cut.wav")));
+            Assert.False(File.Exists(Path.Combine(sSrc, "j31cut.wav")));
+            Assert.False(File.Exists(Path.Combine(sSrc, "j31cut.wav.xml")));
+
+            showFolder(sSrc, 1);
+            selectRows("j31copy.wav");
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_COPY));
+            showFolder(sDst, 1);
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_PASTE));
+            Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j31copy.wav")));
+            Assert.Equal("Bert", authorOnDisk(Path.Combine(sSrc, "j31copy.wav")));
+        }
+        /// <summary>
+        /// J32: dictation files dropped from a file manager on a tree folder are moved there (plain
+        /// drag); dropped on the grid with Ctrl they are copied into the shown folder.
+        /// </summary>
+        [Fact]
+        public void DroppedFilesAreMovedToTheTreeFolderAndCopiedIntoTheGridFolder()
+        {
+            string sSrc = makeFolder("copyops j32 src");
+            string sDst = makeFolder("copyops j32 dst");
+            string sMove = makeDictation(sSrc, "j32move.wav", "Anna");
+            string sCopy = makeDictation(sSrc, "j32copy.wav", "Bert");
+            showFolder(sSrc, 2);
+
+            m_program.Ui(() =>
+            {
+                TreeView tree = m_program.MainForm.FolderTree;
+                System.Drawing.Point pt = nodeScreenPoint(tree, findNode(sDst));
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { sMove, sMove + ".xml" });
+                DragEventArgs e = new DragEventArgs(data, 0, pt.X, pt.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+                raiseDrag(tree, "DragEnter", e);
+                raiseDrag(tree, "DragOver", e);
+                Assert.Equal(DragDropEffects.Move, e.Effect);
+                raiseDrag(tree, "DragDrop", e);
+            });
+            Assert.True(m_program.WaitFor(() => !File.Exists(sMove) && File.Exists(Path.Combine(sDst, "j32move.wav"))), "tree drop");
+            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j32move.wav")));
+            Assert.False(File.Exists(sMove + ".xml"));
+
+            showFolder(sDst, 1);
+            m_program.Ui(() =>
+            {
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { sCopy });
+                raiseDrag(MainGridController.ActiveGrid, "DragDrop", new DragEventArgs(data, 8, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy));
+            });
+            Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2), "grid drop");
+            Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j32copy.wav")));
+            Assert.True(File.Exists(sCopy + ".xml"));
         }
     }
 }
