@@ -182,6 +182,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return tree.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
         }
 
+        /// <summary>A private field of a form or control (its buttons, panels ...).</summary>
+        private static T field<T>(object o, string sName)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (fi != null)
+                    return (T)fi.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, sName);
+        }
+
         #endregion
 
         /// <summary>
@@ -283,5 +295,54 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j32copy.wav")));
             Assert.True(File.Exists(sCopy + ".xml"));
         }
+        /// <summary>
+        /// J34: File > Import: the files chosen in the file dialog are listed, the destination is
+        /// chosen in the folder dialog, and with "delete the source files" they are moved there.
+        /// </summary>
+        [Fact]
+        public void ImportMovesTheChosenFilesIntoTheChosenFolder()
+        {
+            string sSrc = makeFolder("copyops j34 src");
+            string sDst = makeFolder("copyops j34 dst");
+            string sFile = makeDictation(sSrc, "j34.wav", "Anna");
+            m_program.TakeSeenDialogs();
+
+            m_program.Answer(f =>
+            {
+                // The user's steps in the import dialog, each waiting for its own dialog.
+                f.BeginInvoke((MethodInvoker)delegate
+                {
+                    try
+                    {
+                        field<Button>(field<Control>(f, "m_panImport"), "btnBrowse").PerformClick();
+                        field<Button>(f, "m_btnBrowseDestination").PerformClick();
+                        field<CheckBox>(f, "m_chkDeleteSourceFiles").Checked = true;
+                        field<Button>(f, "m_btnOK").PerformClick();
+                    }
+                    finally
+                    {
+                        if (f.Visible)
+                            f.DialogResult = DialogResult.Cancel;
+                    }
+                });
+                return true;
+            });
+            m_program.Answer(f =>
+            {
+                // The file dialog (Mono's): the file typed in and Open pressed.
+                OpenFileDialog dlg = field<OpenFileDialog>(f, "owner");
+                field<Control>(dlg, "fileNameComboBox").Text = sFile;
+                field<Button>(dlg, "openSaveButton").PerformClick();
+                return true;
+            });
+            answerFolderDialog(sDst);
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_IMPORT_DICT));
+
+            List<string> seen = m_program.TakeSeenDialogs();
+            Assert.True(seen.Count == 3, string.Join(", ", seen));
+            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j34.wav")));
+            Assert.Empty(Directory.GetFiles(sSrc));
+        }
     }
 }
+

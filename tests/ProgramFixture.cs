@@ -20,6 +20,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         private readonly ManualResetEvent m_started = new ManualResetEvent(false);
         private readonly Queue<Func<Form, bool>> m_answers = new Queue<Func<Form, bool>>();
         private readonly List<string> m_seenDialogs = new List<string>();
+        private readonly HashSet<Form> m_answeredForms = new HashSet<Form>();
         private Exception m_startError;
         private System.Windows.Forms.Timer m_dialogTimer;
 
@@ -81,7 +82,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
             {
-                if (f == MainForm || !f.Visible || !f.Modal || f.IsDisposed || SelfClosingDialogs.Contains(f.GetType().Name))
+                if (f == MainForm || !f.Visible || !f.Modal || f.IsDisposed || SelfClosingDialogs.Contains(f.GetType().Name)
+                    || m_answeredForms.Contains(f))
                 {
                     continue;
                 }
@@ -101,6 +103,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 if (answer == null || !answer(f))
                 {
                     f.DialogResult = DialogResult.Cancel;
+                }
+                else
+                {
+                    // A dialog its answer leaves open (e.g. to open nested ones) is not answered again.
+                    m_answeredForms.RemoveWhere(x => x.IsDisposed || !x.Visible);
+                    m_answeredForms.Add(f);
                 }
                 return;
             }
