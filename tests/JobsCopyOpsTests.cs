@@ -321,7 +321,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     }
                     finally
                     {
-                        if (f.Visible)
+                        if (f.DialogResult == DialogResult.None)
                             f.DialogResult = DialogResult.Cancel;
                     }
                 });
@@ -343,6 +343,50 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j34.wav")));
             Assert.Empty(Directory.GetFiles(sSrc));
         }
+        /// <summary>J33: Edit > Select all selects every dictation of the shown folder.</summary>
+        [Fact]
+        public void SelectAllSelectsEveryDictationOfTheFolder()
+        {
+            string sFolder = makeFolder("copyops j33");
+            makeDictation(sFolder, "j33a.wav", "Anna");
+            makeDictation(sFolder, "j33b.wav", "Bert");
+            makeDictation(sFolder, "j33c.wav", "Carl");
+            showFolder(sFolder, 3);
+            selectRows("j33b.wav");
+
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_SELECT_ALL));
+
+            string[] arrSelected = m_program.Ui(() => ((FileListController)MainGridController.ActiveController).SelectedDictationFileSpecs);
+            Assert.Equal(new[] { "j33a.wav", "j33b.wav", "j33c.wav" }, arrSelected.Select(Path.GetFileName).OrderBy(x => x));
+        }
+
+        /// <summary>
+        /// J35: File > Move from local work folder moves the author's ready dictations to the
+        /// finished folder and the ongoing ones to the suspended folder, property files along.
+        /// </summary>
+        [Fact]
+        public void MoveFromLocalWorkMovesByState()
+        {
+            string sLocal = m_program.Ui(() => UserSettController.QuickAccess.USER_LOCALWORK_PATH);
+            string sFinished = m_program.Ui(() => UserSettController.QuickAccess.AUTH_FINISH_FOLDER_PATH);
+            string sSuspended = m_program.Ui(() => UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH);
+            string sReady = makeDictation(sLocal, "j35ready.wav", "Anna");
+            string sOnGoing = makeDictation(sLocal, "j35ongoing.wav", "Bert");
+            m_program.Ui(() =>
+            {
+                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sReady);
+                prop.State = enDictationState.Ready;
+                prop.SaveDictationProperties();
+                prop = DictContWrapper.getDictationPropertyObject(sOnGoing);
+                prop.State = enDictationState.OnGoing;
+                prop.SaveDictationProperties();
+            });
+
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_MOVE_FROM_LOCALWORK));
+
+            Assert.Equal("Anna", authorOnDisk(Path.Combine(sFinished, "j35ready.wav")));
+            Assert.Equal("Bert", authorOnDisk(Path.Combine(sSuspended, "j35ongoing.wav")));
+            Assert.False(File.Exists(sReady) || File.Exists(sReady + ".xml") || File.Exists(sOnGoing) || File.Exists(sOnGoing + ".xml"));
+        }
     }
 }
-
