@@ -222,7 +222,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Contains(seen, s => s.StartsWith("FrmFileOpDlgBase"));
             Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j30a.wav")));
             Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j30b.wav")));
-            Assert.True(File.Exists(Path.Combine(sDst, "j30b.wav")));
             Assert.Equal(new[] { "j30c.wav", "j30c.wav.xml" }, Directory.GetFiles(sSrc).Select(Path.GetFileName).OrderBy(s => s));
         }
         /// <summary>
