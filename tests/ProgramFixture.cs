@@ -82,6 +82,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     continue;
                 }
+                if (f is Forms.FrmProgressWindow)
+                {
+                    continue; // closes itself when its work ends; Cancel would abort the work
+                }
                 string name = f.GetType().Name + ": " + f.Text;
                 lock (m_seenDialogs)
                 {

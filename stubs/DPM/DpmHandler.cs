@@ -76,7 +76,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		{
 			m_settings			=	createDefaultSettings(m_settings.DeviceType, defaultAuthorUsageText, authorKeyword);
 			m_sDrivePath		=	determineDrivePath();
-			m_syncContext		=	SynchronizationContext.Current;
+			m_uiThreadControl	=	new Control();
+			IntPtr	hCreated	=	m_uiThreadControl.Handle;
 			m_timPoll			=	new System.Threading.Timer(new TimerCallback(this.onPoll), null, POLL_INTERVAL_MS, POLL_INTERVAL_MS);
 		}
 
@@ -530,9 +531,9 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 					if (DeviceDisconnected != null) DeviceDisconnected(DEVICE_ID);
 				}
 			};
-			if (m_syncContext != null)
+			if (m_uiThreadControl != null && m_uiThreadControl.InvokeRequired)
 			{
-				m_syncContext.Post(raise, null);
+				m_uiThreadControl.BeginInvoke((MethodInvoker)delegate { raise(null); });
 			}
 			else
 			{
@@ -556,7 +557,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		/// </summary>
 		private DpmIniFile readConnectedDevice()
 		{
-			if (!IsConnected)
+			if (!IsConnected || !Directory.Exists(m_sDrivePath))
 			{
 				throw new InvalidOperationException("No recorder is connected.");
 			}
@@ -564,11 +565,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		}
 
 		/// <summary>
-		/// Writes one value to the device's state file (nothing when no device is connected).
+		/// Writes one value to the device's state file (nothing when no device is connected; a
+		/// write must not create the folder of a recorder just unplugged).
 		/// </summary>
 		private void writeDeviceValue(string sSection, string sKey, string sValue)
 		{
-			if (!IsConnected)
+			if (!IsConnected || !Directory.Exists(m_sDrivePath))
 			{
 				return;
 			}
@@ -605,7 +607,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		private bool							m_bConnected			=	false;
 		private string							m_sDrivePath			=	"";
 		private System.Threading.Timer			m_timPoll				=	null;
-		private SynchronizationContext			m_syncContext			=	null;
+		/// <summary>Created on the thread that initializes the handler (the UI thread): device events are raised there.</summary>
+		private Control							m_uiThreadControl		=	null;
 		private DpmSettings						m_settings;
 		private bool							m_bSettingsReadOnly		=	false;
 

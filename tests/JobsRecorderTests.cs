@@ -1,0 +1,296 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.Property;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.DPM;
+using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.SR;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
+{
+    /// <summary>
+    /// J39-J47: the recorder (a folder standing in for its drive), the SpeechMike and speech
+    /// recognition, run through the program's own chains against the stand-ins.
+    /// </summary>
+    [Collection("Program")]
+    public class JobsRecorderTests
+    {
+        private readonly ProgramFixture m_program;
+
+        public JobsRecorderTests(ProgramFixture program)
+        {
+            m_program = program;
+        }
+
+        #region helpers
+
+        /// <summary>The recorder's drive: the stand-in's default folder under the test home.</summary>
+        private static string RecorderFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "zentevik", "speechexec", "dpm"); }
+        }
+
+        /// <summary>Sets a yes/no user setting and returns its old value.</summary>
+        private bool setBool(SettingID id, bool value)
+        {
+            return m_program.Ui(() =>
+            {
+                bool old = UserSettController.I.getBoolItem(id).BoolValue;
+                UserSettController.I.setBoolItemValue(id, value);
+                return old;
+            });
+        }
+
+        /// <summary>Waits until the dialogs opened earlier are closed, then forgets them.</summary>
+        private void settle()
+        {
+            Assert.True(m_program.WaitFor(() => !Application.OpenForms.Cast().Any(f => f != m_program.MainForm && f.Visible && f.Modal && !(f is FrmProgressWindow))));
+            m_program.TakeSeenDialogs();
+        }
+
+        /// <summary>
+        /// Plugs the recorder in: its folder with the dictations and, if given, its state file
+        /// (DPM_DEVICE.INI); waits for the program to see it. Automatic download stays off unless asked.
+        /// </summary>
+        private void connectRecorder(string deviceIni, bool autoDownload, params string[] dictations)
+        {
+            Directory.CreateDirectory(RecorderFolder + ".new");
+            foreach (string name in dictations)
+            {
+                TestData.writeWav(Path.Combine(RecorderFolder + ".new", name), 1200);
+            }
+            if (deviceIni != null)
+            {
+                File.WriteAllText(Path.Combine(RecorderFolder + ".new", "DPM_DEVICE.INI"), deviceIni);
+            }
+            bool oldAuto = setBool(SettingIDs.DPM_AutoDownloadEnabled, autoDownload);
+            Directory.Move(RecorderFolder + ".new", RecorderFolder);
+            Assert.True(m_program.WaitFor(() => DPMController.I.IsConnected, 5000));
+            if (!autoDownload)
+            {
+                m_program.Pump(300);
+                setBool(SettingIDs.DPM_AutoDownloadEnabled, oldAuto);
+            }
+        }
+
+        /// <summary>Unplugs the recorder.</summary>
+        private void disconnectRecorder()
+        {
+            if (Directory.Exists(RecorderFolder))
+            {
+                Directory.Delete(RecorderFolder, true);
+            }
+            Assert.True(m_program.WaitFor(() => !DPMController.I.IsConnected, 5000));
+        }
+
+        /// <summary>Queues the answer of the next dialog of type T (other dialogs get Cancel).</summary>
+        private void answer<T>(Action<T> act) where T : Form
+        {
+            m_program.Answer(f =>
+            {
+                T dlg = f as T;
+                if (dlg == null)
+                {
+                    return false;
+                }
+                act(dlg);
+                return true;
+            });
+        }
+
+        /// <summary>The downloaded copy of a dictation in the author's finish folder (or below it).</summary>
+        private string findInFinishFolder(string name)
+        {
+            string finish = m_program.Ui(() => UserSettController.QuickAccess.AUTH_FINISH_FOLDER_PATH);
+            return Directory.Exists(finish) ? Directory.GetFiles(finish, name, SearchOption.AllDirectories).FirstOrDefault() : null;
+        }
+
+        /// <summary>Calls a private member of the program as its event wiring does.</summary>
+        private static void callPrivate(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        #endregion
+
+        [Fact]
+        public void J39_ConnectingTheRecorderDownloadsItsDictationsWithTheirProperties()
+        {
+            bool oldProps = setBool(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, true);
+            bool oldPending = setBool(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, true);
+            try
+            {
+                settle();
+                answer<FrmDPMDownloadFileList>(dlg => { dlg.markAllForDownload(); dlg.DialogResult = DialogResult.OK; });
+                connectRecorder(null, true, "rec39a.wav", "rec39b.wav");
+                Assert.True(m_program.WaitFor(() => findInFinishFolder("rec39a.wav") != null && findInFinishFolder("rec39b.wav") != null, 15000), string.Join("\n", m_program.TakeSeenDialogs()));
+                settle();
+
+                string file = findInFinishFolder("rec39a.wav");
+                var props = m_program.Ui(() => DictContWrapper.getDictationPropertyObject(file));
+                Assert.Equal(enDictationState.TranscriptionPending, props.State);
+                Assert.Contains("DPMDownloadDate", File.ReadAllText(props.XMLFileName));
+                Assert.True(File.Exists(Path.Combine(RecorderFolder, "rec39a.wav")));   // the recorder keeps them (delete is off)
+            }
+            finally
+            {
+                disconnectRecorder();
+                setBool(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, oldProps);
+                setBool(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, oldPending);
+            }
+        }
+
+        [Fact]
+        public void J40_ManualDownloadFromTheAssignedFolderWhenTheRecorderIsAlsoThere()
+        {
+            string manual = Path.Combine(m_program.Home, "manualdpm40");
+            TestData.writeWav(Path.Combine(manual, "man40.wav"), 1000);
+            bool oldAutoPath = setBool(SettingIDs.DPM_AssignPathAutomaticallyEnabled, false);
+            string oldPath = m_program.Ui(() => UserSettController.I.getStringItem(SettingIDs.DPM_ManuallyAssignedPath).Value);
+            m_program.Ui(() => { UserSettController.I.setStringItemValue(SettingIDs.DPM_ManuallyAssignedPath, manual); });
+            try
+            {
+                settle();
+                connectRecorder(null, false, "dev40.wav");
+                answer<FrmManualDPMDLSelect>(dlg =>
+                {
+                    dlg.Controls.OfType<RadioButton>().Single(r => r.Text.Contains(manual)).Checked = true;
+                    dlg.DialogResult = DialogResult.OK;
+                });
+                string[] listed = null;
+                answer<FrmDPMDownloadFileList>(dlg => { listed = dlg.DPMSelectedFileNames; dlg.DialogResult = DialogResult.OK; });
+                m_program.Ui(() => FunctionalityHandlers.performDPMManualDownload());
+                settle();
+
+                Assert.Equal(new[] { Path.Combine(manual, "man40.wav") }, listed);   // all files pre-marked
+                Assert.NotNull(findInFinishFolder("man40.wav"));
+                Assert.Null(findInFinishFolder("dev40.wav"));
+                Assert.True(File.Exists(Path.Combine(manual, "man40.wav")));         // never deleted from the manual folder
+            }
+            finally
+            {
+                disconnectRecorder();
+                setBool(SettingIDs.DPM_AssignPathAutomaticallyEnabled, oldAutoPath);
+                m_program.Ui(() => { UserSettController.I.setStringItemValue(SettingIDs.DPM_ManuallyAssignedPath, oldPath); });
+                m_program.Ui(() => DPMController.I.updateDPMNodeFolder());
+            }
+        }
+
+        [Fact]
+        public void J41_ConnectSynchronisesTheClockLoadsTheSettingsAndShowsTheRecorderNode()
+        {
+            bool oldLoad = setBool(SettingIDs.DPM_LoadDPMSettingsAutomatically, true);
+            try
+            {
+                settle();
+                connectRecorder("[Settings]\r\nKeyword1Values=j41author\r\n", false);
+                string ini = File.ReadAllText(Path.Combine(RecorderFolder, "DPM_DEVICE.INI"));
+                Assert.Contains("ClockSynchronized=", ini);
+                Assert.Contains("HostOS=", ini);
+                Assert.Equal("j41author", m_program.Ui(() => DPMController.I.Keyword1String));
+                Assert.Equal(DirectoryHelper.addMissingBackslash(RecorderFolder), m_program.Ui(() => DPMNode.I.FolderPath));
+                Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_DPM_UPLOAD_SETT_TO_DEVICE)));
+
+                disconnectRecorder();
+                Assert.Equal("", m_program.Ui(() => DPMNode.I.FolderPath));
+                Assert.False(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_DPM_UPLOAD_SETT_TO_DEVICE)));
+            }
+            finally
+            {
+                disconnectRecorder();
+                setBool(SettingIDs.DPM_LoadDPMSettingsAutomatically, oldLoad);
+            }
+        }
+
+        [Fact]
+        public void J42_SettingsDialogWithoutRecorderWritesTheDeviceTypeSettingsFile()
+        {
+            settle();
+            string typeFile = Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_defaultePCDTS4.ini");
+            File.Delete(typeFile);
+            answer<FrmList>(dlg =>
+            {
+                dlg.SelectedItem = ((object[])dlg.Items).Cast<EnumValue>().Single(ev => ev.Value.Id == (int)enDpmDeviceType.ePCDTS4);
+                dlg.DialogResult = DialogResult.OK;
+            });
+            answer<Form>(dlg =>
+            {
+                PropertyGrid grid = dlg.Controls.OfType<PropertyGrid>().Single();
+                grid.SelectedObject.GetType().GetProperty("Keyword3Label").SetValue(grid.SelectedObject, "j42label", null);
+                dlg.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            });
+            m_program.Answer(DialogResult.OK);   // no recorder to send the settings to
+            m_program.Ui(() => FunctionalityHandlers.showDPMAdvSettings());
+            settle();
+
+            Assert.Equal(enDpmDeviceType.ePCDTS4, m_program.Ui(() => UserSettController.QuickAccess.DPM_DeviceType));
+            string ini = File.ReadAllText(typeFile);
+            Assert.Contains("DeviceType=ePCDTS4", ini);
+            Assert.Contains("Keyword3Label=j42label", ini);
+            Assert.Contains("Keyword3Label=j42label", File.ReadAllText(Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_default.ini")));
+        }
+
+        [Fact]
+        public void J43_SettingsDownloadedFromTheRecorderAreSavedToTheSettingsFiles()
+        {
+            try
+            {
+                settle();
+                connectRecorder("[Device]\r\nType=ePCDTS3\r\n[Settings]\r\nKeyword4Label=j43label\r\n", false);
+                m_program.Answer(DialogResult.Yes);  // download the settings?
+                m_program.Answer(DialogResult.OK);   // done
+                m_program.Ui(() => FunctionalityHandlers.transferSettingsFromDPM());
+                settle();
+
+                Assert.Contains("Keyword4Label=j43label", File.ReadAllText(Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_defaultePCDTS3.ini")));
+                Assert.Contains("Keyword4Label=j43label", File.ReadAllText(Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_default.ini")));
+            }
+            finally
+            {
+                disconnectRecorder();
+            }
+        }
+
+        [Fact]
+        public void J44_FirmwareUpdateIsCopiedToTheRecorder()
+        {
+            string updates = CommonRegistrySettings.CommonInstance.UpdateServer;
+            Directory.CreateDirectory(updates);
+            File.WriteAllText(Path.Combine(updates, "fw44.bin"), "firmware 2.10");
+            File.WriteAllText(Path.Combine(updates, "updates.xml"), "<Updates><Firmware DeviceType=\"PocketMemo\" Version=\"2.10\" File=\"fw44.bin\"/></Updates>");
+            try
+            {
+                settle();
+                connectRecorder("[Device]\r\nType=PocketMemo\r\nFirmwareVersion=1.00\r\n", false);
+                answer<Form>(f => { f.DialogResult = DialogResult.Yes; });   // download the update?
+                m_program.Answer(DialogResult.OK);                          // steps explanation: install
+                m_program.Answer(DialogResult.OK);                          // copied, disconnect now
+                m_program.Ui(() => callPrivate(UserSettController.I, "onPrefCheckDPMUpdateNowButtonClicked", null, EventArgs.Empty));
+                settle();
+
+                Assert.Equal("firmware 2.10", File.ReadAllText(Path.Combine(RecorderFolder, "fw44.bin")));
+            }
+            finally
+            {
+                disconnectRecorder();
+                File.Delete(Path.Combine(updates, "updates.xml"));
+            }
+        }
+    }
+}
