@@ -292,5 +292,98 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 File.Delete(Path.Combine(updates, "updates.xml"));
             }
         }
+
+        /// <summary>An outside dialog that takes barcodes (as the program's search and property dialogs do).</summary>
+        private sealed class FrmBarcodeTarget : FrmBase, IBarcodeScan
+        {
+            internal BarcodeScanArgs Received;
+            public bool IsActive { get { return true; } }
+            public void NewBarcodeScanned(BarcodeScanArgs arg) { Received = arg; }
+        }
+
+        [Fact]
+        public void J45_RecorderBarcodeGoesToTheTopDialogWithTheTargetProperties()
+        {
+            settle();
+            string oldIds = m_program.Ui(() => UserSettController.I.getStringItem(SettingIDs.BarCode_ScanToPropertyIDs).Value);
+            m_program.Ui(() => UserSettController.I.setStringItemValue(SettingIDs.BarCode_ScanToPropertyIDs, "Author"));
+            try
+            {
+                using (FrmBarcodeTarget target = m_program.Ui(() => new FrmBarcodeTarget()))
+                {
+                    answer<FrmBarcodeTarget>(f =>
+                    {
+                        // the recorder's scanner reports a barcode (the stand-in has no scanner)
+                        DpmHandler dpm = DPMController.I.DPM;
+                        var scanned = (BarcodeStringScannedEvent)typeof(DpmHandler).GetField("BarcodeStringScanned", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dpm);
+                        scanned(1, "BC-45");
+                        f.DialogResult = DialogResult.OK;
+                    });
+                    m_program.Ui(() => target.ShowDialog(m_program.MainForm));
+                    Assert.Equal("BC-45", target.Received.ScannedBarcode);
+                    Assert.Equal(new[] { "Author" }, target.Received.ScanToPropertyIDs);
+                }
+            }
+            finally
+            {
+                m_program.Ui(() => UserSettController.I.setStringItemValue(SettingIDs.BarCode_ScanToPropertyIDs, oldIds));
+            }
+        }
+
+        [Fact]
+        public void J46_SpeechMikeWizardReportsThatNoSpeechMikeIsConnected()
+        {
+            settle();
+            m_program.Answer(DialogResult.OK);
+            m_program.Ui(() => callPrivate(UserSettController.I, "onPrefSpeechMikeRelatedConfiguration", new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ShowConfigWizard)));
+            Assert.Contains(m_program.TakeSeenDialogs(), d => d.EndsWith("SpeechMike configuration"));
+        }
+
+        [Fact]
+        public void J47_SelectedDictationsGoToTheChosenRecogniserWithoutTheUnsupportedOnes()
+        {
+            settle();
+            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
+            string folder = inbox.FolderPath;
+            string good = TestData.writeWav(Path.Combine(folder, "sr47good.wav"), 1000);
+            string bad = TestData.writeWav(Path.Combine(folder, "sr47low.wav"), 1000);
+            using (FileStream fs = new FileStream(good, FileMode.Open))   // 16 kHz instead of 8 kHz
+            {
+                fs.Position = 24;
+                fs.Write(BitConverter.GetBytes(16000), 0, 4);
+                fs.Write(BitConverter.GetBytes(32000), 0, 4);
+            }
+            string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "zentevik", "speechexec", "sr", "Dragon.log");
+            try
+            {
+                m_program.Ui(() => { inbox.Selected = true; });
+                Func<string, bool> mine = n => n.StartsWith("sr47");
+                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>().Count(r => mine((string)r.Cells["WL_FILENAME"].Value)) == 2));
+                m_program.Ui(() =>
+                {
+                    foreach (Infragistics.Win.UltraWinGrid.UltraGridRow row in MainGridController.ActiveGrid.Rows)
+                    {
+                        row.Selected = mine((string)row.Cells["WL_FILENAME"].Value);
+                    }
+                });
+                answer<FrmChooseSREngine>(f =>   // both engines are installed (tests/App.config)
+                {
+                    f.Controls.OfType<RadioButton>().Single(r => r.Text.StartsWith("Dragon")).Checked = true;
+                    f.DialogResult = DialogResult.OK;
+                });
+                answer<FrmSRAvailExcludedDictList>(f => { f.DialogResult = DialogResult.OK; });
+                m_program.Ui(() => FunctionalityHandlers.sendSelectedDictationsToSR());
+                settle();
+
+                string text = File.ReadAllText(log);
+                Assert.Contains(good, text);
+                Assert.DoesNotContain(bad, text);
+            }
+            finally
+            {
+                File.Delete(good);
+                File.Delete(bad);
+            }
+        }
     }
 }

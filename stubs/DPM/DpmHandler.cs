@@ -2,7 +2,8 @@
 // The recorder is a device, so this is a plain stand-in: the recorder's drive is a folder named by the
 // appSettings key "DPM.DrivePath" (default: <local application data>/Zentevik/SpeechExec/DPM). While that
 // folder exists the recorder counts as connected; DeviceReady/DeviceDisconnected are raised when it appears
-// or goes (polled once a second). The device's own state (settings, clock sync, PIN/PUK/encryption key
+// or goes (polled once a second,
+// raised on the thread that called Initialize, the program's UI thread). The device's own state (settings, clock sync, PIN/PUK/encryption key
 // hashes, LED symbol) is kept in DPM_DEVICE.INI in that folder. Barcodes are never scanned.
 using System;
 using System.Collections.Specialized;
