@@ -1,10 +1,10 @@
 // Stand-in for the DPM (digital pocket memo) library's device handler, written from this program's calls.
 // The recorder is a device, so this is a plain stand-in: the recorder's drive is a folder named by the
-// appSettings key "DPM.DrivePath" (default: <local application data>/Zentevik/SpeechExec/DPM). While that
+// appSettings key "DPM.DrivePath" (default: <local application data>/zentevik/speechexec/dpm). While that
 // folder exists the recorder counts as connected; DeviceReady/DeviceDisconnected are raised when it appears
-// or goes (polled once a second,
-// raised on the thread that called Initialize, the program's UI thread). The device's own state (settings, clock sync, PIN/PUK/encryption key
-// hashes, LED symbol) is kept in DPM_DEVICE.INI in that folder. Barcodes are never scanned.
+// or goes (polled once a second; raised on the thread that called Initialize, the program's UI thread).
+// The device's own state (settings, clock sync, PIN/PUK/encryption key hashes, LED symbol, firmware version)
+// is kept in DPM_DEVICE.INI in that folder. Barcodes are never scanned.
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
