@@ -1,9 +1,10 @@
 // Stand-in for the DPM (digital pocket memo) library's device handler, written from this program's calls.
 // The recorder is a device, so this is a plain stand-in: the recorder's drive is a folder named by the
-// appSettings key "DPM.DrivePath" (default: <local application data>/Zentevik/SpeechExec/DPM). While that
+// appSettings key "DPM.DrivePath" (default: <local application data>/zentevik/speechexec/dpm). While that
 // folder exists the recorder counts as connected; DeviceReady/DeviceDisconnected are raised when it appears
-// or goes (polled once a second). The device's own state (settings, clock sync, PIN/PUK/encryption key
-// hashes, LED symbol) is kept in DPM_DEVICE.INI in that folder. Barcodes are never scanned.
+// or goes (polled once a second; raised on the thread that called Initialize, the program's UI thread).
+// The device's own state (settings, clock sync, PIN/PUK/encryption key hashes, LED symbol, firmware version)
+// is kept in DPM_DEVICE.INI in that folder. Barcodes are never scanned.
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
@@ -76,7 +77,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		{
 			m_settings			=	createDefaultSettings(m_settings.DeviceType, defaultAuthorUsageText, authorKeyword);
 			m_sDrivePath		=	determineDrivePath();
-			m_syncContext		=	SynchronizationContext.Current;
+			m_uiThreadControl	=	new Control();
+			IntPtr	hCreated	=	m_uiThreadControl.Handle;
 			m_timPoll			=	new System.Threading.Timer(new TimerCallback(this.onPoll), null, POLL_INTERVAL_MS, POLL_INTERVAL_MS);
 		}
 
@@ -530,9 +532,9 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 					if (DeviceDisconnected != null) DeviceDisconnected(DEVICE_ID);
 				}
 			};
-			if (m_syncContext != null)
+			if (m_uiThreadControl != null && m_uiThreadControl.InvokeRequired)
 			{
-				m_syncContext.Post(raise, null);
+				m_uiThreadControl.BeginInvoke((MethodInvoker)delegate { raise(null); });
 			}
 			else
 			{
@@ -556,7 +558,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		/// </summary>
 		private DpmIniFile readConnectedDevice()
 		{
-			if (!IsConnected)
+			if (!IsConnected || !Directory.Exists(m_sDrivePath))
 			{
 				throw new InvalidOperationException("No recorder is connected.");
 			}
@@ -564,11 +566,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		}
 
 		/// <summary>
-		/// Writes one value to the device's state file (nothing when no device is connected).
+		/// Writes one value to the device's state file (nothing when no device is connected; a
+		/// write must not create the folder of a recorder just unplugged).
 		/// </summary>
 		private void writeDeviceValue(string sSection, string sKey, string sValue)
 		{
-			if (!IsConnected)
+			if (!IsConnected || !Directory.Exists(m_sDrivePath))
 			{
 				return;
 			}
@@ -605,7 +608,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		private bool							m_bConnected			=	false;
 		private string							m_sDrivePath			=	"";
 		private System.Threading.Timer			m_timPoll				=	null;
-		private SynchronizationContext			m_syncContext			=	null;
+		/// <summary>Created on the thread that initializes the handler (the UI thread): device events are raised there.</summary>
+		private Control							m_uiThreadControl		=	null;
 		private DpmSettings						m_settings;
 		private bool							m_bSettingsReadOnly		=	false;
 
