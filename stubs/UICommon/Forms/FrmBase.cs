@@ -44,6 +44,26 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
 		#region properties
 
+		private bool m_bShowInTaskbar = true;
+
+		/// <summary>
+		/// Whether the window has a taskbar entry. Mono re-creates the window for a change once its
+		/// handle exists, which loses a loaded main window (it is disposed, or the re-created window
+		/// never maps); so after that the wish is only kept and the entry stays as it was.
+		/// </summary>
+		public new bool ShowInTaskbar
+		{
+			get { return IsHandleCreated ? m_bShowInTaskbar : base.ShowInTaskbar; }
+			set
+			{
+				m_bShowInTaskbar = value;
+				if (!IsHandleCreated)
+				{
+					base.ShowInTaskbar = value;
+				}
+			}
+		}
+
 		/// <summary>Help file launcher of this form.</summary>
 		[Browsable(false)]
 		public HelpWrapper HelpWrapperObject
