@@ -5,7 +5,7 @@
 // of the applied mail plug-in settings, FTP through FtpWebRequest; a sent item's folder moves to the sent
 // items folder and its dictations get the "Delivery" property. MAPI/Simple MAPI/GroupWise/Notes clients and
 // dial-up connections are plain stand-ins that report "not available". Plug-in settings last applied are
-// remembered in DeliveryPlugIns.xml beside the local preferences file.
+// remembered in DeliveryPlugIns.xml beside the local preferences file, shared by all Delivery objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,6 +116,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 		/// <returns>true when at least one plug-in works</returns>
 		public bool TestPlugins(Hashtable errorDescByPluginId, Hashtable traceByPluginId)
 		{
+			// The settings may have been applied through another Delivery object since Initialize.
+			loadPlugInSettings();
 			bool	bAnyWorking	=	false;
 			foreach (DeliveryPlugInBase plugIn in m_plugIns.Values)
 			{
@@ -138,6 +140,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 		public void ApplyXMLSettingsString(string sPlugInId, string sXml)
 		{
 			DeliveryPlugInBase	plugIn	=	getPlugInEntry(sPlugInId);
+			// Reload first, so the other plug-ins' settings applied elsewhere are saved unchanged.
+			loadPlugInSettings();
 			plugIn.applyXml(sXml);
 			m_appliedIds[plugIn.Id]		=	true;
 			savePlugInSettings();

@@ -221,6 +221,26 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 			}
 		}
 
+		protected override void OnClosed(EventArgs e)
+		{
+			m_bClosedRaised = true;
+			base.OnClosed(e);
+		}
+
+		/// <summary>
+		/// Under Mono, Close() on a form of a second UI thread (the splash screen) is at times lost,
+		/// and the form is disposed without Closed; Closed is raised then, so the form manager lets
+		/// go of the form.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && IsHandleCreated && !m_bClosedRaised)
+				OnClosed(EventArgs.Empty);
+			base.Dispose(disposing);
+		}
+
+		private bool m_bClosedRaised;
+
 		#endregion
 
 		#region control helpers

@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Delivery;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
+{
+    /// <summary>
+    /// J36/J37/J38/J54: sending dictations by e-mail and FTP through the outbox to servers on this
+    /// machine (tests/LocalServers.cs), the send-now pass with its progress window, and the system
+    /// check of the delivery plug-ins. The profiles are edited as in Preferences (the plug-in's
+    /// settings dialog) and stored in the user settings.
+    /// </summary>
+    [Collection("Program")]
+    public class JobsDeliveryTests
+    {
+        private const string MAIL_PROFILE = "dlv smtp";
+        private const string FTP_PROFILE = "dlv ftp";
+        private const string RECIPIENT = "typist@localhost";
+
+        private readonly ProgramFixture m_program;
+
+        public JobsDeliveryTests(ProgramFixture program)
+        {
+            m_program = program;
+            // The splash screen closes on its own thread shortly after the main window is shown;
+            // until then it is the owner of the program's dialogs.
+            Assert.True(m_program.WaitFor(() => !(FormManager.I.TopMostForm is UICommon.Forms.FrmSplashScreenBase)));
+        }
+
+        [Fact]
+        public void EMailToolQueuesTheDictationAndSendNowMailsItToTheProfilesSmtpServer()
+        {
+            using (LocalSmtpServer smtp = new LocalSmtpServer())
+            {
+                string dict = null;
+                try
+                {
+                    useMailProfile(smtp.Port);
+                    dict = selectNewDictation("dlv_mail1.wav");
+                    Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_SEND_EMAIL)));
+
+                    m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_SEND_EMAIL));
+
+                    string item = Assert.Single(outboxItems());
+                    Assert.True(File.Exists(Path.Combine(item, "dlv_mail1.wav")));
+                    Assert.Contains(RECIPIENT, File.ReadAllText(Path.Combine(item, "delivery.xml")));
+
+                    sendNow();
+                    string mail = Assert.Single(smtp.Messages);
+                    Assert.Contains(RECIPIENT, mail);
+                    Assert.Equal(File.ReadAllBytes(dict), LocalSmtpServer.attachment(mail, "dlv_mail1.wav"));
+                    Assert.Empty(outboxItems());
+                }
+                finally
+                {
+                    cleanUp(dict);
+                }
+            }
+        }
+
+        [Fact]
+        public void FtpToolQueuesTheDictationAndSendNowUploadsItToTheProfilesFtpServer()
+        {
+            string root = Path.Combine(m_program.Home, "dlv_ftproot");
+            using (LocalFtpServer ftp = new LocalFtpServer(root))
+            {
+                string dict = null;
+                try
+                {
+                    useFtpProfile(ftp.Port);
+                    dict = selectNewDictation("dlv_ftp1.wav");
+                    Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_UPLOAD_FTP)));
+
+                    m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_UPLOAD_FTP));
+
+                    string item = Assert.Single(outboxItems());
+                    Assert.True(File.Exists(Path.Combine(item, "dlv_ftp1.wav")));
+
+                    sendNow();
+                    string uploaded = Path.Combine(root, "dictations", "dlv", "dlv_ftp1.wav");
+                    Assert.True(File.Exists(uploaded));
+                    Assert.Equal(File.ReadAllBytes(dict), File.ReadAllBytes(uploaded));
+                    Assert.Empty(outboxItems());
+                }
+                finally
+                {
+                    cleanUp(dict);
+                }
+            }
+        }
+
+        [Fact]
+        public void SendNowReportsAServerThatIsDownAndMovesTheItemToSentOnceItAnswers()
+        {
+            int port = LocalServerBase.freePort();
+            string dict = null;
+            try
+            {
+                useMailProfile(port);
+                dict = selectNewDictation("dlv_retry1.wav");
+                Assert.True(m_program.Ui(() => DeliveryController.I.manualEMailDeliverDictationIfConfigured(dict)));
+                string item = Assert.Single(outboxItems());
+
+                string[][] rows = sendNow();
+                string[] mailStep = rows.Single(r => r[0] == text(WLResIDs.DELIVERY_STEP_EMAIL_SENDING));
+                Assert.Equal(text(WLResIDs.DELIVERY_STATUS_FAILED), mailStep[1]);
+                Assert.Contains("dlv_retry1.wav", mailStep[2]);
+                Assert.Equal(text(WLResIDs.DELIVERY_STEP_FINISHED), rows.Last()[0]);
+                Assert.True(Directory.Exists(item));
+
+                using (LocalSmtpServer smtp = new LocalSmtpServer(port))
+                {
+                    rows = sendNow();
+                    Assert.Equal(text(WLResIDs.DELIVERY_STATUS_DONE), rows.Single(r => r[0] == text(WLResIDs.DELIVERY_STEP_EMAIL_SENDING))[1]);
+                    Assert.Single(smtp.Messages);
+                }
+                Assert.False(Directory.Exists(item));
+                string sent = Path.Combine(m_program.Ui(() => UserSettController.QuickAccess.USER_SENT_FOLDER_PATH), Path.GetFileName(item));
+                Assert.True(File.Exists(Path.Combine(sent, "dlv_retry1.wav")));
+                Assert.Contains("<Sent>", File.ReadAllText(Path.Combine(sent, "delivery.xml")));
+            }
+            finally
+            {
+                cleanUp(dict);
+            }
+        }
+
+        [Fact]
+        public void SystemCheckListsTheStateOfEachDeliveryPlugIn()
+        {
+            using (LocalSmtpServer smtp = new LocalSmtpServer())
+            {
+                try
+                {
+                    useMailProfile(smtp.Port);
+                    Dictionary<string, string> shown = null;
+                    answer(f =>
+                    {
+                        ExecUltraGrid grid = controls<ExecUltraGrid>(f).FirstOrDefault();
+                        if (!(f is FrmSummary) || grid == null) return false;
+                        shown = new Dictionary<string, string>();
+                        for (int i = 0; i < grid.Rows.Count; i++)
+                        {
+                            shown[grid.Rows[i].Cells["LOG_NAME"].Value.ToString()] = grid.Rows[i].Cells["LOG_DESC"].Value.ToString();
+                        }
+                        f.DialogResult = DialogResult.OK;
+                        return true;
+                    });
+
+                    m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_HELP_SYSTEM_CHECK));
+
+                    Assert.NotNull(shown);
+                    Assert.Equal(6, shown.Count);
+                    Assert.Equal("OK", shown[text(WLResIDs.DELIVERY_SMTP_POP)]);
+                    Assert.Contains("not available", shown[text(WLResIDs.DELIVERY_EXTENDED_MAPI)]);
+                    Assert.Contains("not available", shown[text(WLResIDs.DELIVERY_LOTUS_NOTES)]);
+                }
+                finally
+                {
+                    cleanUp(null);
+                }
+            }
+        }
+
+        // ------------------------------------------------------------------ helpers
+
+        private static string text(Common.IDs.ResId id)
+        {
+            return ResManWLStrings.GetString(id);
+        }
+
+        /// <summary>
+        /// Queues the answer to the dialog the handler takes; other dialogs shown first (e.g. the
+        /// new-user wizard of a fresh home) get Cancel and the handler waits for the next one.
+        /// </summary>
+        private void answer(Func<Form, bool> handler)
+        {
+            m_program.Answer(f =>
+            {
+                if (handler(f)) return true;
+                answer(handler);
+                return false;
+            });
+        }
+
+        private static IEnumerable<T> controls<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T) yield return (T)c;
+                foreach (T inner in controls<T>(c)) yield return inner;
+            }
+        }
+
+        /// <summary>
+        /// Creates a delivery profile as Preferences does: the plug-in's settings dialog opens and
+        /// the values are entered there.
+        /// </summary>
+        private DeliveryProfileBase editProfile(string kind, string name, Dictionary<string, object> values)
+        {
+            DeliveryProfileBase profile = XMLProfileListHelper.createProfile(kind, name);
+            answer(f =>
+            {
+                PropertyGrid grid = controls<PropertyGrid>(f).FirstOrDefault();
+                if (grid == null) return false;
+                object settings = grid.SelectedObject;
+                foreach (KeyValuePair<string, object> kv in values)
+                {
+                    TypeDescriptor.GetProperties(settings)[kv.Key].SetValue(settings, kv.Value);
+                }
+                f.DialogResult = DialogResult.OK;
+                return true;
+            });
+            EditProfileEventArgs e = new EditProfileEventArgs(profile);
+            m_program.Ui(() => DeliveryUIHelper.I.genericEditDeliveryProfile(e));
+            Assert.False(e.Cancel);
+            return profile;
+        }
+
+        private void useMailProfile(int port)
+        {
+            DeliveryProfileBase profile = editProfile("SMTP", MAIL_PROFILE, new Dictionary<string, object>
+            {
+                { "Server", "localhost" }, { "Port", port }, { "SenderAddress", "author@localhost" },
+            });
+            ProfileCollection coll = new ProfileCollection();
+            coll.Add(profile);
+            m_program.Ui(() =>
+            {
+                UserSettController.I.setStringItemValue(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(coll));
+                UserSettController.I.setStringItemValue(SettingIDs.ManDel_ActiveMailProfileID, MAIL_PROFILE);
+                UserSettController.I.setStringItemValue(SettingIDs.ManDel_MailContentsXML,
+                    "<MailContents><To>" + RECIPIENT + "</To><Body>Please type.</Body></MailContents>");
+            });
+        }
+
+        private void useFtpProfile(int port)
+        {
+            DeliveryProfileBase profile = editProfile("FTP", FTP_PROFILE, new Dictionary<string, object>
+            {
+                { "FTPServer", "localhost" }, { "Port", port }, { "UserName", "author" }, { "Password", "secret" },
+                { "MainPath", "dictations/dlv" },
+            });
+            ProfileCollection coll = new ProfileCollection();
+            coll.Add(profile);
+            m_program.Ui(() =>
+            {
+                UserSettController.I.setStringItemValue(SettingIDs.WL_FTPProfiles, XMLProfileListHelper.toBase64(coll));
+                UserSettController.I.setStringItemValue(SettingIDs.WL_FTPActiveProfileID, FTP_PROFILE);
+            });
+        }
+
+        /// <summary>Writes a dictation into the finished folder and selects it in the grid.</summary>
+        private string selectNewDictation(string fileName)
+        {
+            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
+            PhysFolderNode finished = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("AUTH_FINISH_FOLDER"));
+            string path = TestData.writeWav(Path.Combine(finished.FolderPath, fileName), 800);
+            m_program.Ui(() => { inbox.Selected = true; });
+            m_program.Ui(() => { finished.Selected = true; });
+            Assert.True(m_program.WaitFor(() => rowOf(fileName) != null));
+            m_program.Ui(() => { rowOf(fileName).Selected = true; });
+            return path;
+        }
+
+        private static Infragistics.Win.UltraWinGrid.UltraGridRow rowOf(string fileName)
+        {
+            foreach (Infragistics.Win.UltraWinGrid.UltraGridRow row in MainGridController.ActiveGrid.Rows)
+            {
+                if ((string)row.Cells["WL_FILENAME"].Value == fileName) return row;
+            }
+            return null;
+        }
+
+        private string[] outboxItems()
+        {
+            string outbox = m_program.Ui(() => UserSettController.QuickAccess.USER_OUTBOX_PATH);
+            return Directory.GetDirectories(outbox).Where(d => File.Exists(Path.Combine(d, "delivery.xml"))).ToArray();
+        }
+
+        /// <summary>
+        /// Runs File > Send now and waits for the pass to end; gives the rows of the progress
+        /// window (step, status, description).
+        /// </summary>
+        private string[][] sendNow()
+        {
+            Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_SEND_NOW)));
+            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_SEND_NOW));
+            string finished = text(WLResIDs.DELIVERY_STEP_FINISHED);
+            string[][] rows = null;
+            Assert.True(m_program.WaitFor(() =>
+            {
+                FrmDeliveryProgress form = Application.OpenForms.Cast().OfType<FrmDeliveryProgress>().Single();
+                rows = controls<ListView>(form).Single().Items.Cast<ListViewItem>()
+                    .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
+                return form.Visible && rows.Length > 0 && rows.Last()[0] == finished && !DeliveryController.I.IsDeliveryRunning;
+            }, 30000));
+            return rows;
+        }
+
+        /// <summary>Hides the progress window, removes the dictation and the delivery settings.</summary>
+        private void cleanUp(string dict)
+        {
+            m_program.Ui(() =>
+            {
+                foreach (FrmDeliveryProgress f in Application.OpenForms.Cast().OfType<FrmDeliveryProgress>().ToList()) f.Hide();
+                UserSettController.I.setStringItemValue(SettingIDs.WL_EMailProfiles, "");
+                UserSettController.I.setStringItemValue(SettingIDs.ManDel_ActiveMailProfileID, "");
+                UserSettController.I.setStringItemValue(SettingIDs.ManDel_MailContentsXML, "");
+                UserSettController.I.setStringItemValue(SettingIDs.WL_FTPProfiles, "");
+                UserSettController.I.setStringItemValue(SettingIDs.WL_FTPActiveProfileID, "");
+            });
+            if (dict != null)
+            {
+                File.Delete(dict);
+                File.Delete(dict + ".xml");
+            }
+            foreach (string item in outboxItems()) Directory.Delete(item, true);
+            m_program.TakeSeenDialogs();
+        }
+    }
+}
