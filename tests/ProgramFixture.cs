@@ -27,9 +27,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// <summary>The program's main window.</summary>
         internal Forms.FrmWorkListMain MainForm { get; private set; }
 
-        /// <summary>Dialogs (by type name) the program closes itself, e.g. progress windows: left alone.</summary>
-        public readonly HashSet<string> SelfClosingDialogs = new HashSet<string> { "FrmProgressWindow" };
-
         /// <summary>The data root of the run: every folder of the program is below it.</summary>
         public string Home { get { return Environment.GetFolderPath(Environment.SpecialFolder.Personal); } }
 
@@ -82,8 +79,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
             {
-                if (f == MainForm || !f.Visible || !f.Modal || f.IsDisposed || SelfClosingDialogs.Contains(f.GetType().Name)
-                    || m_answeredForms.Contains(f))
+                if (f == MainForm || !f.Visible || !f.Modal || f.IsDisposed || m_answeredForms.Contains(f))
                 {
                     continue;
                 }
