@@ -405,6 +405,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
             return i;
         }
 
+        protected override void OnInitializeLayout(InitializeLayoutEventArgs e)
+        {
+            base.OnInitializeLayout(e);
+            OnAfterInitializeLayout(e);
+        }
+
         protected virtual void OnAfterInitializeLayout(InitializeLayoutEventArgs e)
         {
             Trace.LogEnter("FileListGrid", "OnAfterInitializeLayout");

@@ -861,6 +861,11 @@ namespace Infragistics.Win.UltraWinGrid
                     e.FormattingApplied = true;
                 }
             }
+            else if (!string.IsNullOrEmpty(col.Format) && e.Value != null && !(e.Value is DBNull))
+            {
+                e.Value = col.formatValue(e.Value) ?? e.Value.ToString();
+                e.FormattingApplied = true;
+            }
             if ((e.Value == null || e.Value is DBNull) && !string.IsNullOrEmpty(col.NullText))
             {
                 e.Value = col.NullText;

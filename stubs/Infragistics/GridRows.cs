@@ -300,12 +300,7 @@ namespace Infragistics.Win.UltraWinGrid
                     string s = m_col.ValueList.GetText(v);
                     if (s != null) return s;
                 }
-                if (!string.IsNullOrEmpty(m_col.Format) && v is IFormattable)
-                {
-                    try { return ((IFormattable)v).ToString(m_col.Format, null); }
-                    catch (FormatException) { }
-                }
-                return v.ToString();
+                return m_col.formatValue(v) ?? v.ToString();
             }
         }
 

@@ -606,6 +606,18 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public override string ToString() { return m_sKey; }
+
+        /// <summary>
+        /// A value in the column's format, or null when it has none. A time span takes the
+        /// date/time pattern (e.g. "HH:mm:ss") as a time of day, as the grid shows durations.
+        /// </summary>
+        internal string formatValue(object v)
+        {
+            if (string.IsNullOrEmpty(m_sFormat) || !(v is IFormattable)) return null;
+            if (v is TimeSpan && ((TimeSpan)v).Ticks >= 0) v = new DateTime(((TimeSpan)v).Ticks);
+            try { return ((IFormattable)v).ToString(m_sFormat, null); }
+            catch (FormatException) { return null; }
+        }
     }
 
     #endregion

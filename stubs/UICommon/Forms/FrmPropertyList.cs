@@ -162,6 +162,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 						m_panRows.Controls.Add(btn);
 					}
 				}
+				editor.Name = p.UniqueID;
 				editor.Location = new Point(200, y);
 				editor.Width = iEditorWidth;
 				string sDescription = p.Description;

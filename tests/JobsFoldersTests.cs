@@ -1,0 +1,440 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using Infragistics.Win.UltraWinToolbars;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
+using Infragistics.Win.UltraWinGrid;
+using Zentevik.GALNENIA.SpeechExec.Common;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.FolderList;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
+using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
+{
+    /// <summary>
+    /// J12-J21: browsing, refreshing, filtering, sorting the list; view options; creating,
+    /// changing, removing and deleting folders. Each test works in folders of its own below the inbox.
+    /// </summary>
+    [Collection("Program")]
+    public class JobsFoldersTests
+    {
+        private readonly ProgramFixture m_program;
+
+        public JobsFoldersTests(ProgramFixture program)
+        {
+            m_program = program;
+        }
+
+        #region Helpers
+
+        /// <summary>A new, empty folder below the inbox, shown in the tree.</summary>
+        private PhysFolderNode makeFolder(string sName)
+        {
+            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
+            string sPath = Path.Combine(inbox.FolderPath, sName);
+            if (Directory.Exists(sPath))
+                Directory.Delete(sPath, true);
+            Directory.CreateDirectory(sPath);
+            PhysFolderNode node = null;
+            Assert.True(m_program.WaitFor(() => { inbox.refreshInfo(); node = findChild(inbox, sPath); return node != null; }), "no tree node for " + sPath);
+            return node;
+        }
+
+        private static PhysFolderNode findChild(PhysFolderNode parent, string sPath)
+        {
+            foreach (object o in parent.Nodes)
+            {
+                PhysFolderNode n = o as PhysFolderNode;
+                if (n != null && string.Equals(n.FolderPath.TrimEnd('/', '\\'), sPath.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase))
+                    return n;
+            }
+            return null;
+        }
+
+        /// <summary>A dictation: WAV file plus properties, written by the program's property path.</summary>
+        private string makeDictation(string sFolder, string sName, int iMs, Action<IDictationProperty> setProps)
+        {
+            string sWav = TestData.writeWav(Path.Combine(sFolder, sName), iMs);
+            m_program.Ui(() =>
+            {
+                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
+                setProps(prop);
+                prop.SaveDictationProperties();
+            });
+            return sWav;
+        }
+
+        /// <summary>Selects the folder node and waits until the grid shows the given number of rows.</summary>
+        private void showFolder(PhysFolderNode node, int iRows)
+        {
+            m_program.Ui(() => { node.Selected = true; });
+            Assert.True(m_program.WaitFor(() => FolderTreeController.SelectedFolderNode == node && MainGridController.ActiveGrid.Rows.Count == iRows),
+                "grid did not show " + iRows + " rows");
+        }
+
+        /// <summary>The shown text of a column in the row of a file.</summary>
+        private string cellText(string sFile, string sColumn)
+        {
+            return m_program.Ui(() =>
+            {
+                foreach (UltraGridRow r in MainGridController.ActiveGrid.Rows)
+                    if ((string)r.Cells["WL_FILENAME"].Value == sFile)
+                        return r.Cells[sColumn].Text;
+                return null;
+            });
+        }
+
+        /// <summary>The grid of the list.</summary>
+        private static ExecUltraGrid grid()
+        {
+            return (ExecUltraGrid)MainGridController.ActiveGrid;
+        }
+
+        /// <summary>Runs a menu command as its tool click does.</summary>
+        private void run(FunctionalityID id)
+        {
+            m_program.Ui(() => FunctionalityController.executeFunctionality(id.ID));
+        }
+
+        /// <summary>Clicks the button with the given caption on a dialog.</summary>
+        private static bool clickButton(Control parent, string sText)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                Button b = c as Button;
+                if (b != null && b.Text == sText && b.Visible)
+                {
+                    b.PerformClick();
+                    return true;
+                }
+                if (clickButton(c, sText))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>Writes a value into the editor of a property of a FrmPropertyList.</summary>
+        private static void setProperty(Form f, string sID, string sValue)
+        {
+            Control c = f.Controls.Find(sID, true).Single();
+            ComboBox cbo = c as ComboBox;
+            if (cbo != null)
+                cbo.SelectedItem = sValue;
+            else
+                c.Text = sValue;
+        }
+
+        /// <summary>The shown menu item of a tool key among the items (searched in open drop-downs too).</summary>
+        private static ToolStripMenuItem findItem(ToolStripItemCollection items, string sKey)
+        {
+            foreach (ToolStripItem it in items)
+            {
+                ToolBase t = it.Tag as ToolBase;
+                if (t != null && t.Key == sKey)
+                    return it as ToolStripMenuItem;
+            }
+            return null;
+        }
+
+        /// <summary>The main window's menu bar.</summary>
+        private MenuStrip menuBar()
+        {
+            return findMenuStrip(m_program.MainForm);
+        }
+
+        private static MenuStrip findMenuStrip(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                MenuStrip ms = c as MenuStrip;
+                if (ms != null)
+                    return ms;
+                ms = findMenuStrip(c);
+                if (ms != null)
+                    return ms;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Creates a top-level generic folder as the Tree menu does: the command shows the menu of
+        /// folder kinds, its "generic" entry opens the properties dialog, which is filled and confirmed.
+        /// </summary>
+        private PhysFolderNode createTopFolder(string sName, string sPath)
+        {
+            Directory.CreateDirectory(sPath);
+            run(FunctionalityID.MNU_TREE_CREATE_TOP_FOLDER);
+            m_program.Answer(f =>
+            {
+                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID, sName);
+                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_PATH.ResourceID, sPath);
+                ((FrmPropertyList)f).CloseWithOK();
+                return true;
+            });
+            m_program.Ui(() => FolderTreeController.onNewFolderCtxMenuItem(
+                new FolderListPanel.NewFolderMenuItem(FolderType.GENERIC_FOLDER, null), EventArgs.Empty));
+            return m_program.Ui(() => topNode(sName));
+        }
+
+        /// <summary>The root node of the main tree with the given name, or null.</summary>
+        private PhysFolderNode topNode(string sName)
+        {
+            foreach (object o in m_program.MainForm.FolderTree.Nodes)
+            {
+                PhysFolderNode n = o as PhysFolderNode;
+                if (n != null && n.BaseText == sName)
+                    return n;
+            }
+            return null;
+        }
+
+        /// <summary>The user settings file, as saved on disk.</summary>
+        private string userSettingsOnDisk()
+        {
+            string sDir = Path.Combine(m_program.Home, "speechexec/user");
+            return string.Join("\n", Directory.GetFiles(sDir, "*.xml").Select(File.ReadAllText).ToArray());
+        }
+
+        #endregion
+
+        /// <summary>J12: the grid shows the dictation properties as the program formats them.</summary>
+        [Fact]
+        public void J12_GridShowsPropertiesAsFormatted()
+        {
+            PhysFolderNode node = makeFolder("j12list");
+            makeDictation(node.FolderPath, "j12a.wav", 65000, p =>
+            {
+                p.SetCustomProperty("Status", 6);
+                p.SetCustomProperty("Priority", 5);
+                p.Author = "Alice";
+                p.SetCustomProperty("Worktype", "Letter");
+            });
+            showFolder(node, 1);
+
+            Assert.Equal("Transcription finished", cellText("j12a.wav", "Status"));
+            Assert.Equal("Alice", cellText("j12a.wav", "Author"));
+            Assert.Equal("Letter", cellText("j12a.wav", "Worktype"));
+            Assert.Equal("00:01:05", cellText("j12a.wav", "DictationLength"));
+            Assert.Equal("5", cellText("j12a.wav", "Priority"));
+        }
+        /// <summary>J13: refresh reloads the list, keeps the selection and updates the status bar.</summary>
+        [Fact]
+        public void J13_RefreshReloadsAndKeepsSelection()
+        {
+            PhysFolderNode node = makeFolder("j13refresh");
+            makeDictation(node.FolderPath, "j13a.wav", 500, p => p.Author = "A");
+            showFolder(node, 1);
+            m_program.Ui(() => { MainGridController.ActiveGrid.Rows[0].Selected = true; });
+            makeDictation(node.FolderPath, "j13b.wav", 500, p => p.Author = "B");
+            Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
+
+            run(FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
+
+            Assert.Equal(2, m_program.Ui(() => MainGridController.ActiveGrid.Rows.Count));
+            Assert.Equal(new[] { "j13a.wav" }, m_program.Ui(() =>
+                MainGridController.ActiveGrid.SelectedRows.Cast<UltraGridRow>().Select(r => (string)r.Cells["WL_FILENAME"].Value).ToArray()));
+            Assert.Equal(2, m_program.Ui(() => MainGridController.getActiveGridDictationsInfo().RowCount));
+        }
+
+        /// <summary>J14: the filter designer's filter limits the list; the toggle switches it off; it is stored.</summary>
+        [Fact]
+        public void J14_FilterLimitsTheListAndIsStored()
+        {
+            PhysFolderNode node = makeFolder("j14filter");
+            makeDictation(node.FolderPath, "j14a.wav", 500, p => p.Author = "Alice");
+            makeDictation(node.FolderPath, "j14b.wav", 500, p => p.Author = "Bob");
+            showFolder(node, 2);
+            try
+            {
+                m_program.Answer(f =>
+                {
+                    GridFilter filter = new GridFilter();
+                    filter.Conditions.Add(new GridFilterCondition("Author", enGridFilterOperator.Equals, "Bob"));
+                    ((FrmFilterDesigner)f).Filter = filter;
+                    return clickButton(f, "OK");
+                });
+                run(FunctionalityID.MNU_VIEW_EDIT_FILTER);
+                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1));
+                Assert.Equal("j14b.wav", m_program.Ui(() => (string)MainGridController.ActiveGrid.Rows[0].Cells["WL_FILENAME"].Value));
+                FilteringInfo stored = m_program.Ui(() => LocalPreferencesManager.I.loadFilteringInfo(RoleInfo.UserRoleAsInt));
+                Assert.True(stored.FilterActive);
+                Assert.Equal("Author", stored.Filter.Conditions[0].ColumnID);
+
+                run(FunctionalityID.MNU_VIEW_FILTERED_VIEW);
+                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
+            }
+            finally
+            {
+                m_program.Ui(() => { if (FolderDSManager.I.UseFilters) FunctionalityController.executeFunctionality(FunctionalityID.MNU_VIEW_FILTERED_VIEW.ID); });
+            }
+        }
+
+        /// <summary>J15: View > Sort sorts by a column; the column dialog hides a column.</summary>
+        [Fact]
+        public void J15_SortMenuAndColumnDialog()
+        {
+            PhysFolderNode node = makeFolder("j15sort");
+            makeDictation(node.FolderPath, "j15a.wav", 500, p => p.Author = "Zed");
+            makeDictation(node.FolderPath, "j15b.wav", 500, p => p.Author = "Amy");
+            showFolder(node, 2);
+
+            m_program.Ui(() =>
+            {
+                ToolStripMenuItem view = findItem(menuBar().Items, "MNU_VIEW_TOP");
+                view.ShowDropDown();
+                ToolStripMenuItem sort = findItem(view.DropDownItems, FunctionalityID.MNU_VIEW_SORT_TOP.ID);
+                sort.ShowDropDown();
+                findItem(sort.DropDownItems, "MNU_VIEW_SORT_TEMP_Author").PerformClick();
+                view.HideDropDown();
+            });
+            Assert.True(m_program.WaitFor(() => (string)MainGridController.ActiveGrid.Rows[0].Cells["Author"].Value == "Amy"));
+            Assert.Equal(SortIndicator.Ascending, m_program.Ui(() => grid().Columns["Author"].SortIndicator));
+
+            m_program.Answer(f =>
+            {
+                FrmCheckBoxList frm = (FrmCheckBoxList)f;
+                for (int i = 0; i < frm.Items.Length; i++)
+                    if (frm.Items[i].ToString() == "Worktype")
+                        frm.SetItemChecked(i, false);
+                return clickButton(f, "OK");
+            });
+            try
+            {
+                run(FunctionalityID.MNU_VIEW_COLUMNS_DIALOG);
+                Assert.True(m_program.Ui(() => grid().Columns["Worktype"].Hidden));
+                Assert.False(m_program.Ui(() => grid().Columns["Author"].Hidden));
+            }
+            finally
+            {
+                m_program.Ui(() => grid().setColumnVisibleState("Worktype", true));
+                m_program.Ui(() => grid().clearColumnSorting("Author"));
+            }
+        }
+
+        /// <summary>J16: toolbar, status bar, tree and grid lines toggle and their state is stored.</summary>
+        [Fact]
+        public void J16_ViewTogglesAreStored()
+        {
+            Func<bool[]> state = () => m_program.Ui(() => new[]
+            {
+                MainToolbarController.MainToolbar.Visible,
+                m_program.MainForm.StatusBar.Visible,
+                FolderTreeController.IsFolderTreeVisible,
+                grid().GridLinesVisible
+            });
+            string[] keys = { "TB", "SB", "FT", "GLS" };
+            FunctionalityID[] ids = { FunctionalityID.MNU_VIEW_TOOLBAR, FunctionalityID.MNU_VIEW_STATUSBAR, FunctionalityID.MNU_VIEW_TREE, FunctionalityID.MNU_VIEW_GRIDLINES };
+            bool[] before = state();
+            try
+            {
+                foreach (FunctionalityID id in ids)
+                    run(id);
+                bool[] after = state();
+                for (int i = 0; i < keys.Length; i++)
+                {
+                    Assert.Equal(!before[i], after[i]);
+                    Assert.Equal(after[i], m_program.Ui(() => LocalPreferencesManager.I.loadUIItemInfo(RoleInfo.UserRoleAsInt, keys[i]).Visible));
+                }
+            }
+            finally
+            {
+                foreach (FunctionalityID id in ids)
+                    run(id);
+            }
+            Assert.Equal(before, state());
+        }
+
+        /// <summary>J17: a new top-level folder gets a tree node and is saved in the user settings.</summary>
+        [Fact]
+        public void J17_CreateTopLevelFolder()
+        {
+            string sPath = Path.Combine(m_program.Home, "j17top");
+            PhysFolderNode node = createTopFolder("J17 Top", sPath);
+            Assert.NotNull(node);
+            Assert.Equal(Path.GetFullPath(sPath).TrimEnd('/'), node.FolderPath.TrimEnd('/', '\\'));
+            Assert.Contains("J17 Top", userSettingsOnDisk());
+        }
+
+        /// <summary>J18: Folder > Create subfolder makes "New folder" below the selected folder.</summary>
+        [Fact]
+        public void J18_CreateSubfolder()
+        {
+            PhysFolderNode node = makeFolder("j18sub");
+            showFolder(node, 0);
+            m_program.Ui(() => { node.ShowSubfoldersInTree = true; FolderTreeController.updateFolderRelatedFunctionality(); });
+            run(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER);
+            Assert.Single(Directory.GetDirectories(node.FolderPath));
+            Assert.True(m_program.WaitFor(() => node.Nodes.Count == 1));
+        }
+
+        /// <summary>J19: rename and a new path of a folder; its dictations move along when confirmed.</summary>
+        [Fact]
+        public void J19_FolderPropertiesRenameAndMove()
+        {
+            string sOld = Path.Combine(m_program.Home, "j19old");
+            string sNew = Path.Combine(m_program.Home, "j19new");
+            Directory.CreateDirectory(sNew);
+            PhysFolderNode node = createTopFolder("J19 Folder", sOld);
+            makeDictation(sOld, "j19a.wav", 500, p => p.Author = "Moved");
+            showFolder(node, 1);
+
+            m_program.Answer(f =>
+            {
+                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID, "J19 Renamed");
+                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_PATH.ResourceID, sNew);
+                ((FrmPropertyList)f).CloseWithOK();
+                return true;
+            });
+            m_program.Answer(DialogResult.Yes);
+            run(FunctionalityID.MNU_FOLDER_PROPERTIES);
+
+            Assert.Equal("J19 Renamed", m_program.Ui(() => node.BaseText));
+            Assert.True(File.Exists(Path.Combine(sNew, "j19a.wav")));
+            Assert.True(File.Exists(Path.Combine(sNew, "j19a.wav.xml")));
+            Assert.False(File.Exists(Path.Combine(sOld, "j19a.wav")));
+            Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1));
+            string sSettings = userSettingsOnDisk();
+            Assert.Contains("J19 Renamed", sSettings);
+            Assert.Contains("j19new", sSettings);
+        }
+
+        /// <summary>J20: removing a folder from the tree hides it and stores that; the files stay.</summary>
+        [Fact]
+        public void J20_RemoveFolderFromTree()
+        {
+            string sPath = Path.Combine(m_program.Home, "j20top");
+            PhysFolderNode node = createTopFolder("J20 Top", sPath);
+            string sWav = makeDictation(sPath, "j20a.wav", 500, p => p.Author = "Kept");
+            showFolder(node, 1);
+
+            run(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE);
+
+            Assert.False(m_program.Ui(() => node.Visible));
+            Assert.False(m_program.Ui(() => UserSettController.I.getFolderItem(node.Key).Visible));
+            Assert.True(File.Exists(sWav));
+        }
+
+        /// <summary>J21: deleting a subfolder from disk removes it and its dictations after Yes.</summary>
+        [Fact]
+        public void J21_DeleteFolderFromDisk()
+        {
+            PhysFolderNode node = makeFolder("j21del");
+            makeDictation(node.FolderPath, "j21a.wav", 500, p => p.Author = "Gone");
+            showFolder(node, 1);
+            m_program.Answer(DialogResult.Yes);
+            run(FunctionalityID.MNU_FOLDER_DELETE);
+            Assert.False(Directory.Exists(node.FolderPath));
+        }
+    }
+}
