@@ -168,13 +168,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// Creates a top-level generic folder as the Tree menu does: the command shows the menu of
-        /// folder kinds, its "generic" entry opens the properties dialog, which is filled and confirmed.
+        /// Creates a top-level generic folder as the Tree menu does: its command (enabled) shows the
+        /// menu of folder kinds (a modal menu); the click on its "generic" entry runs the handler
+        /// called here, which opens the properties dialog, filled and confirmed.
         /// </summary>
         private PhysFolderNode createTopFolder(string sName, string sPath)
         {
             Directory.CreateDirectory(sPath);
-            run(FunctionalityID.MNU_TREE_CREATE_TOP_FOLDER);
+            Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_TREE_CREATE_TOP_FOLDER)));
             m_program.Answer(f =>
             {
                 setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID, sName);
@@ -243,7 +244,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
             Assert.Equal(2, m_program.Ui(() => MainGridController.ActiveGrid.Rows.Count));
             Assert.Equal(new[] { "j13a.wav" }, m_program.Ui(() =>
-                MainGridController.ActiveGrid.SelectedRows.Cast<UltraGridRow>().Select(r => (string)r.Cells["WL_FILENAME"].Value).ToArray()));
+                grid().SelectedRows.Cast<UltraGridRow>().Select(r => (string)r.Cells["WL_FILENAME"].Value).ToArray()));
             Assert.Equal(2, m_program.Ui(() => MainGridController.getActiveGridDictationsInfo().RowCount));
         }
 
@@ -291,7 +292,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
             m_program.Ui(() =>
             {
-                ToolStripMenuItem view = findItem(menuBar().Items, "MNU_VIEW_TOP");
+                MenuStrip mb = menuBar();
+                ToolStripMenuItem view = findItem(mb.Items, "MNU_VIEW_TOP");
                 view.ShowDropDown();
                 ToolStripMenuItem sort = findItem(view.DropDownItems, FunctionalityID.MNU_VIEW_SORT_TOP.ID);
                 sort.ShowDropDown();
@@ -372,7 +374,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             PhysFolderNode node = makeFolder("j18sub");
             showFolder(node, 0);
-            m_program.Ui(() => { node.ShowSubfoldersInTree = true; FolderTreeController.updateFolderRelatedFunctionality(); });
             run(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER);
             Assert.Single(Directory.GetDirectories(node.FolderPath));
             Assert.True(m_program.WaitFor(() => node.Nodes.Count == 1));

@@ -46,13 +46,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.DirNameCaching
     using System.IO;
 
     /// <summary>
-    /// Sub-folder lists of folders, cached for a few seconds so that expanding a tree does not
-    /// read the same folder over and over.
+    /// Sub-folder lists of folders, cached while the folder is unchanged (same last-write time) so
+    /// that expanding a tree does not read the same folder over and over.
     /// </summary>
     public sealed class DirNameCacheManager
     {
         private static readonly DirNameCacheManager m_instance = new DirNameCacheManager();
-        private static readonly TimeSpan CACHE_LIFETIME = TimeSpan.FromSeconds(5);
         private readonly Dictionary<string, KeyValuePair<DateTime, string[]>> m_cache = new Dictionary<string, KeyValuePair<DateTime, string[]>>();
 
         private DirNameCacheManager()
@@ -72,7 +71,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.DirNameCaching
             lock (m_cache)
             {
                 KeyValuePair<DateTime, string[]> entry;
-                if (m_cache.TryGetValue(sKey, out entry) && DateTime.Now - entry.Key < CACHE_LIFETIME)
+                DateTime dtChanged = DateTime.MinValue;
+                try { dtChanged = Directory.GetLastWriteTimeUtc(sKey); }
+                catch (ArgumentException) { }
+                catch (IOException) { }
+                catch (UnauthorizedAccessException) { }
+                if (m_cache.TryGetValue(sKey, out entry) && entry.Key == dtChanged)
                 {
                     return (string[])entry.Value.Clone();
                 }
@@ -94,7 +98,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.DirNameCaching
                 {
                     arr = new string[0];
                 }
-                m_cache[sKey] = new KeyValuePair<DateTime, string[]>(DateTime.Now, arr);
+                m_cache[sKey] = new KeyValuePair<DateTime, string[]>(dtChanged, arr);
                 return (string[])arr.Clone();
             }
         }

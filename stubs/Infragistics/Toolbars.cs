@@ -704,6 +704,12 @@ namespace Infragistics.Win.UltraWinToolbars
             if (m_strip != null && (ToolbarsManager == null || !ToolbarsManager.IsUpdating)) rebuild();
         }
 
+        /// <summary>Rebuilds a strip changed during an update; unchanged strips keep their items (an open menu stays).</summary>
+        internal void rebuildIfDirty()
+        {
+            if (m_bDirty) rebuild();
+        }
+
         private void rebuild()
         {
             m_bDirty = false;
@@ -848,7 +854,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public void EndUpdate()
         {
             if (m_iUpdateLevel > 0) m_iUpdateLevel--;
-            if (m_iUpdateLevel == 0) foreach (UltraToolbar tb in m_toolbars) tb.invalidate();
+            if (m_iUpdateLevel == 0) foreach (UltraToolbar tb in m_toolbars) tb.rebuildIfDirty();
         }
 
         internal void registerDockArea(UltraToolbarsDockArea area)
