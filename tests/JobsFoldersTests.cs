@@ -38,28 +38,44 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         #region Helpers
 
-        /// <summary>A new, empty folder below the inbox, shown in the tree.</summary>
-        private PhysFolderNode makeFolder(string sName)
+        /// <summary>A new, empty folder below the inbox, shown in the tree; returns its path.</summary>
+        private string makeFolder(string sName)
         {
             PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
             string sPath = Path.Combine(inbox.FolderPath, sName);
             if (Directory.Exists(sPath))
                 Directory.Delete(sPath, true);
             Directory.CreateDirectory(sPath);
-            PhysFolderNode node = null;
-            Assert.True(m_program.WaitFor(() => { inbox.refreshInfo(); node = findChild(inbox, sPath); return node != null; }), "no tree node for " + sPath);
-            return node;
+            Assert.True(m_program.WaitFor(() => { inbox.refreshInfo(); return nodeOf(sPath) != null; }), "no tree node for " + sPath);
+            return sPath;
         }
 
-        private static PhysFolderNode findChild(PhysFolderNode parent, string sPath)
+        /// <summary>
+        /// The current tree node of a folder (a root or below one): a folder refresh replaces the
+        /// sub-folder nodes, so they are looked up each time.
+        /// </summary>
+        private PhysFolderNode nodeOf(string sPath)
         {
-            foreach (object o in parent.Nodes)
+            foreach (object o in m_program.MainForm.FolderTree.Nodes)
             {
                 PhysFolderNode n = o as PhysFolderNode;
-                if (n != null && string.Equals(n.FolderPath.TrimEnd('/', '\\'), sPath.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase))
+                if (n == null)
+                    continue;
+                if (samePath(n.FolderPath, sPath))
                     return n;
+                foreach (object c in n.Nodes)
+                {
+                    PhysFolderNode cn = c as PhysFolderNode;
+                    if (cn != null && samePath(cn.FolderPath, sPath))
+                        return cn;
+                }
             }
             return null;
+        }
+
+        private static bool samePath(string a, string b)
+        {
+            return string.Equals(a.TrimEnd('/', '\\'), b.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>A dictation: WAV file plus properties, written by the program's property path.</summary>
@@ -75,22 +91,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return sWav;
         }
 
-        /// <summary>Selects the folder node and waits until the grid shows the given number of rows.</summary>
-        private void showFolder(PhysFolderNode node, int iRows)
+        /// <summary>Selects the folder's node and waits until the grid shows the given number of rows.</summary>
+        private void showFolder(string sPath, int iRows)
         {
-            m_program.Ui(() => { node.Selected = true; });
-            Assert.True(m_program.WaitFor(() => FolderTreeController.SelectedFolderNode == node && MainGridController.ActiveGrid.Rows.Count == iRows),
-                "grid did not show " + iRows + " rows");
+            Assert.True(m_program.WaitFor(() =>
+            {
+                PhysFolderNode node = nodeOf(sPath);
+                if (node == null)
+                    return false;
+                if (!node.Selected)
+                    node.Selected = true;
+                return FolderTreeController.SelectedFolderNode == node && MainGridController.ActiveGrid.Rows.Count == iRows;
+            }), "grid did not show " + iRows + " rows");
         }
 
-        /// <summary>The shown text of a column in the row of a file.</summary>
+        /// <summary>The painted text of a column in the row of a file (the grid's formatted value).</summary>
         private string cellText(string sFile, string sColumn)
         {
             return m_program.Ui(() =>
             {
-                foreach (UltraGridRow r in MainGridController.ActiveGrid.Rows)
+                DataGridView dgv = MainGridController.ActiveGrid;
+                foreach (DataGridViewRow r in dgv.Rows)
                     if ((string)r.Cells["WL_FILENAME"].Value == sFile)
-                        return r.Cells[sColumn].Text;
+                        return (string)r.Cells[sColumn].FormattedValue;
                 return null;
             });
         }
@@ -213,31 +236,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J12_GridShowsPropertiesAsFormatted()
         {
-            PhysFolderNode node = makeFolder("j12list");
-            makeDictation(node.FolderPath, "j12a.wav", 65000, p =>
+            string sFolder = makeFolder("j12list");
+            makeDictation(sFolder, "j12a.wav", 65000, p =>
             {
                 p.SetCustomProperty("Status", 6);
                 p.SetCustomProperty("Priority", 5);
                 p.Author = "Alice";
                 p.SetCustomProperty("Worktype", "Letter");
             });
-            showFolder(node, 1);
+            showFolder(sFolder, 1);
 
             Assert.Equal("Transcription finished", cellText("j12a.wav", "Status"));
             Assert.Equal("Alice", cellText("j12a.wav", "Author"));
             Assert.Equal("Letter", cellText("j12a.wav", "Worktype"));
             Assert.Equal("00:01:05", cellText("j12a.wav", "DictationLength"));
             Assert.Equal("5", cellText("j12a.wav", "Priority"));
+            Assert.Matches(@"^\d{4}\D\d{2}\D\d{2} \d{2}:\d{2}:\d{2}$", cellText("j12a.wav", "CreationDateTime"));
         }
         /// <summary>J13: refresh reloads the list, keeps the selection and updates the status bar.</summary>
         [Fact]
         public void J13_RefreshReloadsAndKeepsSelection()
         {
-            PhysFolderNode node = makeFolder("j13refresh");
-            makeDictation(node.FolderPath, "j13a.wav", 500, p => p.Author = "A");
-            showFolder(node, 1);
+            string sFolder = makeFolder("j13refresh");
+            makeDictation(sFolder, "j13a.wav", 500, p => p.Author = "A");
+            showFolder(sFolder, 1);
             m_program.Ui(() => { MainGridController.ActiveGrid.Rows[0].Selected = true; });
-            makeDictation(node.FolderPath, "j13b.wav", 500, p => p.Author = "B");
+            makeDictation(sFolder, "j13b.wav", 500, p => p.Author = "B");
             Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
 
             run(FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
@@ -252,10 +276,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J14_FilterLimitsTheListAndIsStored()
         {
-            PhysFolderNode node = makeFolder("j14filter");
-            makeDictation(node.FolderPath, "j14a.wav", 500, p => p.Author = "Alice");
-            makeDictation(node.FolderPath, "j14b.wav", 500, p => p.Author = "Bob");
-            showFolder(node, 2);
+            string sFolder = makeFolder("j14filter");
+            makeDictation(sFolder, "j14a.wav", 500, p => p.Author = "Alice");
+            makeDictation(sFolder, "j14b.wav", 500, p => p.Author = "Bob");
+            showFolder(sFolder, 2);
             try
             {
                 m_program.Answer(f =>
@@ -285,10 +309,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J15_SortMenuAndColumnDialog()
         {
-            PhysFolderNode node = makeFolder("j15sort");
-            makeDictation(node.FolderPath, "j15a.wav", 500, p => p.Author = "Zed");
-            makeDictation(node.FolderPath, "j15b.wav", 500, p => p.Author = "Amy");
-            showFolder(node, 2);
+            string sFolder = makeFolder("j15sort");
+            makeDictation(sFolder, "j15a.wav", 500, p => p.Author = "Zed");
+            makeDictation(sFolder, "j15b.wav", 500, p => p.Author = "Amy");
+            showFolder(sFolder, 2);
 
             m_program.Ui(() =>
             {
@@ -372,11 +396,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J18_CreateSubfolder()
         {
-            PhysFolderNode node = makeFolder("j18sub");
-            showFolder(node, 0);
+            string sFolder = makeFolder("j18sub");
+            showFolder(sFolder, 0);
             run(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER);
-            Assert.Single(Directory.GetDirectories(node.FolderPath));
-            Assert.True(m_program.WaitFor(() => node.Nodes.Count == 1));
+            Assert.Single(Directory.GetDirectories(sFolder));
+            Assert.True(m_program.WaitFor(() => nodeOf(sFolder).Nodes.Count == 1));
         }
 
         /// <summary>J19: rename and a new path of a folder; its dictations move along when confirmed.</summary>
@@ -388,7 +412,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Directory.CreateDirectory(sNew);
             PhysFolderNode node = createTopFolder("J19 Folder", sOld);
             makeDictation(sOld, "j19a.wav", 500, p => p.Author = "Moved");
-            showFolder(node, 1);
+            showFolder(sOld, 1);
 
             m_program.Answer(f =>
             {
@@ -417,7 +441,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             string sPath = Path.Combine(m_program.Home, "j20top");
             PhysFolderNode node = createTopFolder("J20 Top", sPath);
             string sWav = makeDictation(sPath, "j20a.wav", 500, p => p.Author = "Kept");
-            showFolder(node, 1);
+            showFolder(sPath, 1);
 
             run(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE);
 
@@ -430,12 +454,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J21_DeleteFolderFromDisk()
         {
-            PhysFolderNode node = makeFolder("j21del");
-            makeDictation(node.FolderPath, "j21a.wav", 500, p => p.Author = "Gone");
-            showFolder(node, 1);
+            string sFolder = makeFolder("j21del");
+            makeDictation(sFolder, "j21a.wav", 500, p => p.Author = "Gone");
+            showFolder(sFolder, 1);
             m_program.Answer(DialogResult.Yes);
             run(FunctionalityID.MNU_FOLDER_DELETE);
-            Assert.False(Directory.Exists(node.FolderPath));
+            Assert.False(Directory.Exists(sFolder));
         }
     }
 }
