@@ -704,10 +704,10 @@ namespace Infragistics.Win.UltraWinToolbars
             if (m_strip != null && (ToolbarsManager == null || !ToolbarsManager.IsUpdating)) rebuild();
         }
 
-        /// <summary>Rebuilds a strip changed during an update; unchanged strips keep their items (an open menu stays).</summary>
+        /// <summary>Rebuilds the shown items only if a change marked them stale.</summary>
         internal void rebuildIfDirty()
         {
-            if (m_bDirty) rebuild();
+            if (m_bDirty && m_strip != null) rebuild();
         }
 
         private void rebuild()
