@@ -305,10 +305,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Ui(() => Main.FormClosing += veto);
             try
             {
-                DateTime before = DateTime.Now.AddSeconds(-1);
+                int iWidth = m_program.Ui(() => Main.getFolderTreeWidth()) + 7;
+                m_program.Ui(() => Main.setFolderTreeWidth(iWidth));
                 m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_EXIT_APP));
                 Assert.True(bClosing);
-                Assert.True(File.GetLastWriteTime(sPrefs) >= before);
+                Assert.Contains("\"" + iWidth + "\"", File.ReadAllText(sPrefs));
                 Assert.False(m_program.Ui(() => Main.IsDisposed));
             }
             finally
