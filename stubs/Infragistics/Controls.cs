@@ -128,11 +128,12 @@ namespace Infragistics.Win.UltraWinTabControl
             }
         }
 
-        /// <summary>Hidden tabs keep their place but are never shown.</summary>
+        /// <summary>Hidden tabs keep their place but are never shown; hiding the selected tab selects
+        /// the next visible one, and showing a tab while none is selected selects it.</summary>
         public bool Visible
         {
             get { return m_bVisible; }
-            set { m_bVisible = value; if (Control != null) Control.refreshHeaders(); }
+            set { m_bVisible = value; if (Control != null) Control.onTabsChanged(); }
         }
 
         public AppearanceBase Appearance

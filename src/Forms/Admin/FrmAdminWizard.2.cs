@@ -573,7 +573,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             this.btnFinish.Name = "btnFinish";
             this.btnFinish.Click += new System.EventHandler(this.btnFinish_Click);
             // 
-            // tabDummy
+            // tabDummy (its pages have no error-provider entries: Mono puts the icon window into
+            // the page's parent, and a TabControl takes only TabPages)
             // 
             resources.ApplyResources(this.tabDummy, "tabDummy");
             this.tabDummy.Controls.Add(this.tpSettingsDummy);
@@ -595,10 +596,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             // 
             resources.ApplyResources(this.tpSettingsDummy, "tpSettingsDummy");
             this.tpSettingsDummy.Controls.Add(this.panDummy01);
-            this.errDescription.SetError(this.tpSettingsDummy, resources.GetString("tpSettingsDummy.Error"));
             this.tpSettingsDummy.Font = ((System.Drawing.Font)(resources.GetObject("tpSettingsDummy.Font")));
-            this.errDescription.SetIconAlignment(this.tpSettingsDummy, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tpSettingsDummy.IconAlignment"))));
-            this.errDescription.SetIconPadding(this.tpSettingsDummy, ((int)(resources.GetObject("tpSettingsDummy.IconPadding"))));
             this.tpSettingsDummy.Name = "tpSettingsDummy";
             // 
             // panDummy01
@@ -617,10 +615,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             // 
             resources.ApplyResources(this.tpUserRoleDummy, "tpUserRoleDummy");
             this.tpUserRoleDummy.Controls.Add(this.panDummy03);
-            this.errDescription.SetError(this.tpUserRoleDummy, resources.GetString("tpUserRoleDummy.Error"));
             this.tpUserRoleDummy.Font = ((System.Drawing.Font)(resources.GetObject("tpUserRoleDummy.Font")));
-            this.errDescription.SetIconAlignment(this.tpUserRoleDummy, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tpUserRoleDummy.IconAlignment"))));
-            this.errDescription.SetIconPadding(this.tpUserRoleDummy, ((int)(resources.GetObject("tpUserRoleDummy.IconPadding"))));
             this.tpUserRoleDummy.Name = "tpUserRoleDummy";
             // 
             // panDummy03
@@ -639,10 +634,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             // 
             resources.ApplyResources(this.tpUserSelDummy, "tpUserSelDummy");
             this.tpUserSelDummy.Controls.Add(this.panDummy04);
-            this.errDescription.SetError(this.tpUserSelDummy, resources.GetString("tpUserSelDummy.Error"));
             this.tpUserSelDummy.Font = ((System.Drawing.Font)(resources.GetObject("tpUserSelDummy.Font")));
-            this.errDescription.SetIconAlignment(this.tpUserSelDummy, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tpUserSelDummy.IconAlignment"))));
-            this.errDescription.SetIconPadding(this.tpUserSelDummy, ((int)(resources.GetObject("tpUserSelDummy.IconPadding"))));
             this.tpUserSelDummy.Name = "tpUserSelDummy";
             // 
             // panDummy04
@@ -660,10 +652,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             // 
             resources.ApplyResources(this.tpSysSettFileSelDummy, "tpSysSettFileSelDummy");
             this.tpSysSettFileSelDummy.Controls.Add(this.panDummy02);
-            this.errDescription.SetError(this.tpSysSettFileSelDummy, resources.GetString("tpSysSettFileSelDummy.Error"));
             this.tpSysSettFileSelDummy.Font = ((System.Drawing.Font)(resources.GetObject("tpSysSettFileSelDummy.Font")));
-            this.errDescription.SetIconAlignment(this.tpSysSettFileSelDummy, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tpSysSettFileSelDummy.IconAlignment"))));
-            this.errDescription.SetIconPadding(this.tpSysSettFileSelDummy, ((int)(resources.GetObject("tpSysSettFileSelDummy.IconPadding"))));
             this.tpSysSettFileSelDummy.Name = "tpSysSettFileSelDummy";
             // 
             // panDummy02
@@ -683,10 +672,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             // 
             resources.ApplyResources(this.tpCompletionDummy, "tpCompletionDummy");
             this.tpCompletionDummy.Controls.Add(this.panDummy05);
-            this.errDescription.SetError(this.tpCompletionDummy, resources.GetString("tpCompletionDummy.Error"));
             this.tpCompletionDummy.Font = ((System.Drawing.Font)(resources.GetObject("tpCompletionDummy.Font")));
-            this.errDescription.SetIconAlignment(this.tpCompletionDummy, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tpCompletionDummy.IconAlignment"))));
-            this.errDescription.SetIconPadding(this.tpCompletionDummy, ((int)(resources.GetObject("tpCompletionDummy.IconPadding"))));
             this.tpCompletionDummy.Name = "tpCompletionDummy";
             // 
             // panDummy05

@@ -507,9 +507,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         {
         }
 
-        /// <summary>Loads a system settings file for one role (folders of other roles are left out).</summary>
+        /// <summary>
+        /// Loads a system settings file for one role (folders of other roles are left out). A file
+        /// that does not exist yet (the administrator names a new one) gives the built-in defaults,
+        /// to be saved under that name.
+        /// </summary>
         public void initFromFile(string sFile, enWorklistUserRoleEnum role)
         {
+            if (!DirectoryHelper.CommonFastFileExists(sFile))
+            {
+                fillBuiltInDefaults(role, false);
+                FileName = sFile;
+                return;
+            }
             initFromFile(sFile, (int)role);
         }
 
