@@ -82,6 +82,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     continue;
                 }
+                Func<Form, bool> leaveAlone = LeaveAlone;
+                if (leaveAlone != null && leaveAlone(f))
+                {
+                    continue;
+                }
                 string name = f.GetType().Name + ": " + f.Text;
                 lock (m_seenDialogs)
                 {
@@ -102,6 +107,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 return;
             }
         }
+
+        /// <summary>
+        /// Dialogs this test leaves alone (not answered, not cancelled), e.g. a progress window
+        /// that closes itself while the dialogs it opens are answered; null for none.
+        /// </summary>
+        public Func<Form, bool> LeaveAlone { get; set; }
 
         /// <summary>Queues the handler of the next dialog the program shows.</summary>
         public void Answer(Func<Form, bool> handler)
