@@ -43,6 +43,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 throw new Exception("start-up failed", m_startError);
             }
+            // the first paint's new-user wizard is answered before any test queues its answers
+            WaitFor(() => !Controllers.UserSettController.QuickAccess.WL_StartupNewUserWizard && !anyDialogOpen(), 30000);
+        }
+
+        private bool anyDialogOpen()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f != MainForm && f.Visible && f.Modal)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void uiThreadMain()

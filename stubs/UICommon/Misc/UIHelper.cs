@@ -111,7 +111,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper
 		{
 			SaveFileDialog dlg = new SaveFileDialog();
 			dlg.Filter = sFilter;
-			if (sInitialPath != null && sInitialPath != "")
+			// the initial path is a folder, or a file (its folder, the file name proposed)
+			if (sInitialPath != null && System.IO.File.Exists(sInitialPath))
+			{
+				dlg.InitialDirectory = System.IO.Path.GetDirectoryName(sInitialPath);
+				dlg.FileName = System.IO.Path.GetFileName(sInitialPath);
+			}
+			else if (sInitialPath != null && sInitialPath != "")
 				dlg.InitialDirectory = sInitialPath;
 			dlg.OverwritePrompt = true;
 			dlg.RestoreDirectory = true;
