@@ -44,6 +44,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 throw new Exception("start-up failed", m_startError);
             }
+            // the first paint's new-user wizard is answered before any test queues its answers
+            WaitFor(() => !Controllers.UserSettController.QuickAccess.WL_StartupNewUserWizard && !anyDialogOpen(), 30000);
+        }
+
+        private bool anyDialogOpen()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f != MainForm && f.Visible && f.Modal)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void uiThreadMain()
@@ -87,6 +101,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     continue; // closes itself when its work ends; Cancel would abort the work
                 }
+                Func<Form, bool> leaveAlone = LeaveAlone;
+                if (leaveAlone != null && leaveAlone(f))
+                {
+                    continue;
+                }
                 string name = f.GetType().Name + ": " + f.Text;
                 lock (m_seenDialogs)
                 {
@@ -113,6 +132,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 return;
             }
         }
+
+        /// <summary>
+        /// Dialogs this test leaves alone (not answered, not cancelled), e.g. a progress window
+        /// that closes itself while the dialogs it opens are answered; null for none.
+        /// </summary>
+        public Func<Form, bool> LeaveAlone { get; set; }
 
         /// <summary>Queues the handler of the next dialog the program shows.</summary>
         public void Answer(Func<Form, bool> handler)
