@@ -123,6 +123,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Answer(f => handler(newestDialog() ?? f));
         }
 
+        /// <summary>
+        /// Runs a step on the UI thread a little later, when the nested dialog that is closing now
+        /// has gone (a dialog an answer left open is not offered to the answers again).
+        /// </summary>
+        private static void later(Action step)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 300;
+            t.Tick += delegate { t.Stop(); t.Dispose(); step(); };
+            t.Start();
+        }
+
         private static T field<T>(object o, string sName)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
@@ -217,8 +229,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 f.BeginInvoke((MethodInvoker)delegate { button(f, "Info").PerformClick(); });
                 return true;
             });
-            answerNewest(f => answerPropertyDialog(f, "Comments", "said in the player"));
-            answerNewest(f => { button(f, "Close").PerformClick(); return true; });
+            answerNewest(f =>
+            {
+                Form player = f.Owner ?? Application.OpenForms.Cast().First(o => o.Text == "SpeechExec Player");
+                later(() => button(player, "Close").PerformClick());
+                return answerPropertyDialog(f, "Comments", "said in the player");
+            });
             run(FunctionalityID.MNU_FILE_OPEN_DICTATION);
 
             List<string> seen = m_program.TakeSeenDialogs();
@@ -276,10 +292,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 object[] items = frm.Items;
                 int i = Array.FindIndex(items, o => ((VisPropCheckItem)o).UniqueID == "Keyword");
                 frm.SetItemChecked(i, false);
+                Form props = Application.OpenForms.Cast().OfType<FrmPropertyList>().First();
+                later(() => answerPropertyDialog(props, "Title", "edited title"));
                 button(frm, "OK").PerformClick();
                 return true;
             });
-            answerNewest(f => answerPropertyDialog(f, "Title", "edited title"));
             run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
             m_program.TakeSeenDialogs();
 

@@ -20,14 +20,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         private readonly ManualResetEvent m_started = new ManualResetEvent(false);
         private readonly Queue<Func<Form, bool>> m_answers = new Queue<Func<Form, bool>>();
         private readonly List<string> m_seenDialogs = new List<string>();
+        private readonly HashSet<Form> m_answeredForms = new HashSet<Form>();
         private Exception m_startError;
         private System.Windows.Forms.Timer m_dialogTimer;
 
         /// <summary>The program's main window.</summary>
         internal Forms.FrmWorkListMain MainForm { get; private set; }
-
-        /// <summary>Dialogs (by type name) the program closes itself, e.g. progress windows: left alone.</summary>
-        public readonly HashSet<string> SelfClosingDialogs = new HashSet<string> { "FrmProgressWindow" };
 
         /// <summary>The data root of the run: every folder of the program is below it.</summary>
         public string Home { get { return Environment.GetFolderPath(Environment.SpecialFolder.Personal); } }
@@ -46,6 +44,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 throw new Exception("start-up failed", m_startError);
             }
+            // the first paint's new-user wizard is answered before any test queues its answers
+            WaitFor(() => !Controllers.UserSettController.QuickAccess.WL_StartupNewUserWizard && !anyDialogOpen(), 30000);
+        }
+
+        private bool anyDialogOpen()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f != MainForm && f.Visible && f.Modal)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void uiThreadMain()
@@ -81,7 +93,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
             {
-                if (f == MainForm || !f.Visible || !f.Modal || f.IsDisposed || SelfClosingDialogs.Contains(f.GetType().Name))
+                if (f == MainForm || !f.Visible || !f.Modal || f.IsDisposed || m_answeredForms.Contains(f))
+                {
+                    continue;
+                }
+                if (f is Forms.FrmProgressWindow)
+                {
+                    continue; // closes itself when its work ends; Cancel would abort the work
+                }
+                Func<Form, bool> leaveAlone = LeaveAlone;
+                if (leaveAlone != null && leaveAlone(f))
                 {
                     continue;
                 }
@@ -102,9 +123,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     f.DialogResult = DialogResult.Cancel;
                 }
+                else
+                {
+                    // A dialog its answer leaves open (e.g. to open nested ones) is not answered again.
+                    m_answeredForms.RemoveWhere(x => x.IsDisposed || !x.Visible);
+                    m_answeredForms.Add(f);
+                }
                 return;
             }
         }
+
+        /// <summary>
+        /// Dialogs this test leaves alone (not answered, not cancelled), e.g. a progress window
+        /// that closes itself while the dialogs it opens are answered; null for none.
+        /// </summary>
+        public Func<Form, bool> LeaveAlone { get; set; }
 
         /// <summary>Queues the handler of the next dialog the program shows.</summary>
         public void Answer(Func<Form, bool> handler)

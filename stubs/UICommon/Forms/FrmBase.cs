@@ -44,6 +44,26 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
 		#region properties
 
+		private bool m_bShowInTaskbar = true;
+
+		/// <summary>
+		/// Whether the window has a taskbar entry. Mono re-creates the window for a change once its
+		/// handle exists, which loses a loaded main window (it is disposed, or the re-created window
+		/// never maps); so after that the wish is only kept and the entry stays as it was.
+		/// </summary>
+		public new bool ShowInTaskbar
+		{
+			get { return IsHandleCreated ? m_bShowInTaskbar : base.ShowInTaskbar; }
+			set
+			{
+				m_bShowInTaskbar = value;
+				if (!IsHandleCreated)
+				{
+					base.ShowInTaskbar = value;
+				}
+			}
+		}
+
 		/// <summary>Help file launcher of this form.</summary>
 		[Browsable(false)]
 		public HelpWrapper HelpWrapperObject
@@ -220,6 +240,26 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 				catch { }
 			}
 		}
+
+		protected override void OnClosed(EventArgs e)
+		{
+			m_bClosedRaised = true;
+			base.OnClosed(e);
+		}
+
+		/// <summary>
+		/// Under Mono, Close() on a form of a second UI thread (the splash screen) is at times lost,
+		/// and the form is disposed without Closed; Closed is raised then, so the form manager lets
+		/// go of the form.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && IsHandleCreated && !m_bClosedRaised)
+				OnClosed(EventArgs.Empty);
+			base.Dispose(disposing);
+		}
+
+		private bool m_bClosedRaised;
 
 		#endregion
 
