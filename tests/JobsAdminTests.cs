@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
@@ -15,6 +14,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -32,26 +32,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         #region helpers
-
-        private static T field<T>(object o, string sName)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (fi != null)
-                {
-                    return (T)fi.GetValue(o);
-                }
-            }
-            throw new MissingFieldException(o.GetType().Name, sName);
-        }
-
-        private static object call(object o, string sName, params object[] args)
-        {
-            Type t = o as Type ?? o.GetType();
-            MethodInfo mi = t.GetMethod(sName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-            return mi.Invoke(o is Type ? null : o, args);
-        }
 
         /// <summary>The editor of a setting on the settings panel.</summary>
         private static Control editor(SettingsPanel panel, SettingID id)
@@ -181,16 +161,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             string sCopy = Path.Combine(sFinish, "WelcomeToSpeechExec.dss");
             try
             {
-                m_program.Answer(f =>
+                m_program.Answer<FrmNewUserWizard>(f =>
                 {
-                    if (!(f is FrmNewUserWizard)) return false;
                     Control pan = field<Control>(f, "m_panWizard");
                     field<RadioButton>(pan, "radUseCustomUserName").Checked = true;
                     field<TextBox>(pan, "txtUserName").Text = "J11 Tester";
                     Button btnNext = field<Button>(f, "m_btnNext");
                     for (int i = 0; i < 10 && f.DialogResult != DialogResult.OK; i++)
                         btnNext.PerformClick();
-                    return true;
                 });
                 m_program.Ui(() =>
                 {
@@ -219,19 +197,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             string sSettings = m_program.Ui(() => UserSettController.I.SettingsObject.FileName);
             string sAfterApply = null;
-            m_program.Answer(f =>
+            m_program.Answer<FrmPreferences>(pref =>
             {
-                FrmPreferences pref = f as FrmPreferences;
-                if (pref == null) return false;
                 SettingsPanel panel = field<SettingsPanel>(pref, "m_panel");
                 ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 41;
                 field<Button>(pref, "m_btnApply").PerformClick();
                 sAfterApply = settingInFile(sSettings, SettingIDs.WL_PurgingDays);
                 ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 42;
                 ((Button)pref.AcceptButton).PerformClick();
-                return true;
             });
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_SETT_GENERAL));
+            m_program.Run(FunctionalityID.MNU_SETT_GENERAL);
             Assert.Contains(m_program.TakeSeenDialogs(), s => s.StartsWith("FrmPreferences"));
             Assert.Equal("41", sAfterApply);
             Assert.Equal("42", settingInFile(sSettings, SettingIDs.WL_PurgingDays));

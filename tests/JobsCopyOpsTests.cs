@@ -5,11 +5,11 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
-using Infragistics.Win.UltraWinGrid;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -28,96 +28,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         #region Helpers
-
-        /// <summary>The folders of these tests, below the inbox; made together so that the tree's
-        /// sub-folder list (cached a few seconds) is read once.</summary>
-        private static readonly string[] FOLDERS = { "copyops j30 src", "copyops j30 dst", "copyops j31 src", "copyops j31 dst",
-            "copyops j32 src", "copyops j32 dst", "copyops j33", "copyops j34 src", "copyops j34 dst" };
-        private static bool s_bFoldersMade;
-
-        /// <summary>One of the folders of <see cref="FOLDERS"/>, empty, shown in the tree.</summary>
-        private string makeFolder(string sName)
-        {
-            Assert.Contains(sName, FOLDERS);
-            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
-            if (!s_bFoldersMade)
-            {
-                foreach (string sFolder in FOLDERS)
-                    Directory.CreateDirectory(Path.Combine(inbox.FolderPath, sFolder));
-                s_bFoldersMade = true;
-            }
-            string sPath = Path.Combine(inbox.FolderPath, sName);
-            foreach (string sFile in Directory.GetFiles(sPath))
-                File.Delete(sFile);
-            Assert.True(m_program.WaitFor(() => findNode(sPath) != null || (inbox.refreshInfo() && false)), "no tree node for " + sPath);
-            return sPath;
-        }
-
-        /// <summary>The tree node of a folder below the inbox.</summary>
-        private static PhysFolderNode findNode(string sPath)
-        {
-            PhysFolderNode inbox = (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER");
-            foreach (object o in inbox.Nodes)
-            {
-                PhysFolderNode n = o as PhysFolderNode;
-                if (n != null && samePath(n.FolderPath, sPath))
-                    return n;
-            }
-            return null;
-        }
-
-        private static bool samePath(string a, string b)
-        {
-            return string.Equals(a.TrimEnd('/', '\\'), b.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>A dictation: WAV file plus the author in its property file, written by the program's property path.</summary>
-        private string makeDictation(string sFolder, string sName, string sAuthor)
-        {
-            string sWav = TestData.writeWav(Path.Combine(sFolder, sName), 600);
-            m_program.Ui(() =>
-            {
-                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
-                prop.Author = sAuthor;
-                prop.SaveDictationProperties();
-            });
-            Assert.True(File.Exists(sWav + ".xml"));
-            return sWav;
-        }
-
-        /// <summary>The author stored in the property file of a dictation, read from disk.</summary>
-        private static string authorOnDisk(string sWav)
-        {
-            string sXml = File.ReadAllText(sWav + ".xml");
-            int i = sXml.IndexOf("Id=\"Author\">", StringComparison.Ordinal);
-            if (i < 0)
-                return "";
-            i += "Id=\"Author\">".Length;
-            return sXml.Substring(i, sXml.IndexOf('<', i) - i);
-        }
-
-        /// <summary>Selects the folder in the tree and waits until the grid lists n rows.</summary>
-        private void showFolder(string sPath, int iRows)
-        {
-            m_program.Ui(() => { findNode(sPath).Selected = true; });
-            Assert.True(m_program.WaitFor(() => MainGridController.ActiveController is FileListController
-                && MainGridController.ActiveGrid.Rows.Count == iRows), "grid of " + sPath);
-        }
-
-        /// <summary>Selects the grid rows of the named files, as a click and Ctrl+clicks do.</summary>
-        private void selectRows(params string[] arrNames)
-        {
-            m_program.Ui(() =>
-            {
-                UltraGrid grid = MainGridController.ActiveGrid;
-                grid.Selected.Rows.Clear();
-                foreach (UltraGridRow row in grid.Rows)
-                {
-                    if (arrNames.Contains((string)row.Cells["WL_FILENAME"].Value))
-                        row.Selected = true;
-                }
-            });
-        }
 
         /// <summary>Answers the folder dialog: picks the folder's node and presses OK.</summary>
         private void answerFolderDialog(string sFolder)
@@ -154,19 +64,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
         }
 
-        private static T findControl<T>(Control parent, string sText = null) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T && (sText == null || c.Text == sText))
-                    return (T)c;
-                T t = findControl<T>(c, sText);
-                if (t != null)
-                    return t;
-            }
-            return null;
-        }
-
         /// <summary>Raises a drag event of a control as WinForms does (OnDragEnter, OnDragOver, OnDragDrop).</summary>
         private static void raiseDrag(Control c, string sEvent, DragEventArgs e)
         {
@@ -182,18 +79,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return tree.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
         }
 
-        /// <summary>A private field of a form or control (its buttons, panels ...).</summary>
-        private static T field<T>(object o, string sName)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (fi != null)
-                    return (T)fi.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, sName);
-        }
-
         #endregion
 
         /// <summary>
@@ -203,14 +88,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void MoveToFolderMovesTheSelectedDictationsAfterTheOverwriteQuestion()
         {
-            string sSrc = makeFolder("copyops j30 src");
-            string sDst = makeFolder("copyops j30 dst");
-            makeDictation(sSrc, "j30a.wav", "Anna");
-            makeDictation(sSrc, "j30b.wav", "Bert");
-            makeDictation(sSrc, "j30c.wav", "Carl");
-            makeDictation(sDst, "j30a.wav", "Old");
-            showFolder(sSrc, 3);
-            selectRows("j30a.wav", "j30b.wav");
+            string sSrc = m_program.MakeFolder("copyops j30 src");
+            string sDst = m_program.MakeFolder("copyops j30 dst");
+            m_program.MakeDictation(sSrc, "j30a.wav", "Anna");
+            m_program.MakeDictation(sSrc, "j30b.wav", "Bert");
+            m_program.MakeDictation(sSrc, "j30c.wav", "Carl");
+            m_program.MakeDictation(sDst, "j30a.wav", "Old");
+            m_program.ShowFolder(sSrc, 3);
+            m_program.SelectRows("j30a.wav", "j30b.wav");
             m_program.TakeSeenDialogs();
 
             answerFolderDialog(sDst);
@@ -220,8 +105,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             List<string> seen = m_program.TakeSeenDialogs();
             Assert.Contains(seen, s => s.StartsWith("FrmFolderInputTree"));
             Assert.Contains(seen, s => s.StartsWith("FrmFileOpDlgBase"));
-            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j30a.wav")));
-            Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j30b.wav")));
+            Assert.Equal("Anna", propertyOnDisk(Path.Combine(sDst, "j30a.wav"), "Author"));
+            Assert.Equal("Bert", propertyOnDisk(Path.Combine(sDst, "j30b.wav"), "Author"));
             Assert.Equal(new[] { "j30c.wav", "j30c.wav.xml" }, Directory.GetFiles(sSrc).Select(Path.GetFileName).OrderBy(s => s));
         }
         /// <summary>
@@ -232,29 +117,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void CutAndPasteMovesCopyAndPasteCopies()
         {
-            string sSrc = makeFolder("copyops j31 src");
-            string sDst = makeFolder("copyops j31 dst");
-            makeDictation(sSrc, "j31cut.wav", "Anna");
-            makeDictation(sSrc, "j31copy.wav", "Bert");
-            showFolder(sSrc, 2);
-            selectRows("j31cut.wav");
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_CUT));
+            string sSrc = m_program.MakeFolder("copyops j31 src");
+            string sDst = m_program.MakeFolder("copyops j31 dst");
+            m_program.MakeDictation(sSrc, "j31cut.wav", "Anna");
+            m_program.MakeDictation(sSrc, "j31copy.wav", "Bert");
+            m_program.ShowFolder(sSrc, 2);
+            m_program.SelectRows("j31cut.wav");
+            m_program.Run(FunctionalityID.MNU_EDIT_CUT);
             string[] arrClip = m_program.Ui(() => (string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop));
             Assert.Contains(Path.Combine(sSrc, "j31cut.wav.xml"), arrClip);
 
-            showFolder(sDst, 0);
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_PASTE));
-            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j31cut.wav")));
+            m_program.ShowFolder(sDst, 0);
+            m_program.Run(FunctionalityID.MNU_EDIT_PASTE);
+            Assert.Equal("Anna", propertyOnDisk(Path.Combine(sDst, "j31cut.wav"), "Author"));
             Assert.False(File.Exists(Path.Combine(sSrc, "j31cut.wav")));
             Assert.False(File.Exists(Path.Combine(sSrc, "j31cut.wav.xml")));
 
-            showFolder(sSrc, 1);
-            selectRows("j31copy.wav");
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_COPY));
-            showFolder(sDst, 1);
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_PASTE));
-            Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j31copy.wav")));
-            Assert.Equal("Bert", authorOnDisk(Path.Combine(sSrc, "j31copy.wav")));
+            m_program.ShowFolder(sSrc, 1);
+            m_program.SelectRows("j31copy.wav");
+            m_program.Run(FunctionalityID.MNU_EDIT_COPY);
+            m_program.ShowFolder(sDst, 1);
+            m_program.Run(FunctionalityID.MNU_EDIT_PASTE);
+            Assert.Equal("Bert", propertyOnDisk(Path.Combine(sDst, "j31copy.wav"), "Author"));
+            Assert.Equal("Bert", propertyOnDisk(Path.Combine(sSrc, "j31copy.wav"), "Author"));
         }
         /// <summary>
         /// J32: dictation files dropped from a file manager on a tree folder are moved there (plain
@@ -263,16 +148,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void DroppedFilesAreMovedToTheTreeFolderAndCopiedIntoTheGridFolder()
         {
-            string sSrc = makeFolder("copyops j32 src");
-            string sDst = makeFolder("copyops j32 dst");
-            string sMove = makeDictation(sSrc, "j32move.wav", "Anna");
-            string sCopy = makeDictation(sSrc, "j32copy.wav", "Bert");
-            showFolder(sSrc, 2);
+            string sSrc = m_program.MakeFolder("copyops j32 src");
+            string sDst = m_program.MakeFolder("copyops j32 dst");
+            string sMove = m_program.MakeDictation(sSrc, "j32move.wav", "Anna");
+            string sCopy = m_program.MakeDictation(sSrc, "j32copy.wav", "Bert");
+            m_program.ShowFolder(sSrc, 2);
 
             m_program.Ui(() =>
             {
                 TreeView tree = m_program.MainForm.FolderTree;
-                System.Drawing.Point pt = nodeScreenPoint(tree, findNode(sDst));
+                System.Drawing.Point pt = nodeScreenPoint(tree, m_program.NodeOf(sDst));
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { sMove, sMove + ".xml" });
                 DragEventArgs e = new DragEventArgs(data, 0, pt.X, pt.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
                 raiseDrag(tree, "DragEnter", e);
@@ -281,17 +166,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 raiseDrag(tree, "DragDrop", e);
             });
             Assert.True(m_program.WaitFor(() => !File.Exists(sMove) && File.Exists(Path.Combine(sDst, "j32move.wav"))), "tree drop");
-            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j32move.wav")));
+            Assert.Equal("Anna", propertyOnDisk(Path.Combine(sDst, "j32move.wav"), "Author"));
             Assert.False(File.Exists(sMove + ".xml"));
 
-            showFolder(sDst, 1);
+            m_program.ShowFolder(sDst, 1);
             m_program.Ui(() =>
             {
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { sCopy });
                 raiseDrag(MainGridController.ActiveGrid, "DragDrop", new DragEventArgs(data, 8, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy));
             });
             Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2), "grid drop");
-            Assert.Equal("Bert", authorOnDisk(Path.Combine(sDst, "j32copy.wav")));
+            Assert.Equal("Bert", propertyOnDisk(Path.Combine(sDst, "j32copy.wav"), "Author"));
             Assert.True(File.Exists(sCopy + ".xml"));
         }
         /// <summary>
@@ -301,9 +186,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void ImportMovesTheChosenFilesIntoTheChosenFolder()
         {
-            string sSrc = makeFolder("copyops j34 src");
-            string sDst = makeFolder("copyops j34 dst");
-            string sFile = makeDictation(sSrc, "j34.wav", "Anna");
+            string sSrc = m_program.MakeFolder("copyops j34 src");
+            string sDst = m_program.MakeFolder("copyops j34 dst");
+            string sFile = m_program.MakeDictation(sSrc, "j34.wav", "Anna");
             m_program.TakeSeenDialogs();
 
             m_program.Answer(f =>
@@ -335,25 +220,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 return true;
             });
             answerFolderDialog(sDst);
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_IMPORT_DICT));
+            m_program.Run(FunctionalityID.MNU_FILE_IMPORT_DICT);
 
             List<string> seen = m_program.TakeSeenDialogs();
             Assert.True(seen.Count == 3, string.Join(", ", seen));
-            Assert.Equal("Anna", authorOnDisk(Path.Combine(sDst, "j34.wav")));
+            Assert.Equal("Anna", propertyOnDisk(Path.Combine(sDst, "j34.wav"), "Author"));
             Assert.Empty(Directory.GetFiles(sSrc));
         }
         /// <summary>J33: Edit > Select all selects every dictation of the shown folder.</summary>
         [Fact]
         public void SelectAllSelectsEveryDictationOfTheFolder()
         {
-            string sFolder = makeFolder("copyops j33");
-            makeDictation(sFolder, "j33a.wav", "Anna");
-            makeDictation(sFolder, "j33b.wav", "Bert");
-            makeDictation(sFolder, "j33c.wav", "Carl");
-            showFolder(sFolder, 3);
-            selectRows("j33b.wav");
+            string sFolder = m_program.MakeFolder("copyops j33");
+            m_program.MakeDictation(sFolder, "j33a.wav", "Anna");
+            m_program.MakeDictation(sFolder, "j33b.wav", "Bert");
+            m_program.MakeDictation(sFolder, "j33c.wav", "Carl");
+            m_program.ShowFolder(sFolder, 3);
+            m_program.SelectRows("j33b.wav");
 
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_EDIT_SELECT_ALL));
+            m_program.Run(FunctionalityID.MNU_EDIT_SELECT_ALL);
 
             string[] arrSelected = m_program.Ui(() => ((FileListController)MainGridController.ActiveController).SelectedDictationFileSpecs);
             Assert.Equal(new[] { "j33a.wav", "j33b.wav", "j33c.wav" }, arrSelected.Select(Path.GetFileName).OrderBy(x => x));
@@ -369,8 +254,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             string sLocal = m_program.Ui(() => UserSettController.QuickAccess.USER_LOCALWORK_PATH);
             string sFinished = m_program.Ui(() => UserSettController.QuickAccess.AUTH_FINISH_FOLDER_PATH);
             string sSuspended = m_program.Ui(() => UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH);
-            string sReady = makeDictation(sLocal, "j35ready.wav", "Anna");
-            string sOnGoing = makeDictation(sLocal, "j35ongoing.wav", "Bert");
+            string sReady = m_program.MakeDictation(sLocal, "j35ready.wav", "Anna");
+            string sOnGoing = m_program.MakeDictation(sLocal, "j35ongoing.wav", "Bert");
             m_program.Ui(() =>
             {
                 IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sReady);
@@ -381,10 +266,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 prop.SaveDictationProperties();
             });
 
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_MOVE_FROM_LOCALWORK));
+            m_program.Run(FunctionalityID.MNU_FILE_MOVE_FROM_LOCALWORK);
 
-            Assert.Equal("Anna", authorOnDisk(Path.Combine(sFinished, "j35ready.wav")));
-            Assert.Equal("Bert", authorOnDisk(Path.Combine(sSuspended, "j35ongoing.wav")));
+            Assert.Equal("Anna", propertyOnDisk(Path.Combine(sFinished, "j35ready.wav"), "Author"));
+            Assert.Equal("Bert", propertyOnDisk(Path.Combine(sSuspended, "j35ongoing.wav"), "Author"));
             Assert.False(File.Exists(sReady) || File.Exists(sReady + ".xml") || File.Exists(sOnGoing) || File.Exists(sOnGoing + ".xml"));
         }
     }

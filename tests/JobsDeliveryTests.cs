@@ -15,6 +15,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -36,9 +37,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         public JobsDeliveryTests(ProgramFixture program)
         {
             m_program = program;
-            // The splash screen closes on its own thread shortly after the main window is shown;
-            // until then it is the owner of the program's dialogs.
-            Assert.True(m_program.WaitFor(() => !(FormManager.I.TopMostForm is UICommon.Forms.FrmSplashScreenBase)));
         }
 
         [Fact]
@@ -53,7 +51,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     dict = selectNewDictation("dlv_mail1.wav");
                     Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_SEND_EMAIL)));
 
-                    m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_SEND_EMAIL));
+                    m_program.Run(FunctionalityID.MNU_FILE_SEND_EMAIL);
 
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_mail1.wav")));
@@ -85,7 +83,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     dict = selectNewDictation("dlv_ftp1.wav");
                     Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_UPLOAD_FTP)));
 
-                    m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_UPLOAD_FTP));
+                    m_program.Run(FunctionalityID.MNU_FILE_UPLOAD_FTP);
 
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_ftp1.wav")));
@@ -161,7 +159,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                         return true;
                     });
 
-                    m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_HELP_SYSTEM_CHECK));
+                    m_program.Run(FunctionalityID.MNU_HELP_SYSTEM_CHECK);
 
                     Assert.NotNull(shown);
                     Assert.Equal(6, shown.Count);
@@ -195,15 +193,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 answer(handler);
                 return false;
             });
-        }
-
-        private static IEnumerable<T> controls<T>(Control parent) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T) yield return (T)c;
-                foreach (T inner in controls<T>(c)) yield return inner;
-            }
         }
 
         /// <summary>
@@ -267,13 +256,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// <summary>Writes a dictation into the finished folder and selects it in the grid.</summary>
         private string selectNewDictation(string fileName)
         {
-            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
-            PhysFolderNode finished = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("AUTH_FINISH_FOLDER"));
+            PhysFolderNode inbox = m_program.FolderNodeByKey("INBOX_FOLDER");
+            PhysFolderNode finished = m_program.FolderNodeByKey("AUTH_FINISH_FOLDER");
             string path = TestData.writeWav(Path.Combine(finished.FolderPath, fileName), 800);
             m_program.Ui(() => { inbox.Selected = true; });
             m_program.Ui(() => { finished.Selected = true; });
             Assert.True(m_program.WaitFor(() => rowOf(fileName) != null));
-            m_program.Ui(() => { rowOf(fileName).Selected = true; });
+            m_program.SelectRows(fileName);
             return path;
         }
 
@@ -298,8 +287,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// </summary>
         private string[][] sendNow()
         {
-            Assert.True(m_program.Ui(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_SEND_NOW)));
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_SEND_NOW));
+            m_program.Run(FunctionalityID.MNU_FILE_SEND_NOW);
             string finished = text(WLResIDs.DELIVERY_STEP_FINISHED);
             string[][] rows = null;
             Assert.True(m_program.WaitFor(() =>

@@ -2,19 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
-using Infragistics.Win.UltraWinGrid;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -34,78 +31,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         #region Helpers
-
-        /// <summary>A new, empty folder below the inbox, shown in the tree and selected.</summary>
-        private string makeFolder(string sName)
-        {
-            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
-            string sPath = Path.Combine(inbox.FolderPath, sName);
-            if (Directory.Exists(sPath))
-                Directory.Delete(sPath, true);
-            Directory.CreateDirectory(sPath);
-            Assert.True(m_program.WaitFor(() => { inbox.refreshInfo(); return findNode(sPath) != null; }), "no tree node for " + sPath);
-            return sPath;
-        }
-
-        private static PhysFolderNode findNode(string sPath)
-        {
-            PhysFolderNode inbox = (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER");
-            foreach (object o in inbox.Nodes)
-            {
-                PhysFolderNode n = o as PhysFolderNode;
-                if (n != null && string.Equals(n.FolderPath.TrimEnd('/', '\\'), sPath.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase))
-                    return n;
-            }
-            return null;
-        }
-
-        /// <summary>A dictation: WAV file plus its property file, written by the program's property path.</summary>
-        private string makeDictation(string sFolder, string sName, int iMs = 600)
-        {
-            string sWav = TestData.writeWav(Path.Combine(sFolder, sName), iMs);
-            m_program.Ui(() =>
-            {
-                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
-                prop.Author = "dictops";
-                prop.SaveDictationProperties();
-            });
-            Assert.True(File.Exists(sWav + ".xml"));
-            return sWav;
-        }
-
-        /// <summary>A property as stored in the dictation's property file.</summary>
-        private static string propertyOnDisk(string sWav, string sID)
-        {
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc.Load(sWav + ".xml");
-            System.Xml.XmlNode n = doc.SelectSingleNode("/DictationProperties/Property[@Id='" + sID + "']");
-            return n == null ? null : n.InnerText;
-        }
-
-        /// <summary>Shows the folder in the grid and selects the rows of the named files.</summary>
-        private void select(string sFolder, int iRows, params string[] arrNames)
-        {
-            m_program.Ui(() => { findNode(sFolder).Selected = true; });
-            Assert.True(m_program.WaitFor(() => MainGridController.ActiveController is FileListController
-                && MainGridController.ActiveGrid.Rows.Count == iRows), "grid of " + sFolder);
-            m_program.Ui(() =>
-            {
-                UltraGrid grid = MainGridController.ActiveGrid;
-                grid.Selected.Rows.Clear();
-                foreach (UltraGridRow row in grid.Rows)
-                {
-                    if (arrNames.Contains((string)row.Cells["WL_FILENAME"].Value))
-                        row.Selected = true;
-                }
-            });
-        }
-
-        /// <summary>Runs the functionality of a menu item as its click does.</summary>
-        private void run(FunctionalityID id)
-        {
-            Assert.True(m_program.WaitFor(() => FunctionalityController.isFunctionalityEnabled(id), 3000), id.ID + " stays disabled");
-            m_program.Ui(() => FunctionalityController.executeFunctionality(id.ID));
-        }
 
         /// <summary>The newest open modal dialog (a nested dialog lies over its owner).</summary>
         private static Form newestDialog()
@@ -135,30 +60,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             t.Start();
         }
 
-        private static T field<T>(object o, string sName)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (fi != null)
-                    return (T)fi.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, sName);
-        }
-
-        private static Button button(Control parent, string sText)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is Button && c.Text == sText)
-                    return (Button)c;
-                Button b = button(c, sText);
-                if (b != null)
-                    return b;
-            }
-            return null;
-        }
-
         /// <summary>Types a value into the property dialog and presses OK.</summary>
         private static bool answerPropertyDialog(Form f, string sID, string sValue)
         {
@@ -166,18 +67,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             if (frm == null)
                 return false;
             field<Dictionary<string, Control>>(frm, "m_editors")[sID].Text = sValue;
-            button(frm, "OK").PerformClick();
+            findControl<Button>(frm, "OK").PerformClick();
             return true;
-        }
-
-        private void setBoolSetting(SettingID id, bool bValue)
-        {
-            m_program.Ui(() =>
-            {
-                BoolSettingItem item = UserSettController.I.getBoolItem(id);
-                item.BoolValue = bValue;
-                UserSettController.I.setItem(item, false);
-            });
         }
 
         /// <summary>Clicks the tool of the functionality on the main toolbar, as the user does.</summary>
@@ -186,25 +77,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.WaitFor(() => FunctionalityController.isFunctionalityEnabled(id), 3000), id.ID + " stays disabled");
             m_program.Ui(() =>
             {
-                ToolStripItem item = toolItems(m_program.MainForm).FirstOrDefault(i =>
+                ToolStripItem item = controls<ToolStrip>(m_program.MainForm).SelectMany(ts => ts.Items.Cast<ToolStripItem>()).FirstOrDefault(i =>
                     i.Tag is Infragistics.Win.UltraWinToolbars.ToolBase
                     && ((Infragistics.Win.UltraWinToolbars.ToolBase)i.Tag).Key == id.ID && i is ToolStripButton);
                 Assert.True(item != null && item.Enabled, "no enabled toolbar button " + id.ID);
                 item.PerformClick();
             });
-        }
-
-        private static IEnumerable<ToolStripItem> toolItems(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                ToolStrip ts = c as ToolStrip;
-                if (ts != null)
-                    foreach (ToolStripItem i in ts.Items)
-                        yield return i;
-                foreach (ToolStripItem i in toolItems(c))
-                    yield return i;
-            }
         }
 
         private bool toolChecked(FunctionalityID id)
@@ -218,24 +96,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J22_OpenInPlayer_InfoSavesProperties()
         {
-            string sDir = makeFolder("dictops_j22");
-            string sWav = makeDictation(sDir, "player1.wav");
-            select(sDir, 1, "player1.wav");
+            string sDir = m_program.MakeFolder("dictops_j22");
+            string sWav = m_program.MakeDictation(sDir, "player1.wav", "dictops");
+            m_program.ShowFolder(sDir, 1);
+            m_program.SelectRows("player1.wav");
 
             string sOpened = null;
             answerNewest(f =>
             {
                 sOpened = Controllers.PlayRecController.I.OpenedFileName;
-                f.BeginInvoke((MethodInvoker)delegate { button(f, "Info").PerformClick(); });
+                f.BeginInvoke((MethodInvoker)delegate { findControl<Button>(f, "Info").PerformClick(); });
                 return true;
             });
             answerNewest(f =>
             {
                 Form player = f.Owner ?? Application.OpenForms.Cast().First(o => o.Text == "SpeechExec Player");
-                later(() => button(player, "Close").PerformClick());
+                later(() => findControl<Button>(player, "Close").PerformClick());
                 return answerPropertyDialog(f, "Comments", "said in the player");
             });
-            run(FunctionalityID.MNU_FILE_OPEN_DICTATION);
+            m_program.Run(FunctionalityID.MNU_FILE_OPEN_DICTATION);
 
             List<string> seen = m_program.TakeSeenDialogs();
             Assert.True(sOpened != null && sOpened.EndsWith("player1.wav"), string.Join("; ", seen));
@@ -248,9 +127,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J23_QuickPlay_ButtonFollowsPlayerState()
         {
-            string sDir = makeFolder("dictops_j23");
-            makeDictation(sDir, "quick1.wav", 1200);
-            select(sDir, 1, "quick1.wav");
+            string sDir = m_program.MakeFolder("dictops_j23");
+            m_program.MakeDictation(sDir, "quick1.wav", "dictops", 1200);
+            m_program.ShowFolder(sDir, 1);
+            m_program.SelectRows("quick1.wav");
 
             clickToolbar(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE);
             Assert.True(m_program.WaitFor(() => Controllers.PlayRecController.I.IsFileOpen, 2000), "nothing plays");
@@ -277,13 +157,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J24_Properties_SavedAndFieldChoiceKept()
         {
-            string sDir = makeFolder("dictops_j24");
-            string sWav = makeDictation(sDir, "props1.wav");
-            select(sDir, 1, "props1.wav");
+            string sDir = m_program.MakeFolder("dictops_j24");
+            string sWav = m_program.MakeDictation(sDir, "props1.wav", "dictops");
+            m_program.ShowFolder(sDir, 1);
+            m_program.SelectRows("props1.wav");
 
             answerNewest(f =>
             {
-                f.BeginInvoke((MethodInvoker)delegate { button(f, "Fields...").PerformClick(); });
+                f.BeginInvoke((MethodInvoker)delegate { findControl<Button>(f, "Fields...").PerformClick(); });
                 return true;
             });
             answerNewest(f =>
@@ -294,10 +175,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 frm.SetItemChecked(i, false);
                 Form props = Application.OpenForms.Cast().OfType<FrmPropertyList>().First();
                 later(() => answerPropertyDialog(props, "Title", "edited title"));
-                button(frm, "OK").PerformClick();
+                findControl<Button>(frm, "OK").PerformClick();
                 return true;
             });
-            run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
+            m_program.Run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
             m_program.TakeSeenDialogs();
 
             Assert.Equal("edited title", propertyOnDisk(sWav, "Title"));
@@ -311,7 +192,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 f.DialogResult = DialogResult.Cancel;
                 return true;
             });
-            run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
+            m_program.Run(FunctionalityID.MNU_EDIT_DICT_PROPERTIES);
             m_program.TakeSeenDialogs();
             Assert.False(bKeywordShown);
             m_program.Ui(() => { UserSettController.QuickAccess.Dict_HiddenDictPropIDs = ""; });
@@ -321,19 +202,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J25_DeliveryInformation_Shown()
         {
-            string sDir = makeFolder("dictops_j25");
-            string sWav = makeDictation(sDir, "sent1.wav");
+            string sDir = m_program.MakeFolder("dictops_j25");
+            string sWav = m_program.MakeDictation(sDir, "sent1.wav", "dictops");
             m_program.Ui(() =>
             {
                 IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
                 prop.SetCustomProperty("Delivery", "E-mail to typist@localhost");
                 prop.SaveDictationProperties();
             });
-            select(sDir, 1, "sent1.wav");
+            m_program.ShowFolder(sDir, 1);
+            m_program.SelectRows("sent1.wav");
 
             string sShown = null;
             m_program.Answer(f => { sShown = f.Text + ": " + field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
-            run(FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO);
+            m_program.Run(FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO);
             m_program.TakeSeenDialogs();
             Assert.NotNull(sShown);
             Assert.StartsWith("Delivery Information: sent1.wav", sShown);
@@ -344,20 +226,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J26_Delete_ToRecycleBin()
         {
-            string sDir = makeFolder("dictops_j26");
-            string sWav1 = makeDictation(sDir, "del1.wav");
-            string sWav2 = makeDictation(sDir, "del2.wav");
-            makeDictation(sDir, "keep.wav");
-            select(sDir, 3, "del1.wav", "del2.wav");
-            setBoolSetting(SettingIDs.WL_DeleteToRecycleBin, true);
+            string sDir = m_program.MakeFolder("dictops_j26");
+            string sWav1 = m_program.MakeDictation(sDir, "del1.wav", "dictops");
+            string sWav2 = m_program.MakeDictation(sDir, "del2.wav", "dictops");
+            m_program.MakeDictation(sDir, "keep.wav", "dictops");
+            m_program.ShowFolder(sDir, 3);
+            m_program.SelectRows("del1.wav", "del2.wav");
+            m_program.SetBoolSetting(SettingIDs.WL_DeleteToRecycleBin, true, false);
             try
             {
                 m_program.Answer(DialogResult.Yes);
-                run(FunctionalityID.MNU_EDIT_DELETE_DICT);
+                m_program.Run(FunctionalityID.MNU_EDIT_DELETE_DICT);
             }
             finally
             {
-                setBoolSetting(SettingIDs.WL_DeleteToRecycleBin, false);
+                m_program.SetBoolSetting(SettingIDs.WL_DeleteToRecycleBin, false, false);
             }
             m_program.TakeSeenDialogs();
 
@@ -374,17 +257,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J27_Rename_MovesAllParts()
         {
-            string sDir = makeFolder("dictops_j27");
-            string sWav = makeDictation(sDir, "old.wav");
-            select(sDir, 1, "old.wav");
+            string sDir = m_program.MakeFolder("dictops_j27");
+            string sWav = m_program.MakeDictation(sDir, "old.wav", "dictops");
+            m_program.ShowFolder(sDir, 1);
+            m_program.SelectRows("old.wav");
 
             m_program.Answer(f =>
             {
                 ((FrmTextInput)f).TextInput = "new name";
-                button(f, "OK").PerformClick();
+                findControl<Button>(f, "OK").PerformClick();
                 return true;
             });
-            run(FunctionalityID.MNU_EDIT_RENAME_DICT);
+            m_program.Run(FunctionalityID.MNU_EDIT_RENAME_DICT);
             m_program.TakeSeenDialogs();
 
             Assert.False(File.Exists(sWav) || File.Exists(sWav + ".xml"));
@@ -398,10 +282,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J28_ChangeState_WrittenToPropertyFiles()
         {
-            string sDir = makeFolder("dictops_j28");
-            string sWav1 = makeDictation(sDir, "st1.wav");
-            string sWav2 = makeDictation(sDir, "st2.wav");
-            select(sDir, 2, "st1.wav", "st2.wav");
+            string sDir = m_program.MakeFolder("dictops_j28");
+            string sWav1 = m_program.MakeDictation(sDir, "st1.wav", "dictops");
+            string sWav2 = m_program.MakeDictation(sDir, "st2.wav", "dictops");
+            m_program.ShowFolder(sDir, 2);
+            m_program.SelectRows("st1.wav", "st2.wav");
 
             m_program.Answer(f =>
             {
@@ -410,7 +295,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 return true;
             });
             answerNewest(f => { f.DialogResult = DialogResult.OK; return true; });
-            run(FunctionalityID.MNU_EDIT_CHANGE_STATE);
+            m_program.Run(FunctionalityID.MNU_EDIT_CHANGE_STATE);
             m_program.TakeSeenDialogs();
 
             string sFinished = ((int)enDictationState.Transcriptionist_Finished).ToString();
@@ -422,9 +307,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J29_Convert_RewritesWav()
         {
-            string sDir = makeFolder("dictops_j29");
-            string sWav = makeDictation(sDir, "conv1.wav", 1000);
-            select(sDir, 1, "conv1.wav");
+            string sDir = m_program.MakeFolder("dictops_j29");
+            string sWav = m_program.MakeDictation(sDir, "conv1.wav", "dictops", 1000);
+            m_program.ShowFolder(sDir, 1);
+            m_program.SelectRows("conv1.wav");
 
             string sChosen = null;
             m_program.Answer(f =>
@@ -440,10 +326,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                         break;
                     }
                 }
-                button(f, "OK").PerformClick();
+                findControl<Button>(f, "OK").PerformClick();
                 return true;
             });
-            run(FunctionalityID.MNU_FILE_CONVERT);
+            m_program.Run(FunctionalityID.MNU_FILE_CONVERT);
             m_program.TakeSeenDialogs();
 
             Assert.NotNull(sChosen);

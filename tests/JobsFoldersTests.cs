@@ -15,10 +15,10 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.FolderList;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
-using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -37,73 +37,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         #region Helpers
-
-        /// <summary>A new, empty folder below the inbox, shown in the tree; returns its path.</summary>
-        private string makeFolder(string sName)
-        {
-            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
-            string sPath = Path.Combine(inbox.FolderPath, sName);
-            if (Directory.Exists(sPath))
-                Directory.Delete(sPath, true);
-            Directory.CreateDirectory(sPath);
-            Assert.True(m_program.WaitFor(() => { inbox.refreshInfo(); return nodeOf(sPath) != null; }), "no tree node for " + sPath);
-            return sPath;
-        }
-
-        /// <summary>
-        /// The current tree node of a folder (a root or below one): a folder refresh replaces the
-        /// sub-folder nodes, so they are looked up each time.
-        /// </summary>
-        private PhysFolderNode nodeOf(string sPath)
-        {
-            foreach (object o in m_program.MainForm.FolderTree.Nodes)
-            {
-                PhysFolderNode n = o as PhysFolderNode;
-                if (n == null)
-                    continue;
-                if (samePath(n.FolderPath, sPath))
-                    return n;
-                foreach (object c in n.Nodes)
-                {
-                    PhysFolderNode cn = c as PhysFolderNode;
-                    if (cn != null && samePath(cn.FolderPath, sPath))
-                        return cn;
-                }
-            }
-            return null;
-        }
-
-        private static bool samePath(string a, string b)
-        {
-            return string.Equals(a.TrimEnd('/', '\\'), b.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>A dictation: WAV file plus properties, written by the program's property path.</summary>
-        private string makeDictation(string sFolder, string sName, int iMs, Action<IDictationProperty> setProps)
-        {
-            string sWav = TestData.writeWav(Path.Combine(sFolder, sName), iMs);
-            m_program.Ui(() =>
-            {
-                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
-                setProps(prop);
-                prop.SaveDictationProperties();
-            });
-            return sWav;
-        }
-
-        /// <summary>Selects the folder's node and waits until the grid shows the given number of rows.</summary>
-        private void showFolder(string sPath, int iRows)
-        {
-            Assert.True(m_program.WaitFor(() =>
-            {
-                PhysFolderNode node = nodeOf(sPath);
-                if (node == null)
-                    return false;
-                if (!node.Selected)
-                    node.Selected = true;
-                return FolderTreeController.SelectedFolderNode == node && MainGridController.ActiveGrid.Rows.Count == iRows;
-            }), "grid did not show " + iRows + " rows");
-        }
 
         /// <summary>The painted text of a column in the row of a file (the grid's formatted value).</summary>
         private string cellText(string sFile, string sColumn)
@@ -124,27 +57,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return (ExecUltraGrid)MainGridController.ActiveGrid;
         }
 
-        /// <summary>Runs a menu command as its tool click does.</summary>
-        private void run(FunctionalityID id)
-        {
-            m_program.Ui(() => FunctionalityController.executeFunctionality(id.ID));
-        }
-
         /// <summary>Clicks the button with the given caption on a dialog.</summary>
         private static bool clickButton(Control parent, string sText)
         {
-            foreach (Control c in parent.Controls)
-            {
-                Button b = c as Button;
-                if (b != null && b.Text == sText && b.Visible)
-                {
-                    b.PerformClick();
-                    return true;
-                }
-                if (clickButton(c, sText))
-                    return true;
-            }
-            return false;
+            Button b = controls<Button>(parent).FirstOrDefault(c => c.Text == sText && c.Visible);
+            if (b != null)
+                b.PerformClick();
+            return b != null;
         }
 
         /// <summary>Writes a value into the editor of a property of a FrmPropertyList.</summary>
@@ -173,21 +92,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// <summary>The main window's menu bar.</summary>
         private MenuStrip menuBar()
         {
-            return findMenuStrip(m_program.MainForm);
-        }
-
-        private static MenuStrip findMenuStrip(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                MenuStrip ms = c as MenuStrip;
-                if (ms != null)
-                    return ms;
-                ms = findMenuStrip(c);
-                if (ms != null)
-                    return ms;
-            }
-            return null;
+            return controls<MenuStrip>(m_program.MainForm).FirstOrDefault();
         }
 
         /// <summary>
@@ -236,15 +141,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J12_GridShowsPropertiesAsFormatted()
         {
-            string sFolder = makeFolder("j12list");
-            makeDictation(sFolder, "j12a.wav", 65000, p =>
+            string sFolder = m_program.MakeFolder("j12list");
+            m_program.MakeDictation(sFolder, "j12a.wav", "Alice", 65000, p =>
             {
                 p.SetCustomProperty("Status", 6);
                 p.SetCustomProperty("Priority", 5);
-                p.Author = "Alice";
                 p.SetCustomProperty("Worktype", "Letter");
             });
-            showFolder(sFolder, 1);
+            m_program.ShowFolder(sFolder, 1);
 
             Assert.Equal("Transcription finished", cellText("j12a.wav", "Status"));
             Assert.Equal("Alice", cellText("j12a.wav", "Author"));
@@ -257,14 +161,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J13_RefreshReloadsAndKeepsSelection()
         {
-            string sFolder = makeFolder("j13refresh");
-            makeDictation(sFolder, "j13a.wav", 500, p => p.Author = "A");
-            showFolder(sFolder, 1);
+            string sFolder = m_program.MakeFolder("j13refresh");
+            m_program.MakeDictation(sFolder, "j13a.wav", "A", 500);
+            m_program.ShowFolder(sFolder, 1);
             m_program.Ui(() => { MainGridController.ActiveGrid.Rows[0].Selected = true; });
-            makeDictation(sFolder, "j13b.wav", 500, p => p.Author = "B");
+            m_program.MakeDictation(sFolder, "j13b.wav", "B", 500);
             Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
 
-            run(FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
+            m_program.Run(FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
 
             Assert.Equal(2, m_program.Ui(() => MainGridController.ActiveGrid.Rows.Count));
             Assert.Equal(new[] { "j13a.wav" }, m_program.Ui(() =>
@@ -276,10 +180,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J14_FilterLimitsTheListAndIsStored()
         {
-            string sFolder = makeFolder("j14filter");
-            makeDictation(sFolder, "j14a.wav", 500, p => p.Author = "Alice");
-            makeDictation(sFolder, "j14b.wav", 500, p => p.Author = "Bob");
-            showFolder(sFolder, 2);
+            string sFolder = m_program.MakeFolder("j14filter");
+            m_program.MakeDictation(sFolder, "j14a.wav", "Alice", 500);
+            m_program.MakeDictation(sFolder, "j14b.wav", "Bob", 500);
+            m_program.ShowFolder(sFolder, 2);
             try
             {
                 m_program.Answer(f =>
@@ -289,14 +193,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     ((FrmFilterDesigner)f).Filter = filter;
                     return clickButton(f, "OK");
                 });
-                run(FunctionalityID.MNU_VIEW_EDIT_FILTER);
+                m_program.Run(FunctionalityID.MNU_VIEW_EDIT_FILTER);
                 Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1));
                 Assert.Equal("j14b.wav", m_program.Ui(() => (string)MainGridController.ActiveGrid.Rows[0].Cells["WL_FILENAME"].Value));
                 FilteringInfo stored = m_program.Ui(() => LocalPreferencesManager.I.loadFilteringInfo(RoleInfo.UserRoleAsInt));
                 Assert.True(stored.FilterActive);
                 Assert.Equal("Author", stored.Filter.Conditions[0].ColumnID);
 
-                run(FunctionalityID.MNU_VIEW_FILTERED_VIEW);
+                m_program.Run(FunctionalityID.MNU_VIEW_FILTERED_VIEW);
                 Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
             }
             finally
@@ -309,10 +213,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J15_SortMenuAndColumnDialog()
         {
-            string sFolder = makeFolder("j15sort");
-            makeDictation(sFolder, "j15a.wav", 500, p => p.Author = "Zed");
-            makeDictation(sFolder, "j15b.wav", 500, p => p.Author = "Amy");
-            showFolder(sFolder, 2);
+            string sFolder = m_program.MakeFolder("j15sort");
+            m_program.MakeDictation(sFolder, "j15a.wav", "Zed", 500);
+            m_program.MakeDictation(sFolder, "j15b.wav", "Amy", 500);
+            m_program.ShowFolder(sFolder, 2);
 
             m_program.Ui(() =>
             {
@@ -337,7 +241,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             });
             try
             {
-                run(FunctionalityID.MNU_VIEW_COLUMNS_DIALOG);
+                m_program.Run(FunctionalityID.MNU_VIEW_COLUMNS_DIALOG);
                 Assert.True(m_program.Ui(() => grid().Columns["Worktype"].Hidden));
                 Assert.False(m_program.Ui(() => grid().Columns["Author"].Hidden));
             }
@@ -365,7 +269,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             try
             {
                 foreach (FunctionalityID id in ids)
-                    run(id);
+                    m_program.Run(id);
                 bool[] after = state();
                 for (int i = 0; i < keys.Length; i++)
                 {
@@ -376,7 +280,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             finally
             {
                 foreach (FunctionalityID id in ids)
-                    run(id);
+                    m_program.Run(id);
             }
             Assert.Equal(before, state());
         }
@@ -396,11 +300,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J18_CreateSubfolder()
         {
-            string sFolder = makeFolder("j18sub");
-            showFolder(sFolder, 0);
-            run(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER);
+            string sFolder = m_program.MakeFolder("j18sub");
+            m_program.ShowFolder(sFolder, 0);
+            m_program.Run(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER);
             Assert.Single(Directory.GetDirectories(sFolder));
-            Assert.True(m_program.WaitFor(() => nodeOf(sFolder).Nodes.Count == 1));
+            Assert.True(m_program.WaitFor(() => m_program.NodeOf(sFolder).Nodes.Count == 1));
         }
 
         /// <summary>J19: rename and a new path of a folder; its dictations move along when confirmed.</summary>
@@ -411,8 +315,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             string sNew = Path.Combine(m_program.Home, "j19new");
             Directory.CreateDirectory(sNew);
             PhysFolderNode node = createTopFolder("J19 Folder", sOld);
-            makeDictation(sOld, "j19a.wav", 500, p => p.Author = "Moved");
-            showFolder(sOld, 1);
+            m_program.MakeDictation(sOld, "j19a.wav", "Moved", 500);
+            m_program.ShowFolder(sOld, 1);
 
             m_program.Answer(f =>
             {
@@ -422,7 +326,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 return true;
             });
             m_program.Answer(DialogResult.Yes);
-            run(FunctionalityID.MNU_FOLDER_PROPERTIES);
+            m_program.Run(FunctionalityID.MNU_FOLDER_PROPERTIES);
 
             Assert.Equal("J19 Renamed", m_program.Ui(() => node.BaseText));
             Assert.True(File.Exists(Path.Combine(sNew, "j19a.wav")));
@@ -440,10 +344,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             string sPath = Path.Combine(m_program.Home, "j20top");
             PhysFolderNode node = createTopFolder("J20 Top", sPath);
-            string sWav = makeDictation(sPath, "j20a.wav", 500, p => p.Author = "Kept");
-            showFolder(sPath, 1);
+            string sWav = m_program.MakeDictation(sPath, "j20a.wav", "Kept", 500);
+            m_program.ShowFolder(sPath, 1);
 
-            run(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE);
+            m_program.Run(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE);
 
             Assert.False(m_program.Ui(() => node.Visible));
             Assert.False(m_program.Ui(() => UserSettController.I.getFolderItem(node.Key).Visible));
@@ -454,11 +358,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J21_DeleteFolderFromDisk()
         {
-            string sFolder = makeFolder("j21del");
-            makeDictation(sFolder, "j21a.wav", 500, p => p.Author = "Gone");
-            showFolder(sFolder, 1);
+            string sFolder = m_program.MakeFolder("j21del");
+            m_program.MakeDictation(sFolder, "j21a.wav", "Gone", 500);
+            m_program.ShowFolder(sFolder, 1);
             m_program.Answer(DialogResult.Yes);
-            run(FunctionalityID.MNU_FOLDER_DELETE);
+            m_program.Run(FunctionalityID.MNU_FOLDER_DELETE);
             Assert.False(Directory.Exists(sFolder));
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -14,6 +13,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -25,7 +25,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
     [Collection("Program")]
     public class JobsLifeTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         private readonly ProgramFixture m_program;
 
         public JobsLifeTests(ProgramFixture program)
@@ -34,16 +33,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         private FrmWorkListMain Main { get { return m_program.MainForm; } }
-
-        private static object field(object o, string name)
-        {
-            return o.GetType().GetField(name, ANY).GetValue(o);
-        }
-
-        private static object call(Type t, object o, string name, params object[] args)
-        {
-            return t.GetMethod(name, ANY).Invoke(o, args);
-        }
 
         private static bool? s_bCanMinimize;
 
@@ -98,7 +87,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.Ui(() => MainToolbarController.MainToolbar.Visible));
             Assert.True(m_program.Ui(() => Main.FolderTree.Visible && Main.FolderTree.Nodes.Count > 0));
             Assert.True(m_program.Ui(() => MainGridController.ActiveGrid != null && MainGridController.ActiveGrid.Visible));
-            Assert.True(m_program.Ui(() => ((Control)field(Main, "SB")).Visible));
+            Assert.True(m_program.Ui(() => field<Control>(Main, "SB").Visible));
             // the splash is gone, the main window runs its message loop
             Assert.DoesNotContain(m_program.Ui(() => Application.OpenForms.Cast().Select(f => f.GetType().Name).ToArray()), n => n.Contains("Splash"));
         }
@@ -132,7 +121,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     {
                         foreach (WorklistMainClass.SingleInstance si in new[] { second, first })
                         {
-                            System.Threading.Mutex m = si == null ? null : (System.Threading.Mutex)field(si, f);
+                            System.Threading.Mutex m = si == null ? null : field<System.Threading.Mutex>(si, f);
                             if (m != null) m.Close();
                         }
                     }
@@ -163,11 +152,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 CommandLineParameters hidden = new CommandLineParameters();
                 hidden.ParseCommandLineString(" /h ");
                 WorklistMainClass.CommandLineInfo = hidden;
-                m_program.Ui(() => call(typeof(FrmWorkListMain), Main, "OnLoad", EventArgs.Empty));
+                m_program.Ui(() => call(Main, "OnLoad", EventArgs.Empty));
                 m_program.Pump(300);
                 assertMinimized();
                 Assert.False(m_program.Ui(() => Main.ShowInTaskbar));
-                TrayIconWrapper tray = (TrayIconWrapper)field(Main, "m_trayIconWrapper");
+                TrayIconWrapper tray = field<TrayIconWrapper>(Main, "m_trayIconWrapper");
                 Assert.True(m_program.Ui(() => tray.TrayIconVisible));
             }
             finally
@@ -210,7 +199,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             CommandLineParameters wait = new CommandLineParameters();
             wait.ParseCommandLineString(" /w1 ");
             Stopwatch sw = Stopwatch.StartNew();
-            m_program.Ui(() => call(typeof(WorklistMainClass), null, "delayStartupIfNecessary", wait));
+            m_program.Ui(() => call(typeof(WorklistMainClass), "delayStartupIfNecessary", wait));
             Assert.InRange(sw.ElapsedMilliseconds, 950, 5000);
         }
 
@@ -266,19 +255,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 m_program.Ui(() =>
                 {
                     object[] args = { Message.Create(Main.Handle, 0x0112, new IntPtr(0xF060), IntPtr.Zero) };
-                    call(typeof(FrmWorkListMain), Main, "WndProc", args);
+                    call(Main, "WndProc", args);
                 });
                 m_program.Pump(200);
                 Assert.False(m_program.Ui(() => Main.IsDisposed));
                 assertMinimized();
 
                 // tray menu: Show
-                TrayIconWrapper tray = (TrayIconWrapper)field(Main, "m_trayIconWrapper");
+                TrayIconWrapper tray = field<TrayIconWrapper>(Main, "m_trayIconWrapper");
                 bool bCanMinimize = CanMinimize;
                 m_program.Ui(() =>
                 {
-                    call(typeof(TrayIconWrapper), tray, "onCtx_Popup", null, EventArgs.Empty);
-                    ContextMenu ctx = (ContextMenu)field(tray, "m_Ctx");
+                    call(tray, "onCtx_Popup", null, EventArgs.Empty);
+                    ContextMenu ctx = field<ContextMenu>(tray, "m_Ctx");
                     string[] items = ctx.MenuItems.Cast<MenuItem>().Select(m => m.Text.Replace("&", "").Split(' ')[0]).ToArray();
                     Assert.Equal(bCanMinimize ? new[] { "Show", "-", "Exit" } : new[] { "Show", "Hide", "-", "Exit" }, items);
                     ctx.MenuItems[0].PerformClick();
@@ -307,7 +296,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 int iWidth = m_program.Ui(() => Main.getFolderTreeWidth()) + 7;
                 m_program.Ui(() => Main.setFolderTreeWidth(iWidth));
-                m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_EXIT_APP));
+                m_program.Run(FunctionalityID.MNU_FILE_EXIT_APP);
                 Assert.True(bClosing);
                 Assert.Contains("\"" + iWidth + "\"", File.ReadAllText(sPrefs));
                 Assert.False(m_program.Ui(() => Main.IsDisposed));
@@ -323,7 +312,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         public void J49_OsAudioPropertiesShowsNoErrorDialog()
         {
             m_program.TakeSeenDialogs();
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_SETT_OS_AUDIO_PROPERTIES));
+            m_program.Run(FunctionalityID.MNU_SETT_OS_AUDIO_PROPERTIES);
             m_program.Pump(300);
             Assert.Empty(m_program.TakeSeenDialogs());
         }
@@ -333,7 +322,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         public void J52_HelpContentsOpensTheDictateHelpFile()
         {
             m_program.TakeSeenDialogs();
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_HELP_CONTENTS));
+            m_program.Run(FunctionalityID.MNU_HELP_CONTENTS);
             Assert.Contains(m_program.TakeSeenDialogs(), d => d.EndsWith(": Help"));
             Assert.Contains("SpeechExecWorklistDictate.chm", Help.I.HelpFilePath);
         }
@@ -352,7 +341,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 f.DialogResult = DialogResult.OK;
                 return true;
             });
-            m_program.Ui(() => FunctionalityController.executeFunctionality(FunctionalityID.MNU_HELP_ABOUT));
+            m_program.Run(FunctionalityID.MNU_HELP_ABOUT);
             Assert.Equal(m_program.Ui(() => Main.Text), sProduct);
             Assert.False(string.IsNullOrEmpty(sDPM));
         }

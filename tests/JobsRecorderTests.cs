@@ -21,6 +21,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.SR;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -46,17 +47,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "zentevik", "speechexec", "dpm"); }
         }
 
-        /// <summary>Sets a yes/no user setting and returns its old value.</summary>
-        private bool setBool(SettingID id, bool value)
-        {
-            return m_program.Ui(() =>
-            {
-                bool old = UserSettController.I.getBoolItem(id).BoolValue;
-                UserSettController.I.setBoolItemValue(id, value);
-                return old;
-            });
-        }
-
         /// <summary>Waits until the dialogs opened earlier are closed, then forgets them.</summary>
         private void settle()
         {
@@ -79,13 +69,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 File.WriteAllText(Path.Combine(RecorderFolder + ".new", "DPM_DEVICE.INI"), deviceIni);
             }
-            bool oldAuto = setBool(SettingIDs.DPM_AutoDownloadEnabled, autoDownload);
+            bool oldAuto = m_program.SetBoolSetting(SettingIDs.DPM_AutoDownloadEnabled, autoDownload);
             Directory.Move(RecorderFolder + ".new", RecorderFolder);
             Assert.True(m_program.WaitFor(() => DPMController.I.IsConnected, 5000));
             if (!autoDownload)
             {
                 m_program.Pump(300);
-                setBool(SettingIDs.DPM_AutoDownloadEnabled, oldAuto);
+                m_program.SetBoolSetting(SettingIDs.DPM_AutoDownloadEnabled, oldAuto);
             }
         }
 
@@ -99,21 +89,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.WaitFor(() => !DPMController.I.IsConnected, 5000));
         }
 
-        /// <summary>Queues the answer of the next dialog of type T (other dialogs get Cancel).</summary>
-        private void answer<T>(Action<T> act) where T : Form
-        {
-            m_program.Answer(f =>
-            {
-                T dlg = f as T;
-                if (dlg == null)
-                {
-                    return false;
-                }
-                act(dlg);
-                return true;
-            });
-        }
-
         /// <summary>The downloaded copy of a dictation in the author's finish folder (or below it).</summary>
         private string findInFinishFolder(string name)
         {
@@ -121,23 +96,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return Directory.Exists(finish) ? Directory.GetFiles(finish, name, SearchOption.AllDirectories).FirstOrDefault() : null;
         }
 
-        /// <summary>Calls a private member of the program as its event wiring does.</summary>
-        private static void callPrivate(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-        }
-
         #endregion
 
         [Fact]
         public void J39_ConnectingTheRecorderDownloadsItsDictationsWithTheirProperties()
         {
-            bool oldProps = setBool(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, true);
-            bool oldPending = setBool(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, true);
+            bool oldProps = m_program.SetBoolSetting(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, true);
+            bool oldPending = m_program.SetBoolSetting(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, true);
             try
             {
                 settle();
-                answer<FrmDPMDownloadFileList>(dlg => { dlg.markAllForDownload(); dlg.DialogResult = DialogResult.OK; });
+                m_program.Answer<FrmDPMDownloadFileList>(dlg => { dlg.markAllForDownload(); dlg.DialogResult = DialogResult.OK; });
                 connectRecorder(null, true, "rec39a.wav", "rec39b.wav");
                 Assert.True(m_program.WaitFor(() => findInFinishFolder("rec39a.wav") != null && findInFinishFolder("rec39b.wav") != null, 15000), string.Join("\n", m_program.TakeSeenDialogs()));
                 settle();
@@ -151,8 +120,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             finally
             {
                 disconnectRecorder();
-                setBool(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, oldProps);
-                setBool(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, oldPending);
+                m_program.SetBoolSetting(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, oldProps);
+                m_program.SetBoolSetting(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, oldPending);
             }
         }
 
@@ -161,20 +130,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             string manual = Path.Combine(m_program.Home, "manualdpm40");
             TestData.writeWav(Path.Combine(manual, "man40.wav"), 1000);
-            bool oldAutoPath = setBool(SettingIDs.DPM_AssignPathAutomaticallyEnabled, false);
+            bool oldAutoPath = m_program.SetBoolSetting(SettingIDs.DPM_AssignPathAutomaticallyEnabled, false);
             string oldPath = m_program.Ui(() => UserSettController.I.getStringItem(SettingIDs.DPM_ManuallyAssignedPath).Value);
             m_program.Ui(() => { UserSettController.I.setStringItemValue(SettingIDs.DPM_ManuallyAssignedPath, manual); });
             try
             {
                 settle();
                 connectRecorder(null, false, "dev40.wav");
-                answer<FrmManualDPMDLSelect>(dlg =>
+                m_program.Answer<FrmManualDPMDLSelect>(dlg =>
                 {
                     dlg.Controls.OfType<RadioButton>().Single(r => r.Text.Contains(manual)).Checked = true;
                     dlg.DialogResult = DialogResult.OK;
                 });
                 string[] listed = null;
-                answer<FrmDPMDownloadFileList>(dlg => { listed = dlg.DPMSelectedFileNames; dlg.DialogResult = DialogResult.OK; });
+                m_program.Answer<FrmDPMDownloadFileList>(dlg => { listed = dlg.DPMSelectedFileNames; dlg.DialogResult = DialogResult.OK; });
                 m_program.Ui(() => FunctionalityHandlers.performDPMManualDownload());
                 settle();
 
@@ -186,7 +155,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             finally
             {
                 disconnectRecorder();
-                setBool(SettingIDs.DPM_AssignPathAutomaticallyEnabled, oldAutoPath);
+                m_program.SetBoolSetting(SettingIDs.DPM_AssignPathAutomaticallyEnabled, oldAutoPath);
                 m_program.Ui(() => { UserSettController.I.setStringItemValue(SettingIDs.DPM_ManuallyAssignedPath, oldPath); });
                 m_program.Ui(() => DPMController.I.updateDPMNodeFolder());
             }
@@ -195,7 +164,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void J41_ConnectSynchronisesTheClockLoadsTheSettingsAndShowsTheRecorderNode()
         {
-            bool oldLoad = setBool(SettingIDs.DPM_LoadDPMSettingsAutomatically, true);
+            bool oldLoad = m_program.SetBoolSetting(SettingIDs.DPM_LoadDPMSettingsAutomatically, true);
             try
             {
                 settle();
@@ -214,7 +183,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             finally
             {
                 disconnectRecorder();
-                setBool(SettingIDs.DPM_LoadDPMSettingsAutomatically, oldLoad);
+                m_program.SetBoolSetting(SettingIDs.DPM_LoadDPMSettingsAutomatically, oldLoad);
             }
         }
 
@@ -224,12 +193,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             settle();
             string typeFile = Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_defaultePCDTS4.ini");
             File.Delete(typeFile);
-            answer<FrmList>(dlg =>
+            m_program.Answer<FrmList>(dlg =>
             {
                 dlg.SelectedItem = ((object[])dlg.Items).Cast<EnumValue>().Single(ev => ev.Value.Id == (int)enDpmDeviceType.ePCDTS4);
                 dlg.DialogResult = DialogResult.OK;
             });
-            answer<Form>(dlg =>
+            m_program.Answer<Form>(dlg =>
             {
                 PropertyGrid grid = dlg.Controls.OfType<PropertyGrid>().Single();
                 grid.SelectedObject.GetType().GetProperty("Keyword3Label").SetValue(grid.SelectedObject, "j42label", null);
@@ -278,10 +247,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 settle();
                 connectRecorder("[Device]\r\nType=PocketMemo\r\nFirmwareVersion=1.00\r\n", false);
-                answer<Form>(f => { f.DialogResult = DialogResult.Yes; });   // download the update?
+                m_program.Answer<Form>(f => { f.DialogResult = DialogResult.Yes; });   // download the update?
                 m_program.Answer(DialogResult.OK);                          // steps explanation: install
                 m_program.Answer(DialogResult.OK);                          // copied, disconnect now
-                m_program.Ui(() => callPrivate(UserSettController.I, "onPrefCheckDPMUpdateNowButtonClicked", null, EventArgs.Empty));
+                m_program.Ui(() => call(UserSettController.I, "onPrefCheckDPMUpdateNowButtonClicked", null, EventArgs.Empty));
                 settle();
 
                 Assert.Equal("firmware 2.10", File.ReadAllText(Path.Combine(RecorderFolder, "fw44.bin")));
@@ -311,7 +280,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 using (FrmBarcodeTarget target = m_program.Ui(() => new FrmBarcodeTarget()))
                 {
-                    answer<FrmBarcodeTarget>(f =>
+                    m_program.Answer<FrmBarcodeTarget>(f =>
                     {
                         // the recorder's scanner reports a barcode (the stand-in has no scanner)
                         DpmHandler dpm = DPMController.I.DPM;
@@ -335,7 +304,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             settle();
             m_program.Answer(DialogResult.OK);
-            m_program.Ui(() => callPrivate(UserSettController.I, "onPrefSpeechMikeRelatedConfiguration", new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ShowConfigWizard)));
+            m_program.Ui(() => call(UserSettController.I, "onPrefSpeechMikeRelatedConfiguration", new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ShowConfigWizard)));
             Assert.Contains(m_program.TakeSeenDialogs(), d => d.EndsWith("SpeechMike configuration"));
         }
 
@@ -343,7 +312,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         public void J47_SelectedDictationsGoToTheChosenRecogniserWithoutTheUnsupportedOnes()
         {
             settle();
-            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
+            PhysFolderNode inbox = m_program.FolderNodeByKey("INBOX_FOLDER");
             string folder = inbox.FolderPath;
             string good = TestData.writeWav(Path.Combine(folder, "sr47good.wav"), 1000);
             string bad = TestData.writeWav(Path.Combine(folder, "sr47low.wav"), 1000);
@@ -366,12 +335,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                         row.Selected = mine((string)row.Cells["WL_FILENAME"].Value);
                     }
                 });
-                answer<FrmChooseSREngine>(f =>   // both engines are installed (tests/App.config)
+                m_program.Answer<FrmChooseSREngine>(f =>   // both engines are installed (tests/App.config)
                 {
                     f.Controls.OfType<RadioButton>().Single(r => r.Text.StartsWith("Dragon")).Checked = true;
                     f.DialogResult = DialogResult.OK;
                 });
-                answer<FrmSRAvailExcludedDictList>(f => { f.DialogResult = DialogResult.OK; });
+                m_program.Answer<FrmSRAvailExcludedDictList>(f => { f.DialogResult = DialogResult.OK; });
                 m_program.Ui(() => FunctionalityHandlers.sendSelectedDictationsToSR());
                 settle();
 

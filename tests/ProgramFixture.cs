@@ -2,8 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using Infragistics.Win.UltraWinGrid;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -44,8 +53,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             {
                 throw new Exception("start-up failed", m_startError);
             }
-            // the first paint's new-user wizard is answered before any test queues its answers
-            WaitFor(() => !Controllers.UserSettController.QuickAccess.WL_StartupNewUserWizard && !anyDialogOpen(), 30000);
+            // the first paint's new-user wizard is answered before any test queues its answers; the
+            // splash screen, closing on its own thread, owns the program's dialogs until it has gone
+            WaitFor(() => !UserSettController.QuickAccess.WL_StartupNewUserWizard && !anyDialogOpen()
+                && !(Forms.FormManager.I.TopMostForm is FrmSplashScreenBase), 30000);
         }
 
         private bool anyDialogOpen()
@@ -154,6 +165,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Answer(f => { f.DialogResult = result; return true; });
         }
 
+        /// <summary>Queues the answer of the next dialog of type T (a dialog of another type gets Cancel).</summary>
+        public void Answer<T>(Action<T> act) where T : Form
+        {
+            Answer(f =>
+            {
+                T dlg = f as T;
+                if (dlg == null)
+                {
+                    return false;
+                }
+                act(dlg);
+                return true;
+            });
+        }
+
         /// <summary>The dialogs shown since the last call, by type name and caption.</summary>
         public List<string> TakeSeenDialogs()
         {
@@ -213,6 +239,120 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
             return false;
         }
+
+        #region helpers of the job tests
+
+        /// <summary>A folder node of the tree by its key (INBOX_FOLDER, AUTH_FINISH_FOLDER ...).</summary>
+        internal PhysFolderNode FolderNodeByKey(string sKey)
+        {
+            return Ui(() => (PhysFolderNode)FolderTreeController.getNode(sKey));
+        }
+
+        /// <summary>A new, empty folder below the inbox, shown in the tree; returns its path.</summary>
+        internal string MakeFolder(string sName)
+        {
+            PhysFolderNode inbox = FolderNodeByKey("INBOX_FOLDER");
+            string sPath = Path.Combine(inbox.FolderPath, sName);
+            if (Directory.Exists(sPath))
+                Directory.Delete(sPath, true);
+            Directory.CreateDirectory(sPath);
+            Assert.True(WaitFor(() => { inbox.refreshInfo(); return NodeOf(sPath) != null; }), "no tree node for " + sPath);
+            return sPath;
+        }
+
+        /// <summary>
+        /// The current tree node of a folder (a root or below one), or null; on the UI thread. A
+        /// folder refresh replaces the sub-folder nodes, so they are looked up each time.
+        /// </summary>
+        internal PhysFolderNode NodeOf(string sPath)
+        {
+            foreach (object o in MainForm.FolderTree.Nodes)
+            {
+                PhysFolderNode n = o as PhysFolderNode;
+                if (n == null)
+                    continue;
+                if (TestData.samePath(n.FolderPath, sPath))
+                    return n;
+                foreach (object c in n.Nodes)
+                {
+                    PhysFolderNode cn = c as PhysFolderNode;
+                    if (cn != null && TestData.samePath(cn.FolderPath, sPath))
+                        return cn;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A dictation: WAV file plus its property file with the author and any further
+        /// properties, written by the program's property path.
+        /// </summary>
+        internal string MakeDictation(string sFolder, string sName, string sAuthor, int iMs = 600, Action<IDictationProperty> setProps = null)
+        {
+            string sWav = TestData.writeWav(Path.Combine(sFolder, sName), iMs);
+            Ui(() =>
+            {
+                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
+                prop.Author = sAuthor;
+                if (setProps != null)
+                    setProps(prop);
+                prop.SaveDictationProperties();
+            });
+            Assert.True(File.Exists(sWav + ".xml"));
+            return sWav;
+        }
+
+        /// <summary>Selects the folder's node and waits until the grid lists its given number of rows.</summary>
+        internal void ShowFolder(string sPath, int iRows)
+        {
+            Assert.True(WaitFor(() =>
+            {
+                PhysFolderNode node = NodeOf(sPath);
+                if (node == null)
+                    return false;
+                if (!node.Selected)
+                    node.Selected = true;
+                return FolderTreeController.SelectedFolderNode == node && MainGridController.ActiveController is FileListController
+                    && MainGridController.ActiveGrid.Rows.Count == iRows;
+            }), "grid of " + sPath + " did not show " + iRows + " rows");
+        }
+
+        /// <summary>Selects the grid rows of the named files, as a click and Ctrl+clicks do.</summary>
+        internal void SelectRows(params string[] arrNames)
+        {
+            Ui(() =>
+            {
+                UltraGrid grid = MainGridController.ActiveGrid;
+                grid.Selected.Rows.Clear();
+                foreach (UltraGridRow row in grid.Rows)
+                {
+                    if (arrNames.Contains((string)row.Cells["WL_FILENAME"].Value))
+                        row.Selected = true;
+                }
+            });
+        }
+
+        /// <summary>Runs the functionality of a menu item as its click does, once it is enabled.</summary>
+        internal void Run(FunctionalityID id)
+        {
+            Assert.True(WaitFor(() => FunctionalityController.isFunctionalityEnabled(id), 3000), id.ID + " stays disabled");
+            Ui(() => FunctionalityController.executeFunctionality(id.ID));
+        }
+
+        /// <summary>Sets a yes/no user setting (announcing the change unless told not to); returns its old value.</summary>
+        internal bool SetBoolSetting(SettingID id, bool bValue, bool bFireEvent = true)
+        {
+            return Ui(() =>
+            {
+                BoolSettingItem item = UserSettController.I.getBoolItem(id);
+                bool bOld = item.BoolValue;
+                item.BoolValue = bValue;
+                UserSettController.I.setItem(item, bFireEvent);
+                return bOld;
+            });
+        }
+
+        #endregion
 
         public void Dispose()
         {

@@ -25,7 +25,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.Ui(() => m_program.MainForm.FolderTree.Nodes.Count) > 0);
             Assert.NotEmpty(Directory.GetFiles(Path.Combine(m_program.Home, "speechexec/user"), "*.xml"));
 
-            PhysFolderNode inbox = m_program.Ui(() => (PhysFolderNode)FolderTreeController.getNode("INBOX_FOLDER"));
+            PhysFolderNode inbox = m_program.FolderNodeByKey("INBOX_FOLDER");
             TestData.writeWav(Path.Combine(inbox.FolderPath, "startup1.wav"), 1500);
             m_program.Ui(() => { inbox.Selected = true; });
             Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1));
