@@ -14,13 +14,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
     {
         private static Help m_I;
         /// <summary>
-        /// This is evaluated once, when the type initialises. UserAdmin wins over SysAdmin, as in
-        /// the admin start-up, and otherwise the role picks the file, e.g. author gives the
-        /// dictate file.
+        /// This is evaluated once, when the type initialises. SysAdmin wins over UserAdmin, and
+        /// otherwise the role picks the file, e.g. author gives the dictate file.
         /// </summary>
         private static string HELP_FILE_NAME =
-            WorklistMainClass.CommandLineInfo.UserAdmin ? "SpeechExecUserConfiguration.chm" :
             WorklistMainClass.CommandLineInfo.SysAdmin ? "SpeechExecSystemConfiguration.chm" :
+            WorklistMainClass.CommandLineInfo.UserAdmin ? "SpeechExecUserConfiguration.chm" :
                                 RoleInfo.IsAuthor ? "SpeechExecWorklistDictate.chm" : "SpeechExecWorklistTranscribe.chm";
 
         internal static void SetHelpFileType(HelpFileType helpType)

@@ -636,7 +636,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
         private static void ShowEnterpriseLicenseWarningMessage(string message)
         {
             FormManager.MsgBox(message,
-                    WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC,
+                    ResManWLStrings.GetString(WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC),
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 

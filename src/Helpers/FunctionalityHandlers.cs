@@ -198,7 +198,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					FileOpThreadParam oParam = null;
 					// Moves are done before archiving. If the user aborts here, the method returns
 					// before the archive step, so archiving never runs.
-					oParam = DictCopyHelper.copyDictations(srcDicts, strDestPaths, true /*bDeleteSourceFiles*/, true /*bRunInNewThread*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_MOVING));
+					oParam = DictCopyHelper.copyDictations(srcDicts, strDestPaths, true /*bThreaded*/, true /*bOnlyMove*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_MOVING));
 
 					//	if the user aborted then return (stop synchronization)
 					if (oParam != null && oParam.UserAborted)
@@ -217,7 +217,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					string[] srcDicts = new string[lstArchive.Count];
 					lstArchive.CopyTo(srcDicts);
 					FileOpThreadParam oParam = null;
-					oParam = DictCopyHelper.copyDictations(strCommArchiveDir /* destination folder */, srcDicts, true /*bDeleteSourceFiles*/, true /*bRunInNewThread*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_ARCHIVING));
+					oParam = DictCopyHelper.copyDictations(strCommArchiveDir /* destination folder */, srcDicts, true /*bThreaded*/, true /*bOnlyMove*/, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_ARCHIVING));
 
 					//	if the user aborted then return (stop synchronization)
 					if (oParam != null && oParam.UserAborted)

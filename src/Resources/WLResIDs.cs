@@ -27,6 +27,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
 		internal static readonly WLResId FORM_TITLE_TRANSCRIBE = new WLResId("FORM_TITLE_TRANSCRIBE");
 		/// <summary>
 		/// FORM_TITLE_ADMIN_TYPE_SPECIFIC chooses between this field and FORM_TITLE_USER_ADMIN.
+		/// Both have to stay declared above it so that they are already assigned when it is
+		/// initialized.
 		/// </summary>
 		internal static readonly WLResId FORM_TITLE_SYSTEM_ADMIN = new WLResId("FORM_TITLE_SYSTEM_ADMIN");
 		internal static readonly WLResId FORM_TITLE_USER_ADMIN = new WLResId("FORM_TITLE_USER_ADMIN");
@@ -541,7 +543,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
 
 		#region New style string constants
 
-		internal static string FORM_TITLE_APP_ROLE_SPECIFIC =>
+		internal static readonly string FORM_TITLE_APP_ROLE_SPECIFIC =
 			ResManWLStrings.GetString((ResId)(WorklistMainClass.AppType == Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType.Dictate ?
 											  ResIDs.FORM_TITLE_DICTATE :
 											  WorklistMainClass.AppType == Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType.Transcribe ?
@@ -549,10 +551,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
 											  RoleInfo.IsAuthor ? ResIDs.FORM_TITLE_PRO_DICTATE : ResIDs.FORM_TITLE_PRO_TRANSCRIBE));
 
 		/// <summary>
-		/// The administration window title, chosen at each use from the command line:
-		/// FORM_TITLE_USER_ADMIN when UserAdmin is set, otherwise FORM_TITLE_SYSTEM_ADMIN.
+		/// Chooses the administration window title once, at type initialization, from the command
+		/// line: FORM_TITLE_USER_ADMIN when UserAdmin is set, otherwise FORM_TITLE_SYSTEM_ADMIN. As
+		/// above, this must stay below the two fields it reads, because initializers run in textual
+		/// order and an earlier position would read null. WorklistMainClass.CommandLineInfo has to
+		/// be available before anything first touches this class. A failure here also surfaces as
+		/// TypeInitializationException and makes every member of the class unusable.
 		/// </summary>
-		internal static string FORM_TITLE_ADMIN_TYPE_SPECIFIC =>
+		internal static readonly string FORM_TITLE_ADMIN_TYPE_SPECIFIC =
 			ResManWLStrings.GetString((ResId)(WorklistMainClass.CommandLineInfo.UserAdmin ? FORM_TITLE_USER_ADMIN : FORM_TITLE_SYSTEM_ADMIN));
 
 		#endregion
