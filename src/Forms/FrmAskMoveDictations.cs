@@ -41,28 +41,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 			this.m_chkMoveSubfolders.Size		= new Size(376, 20);
 			this.m_chkMoveSubfolders.Text		= "Also move the dictations in subfolders";
 
-			this.m_btnYes.DialogResult			= DialogResult.Yes;
-			this.m_btnYes.Location				= new Point(232, 96);
-			this.m_btnYes.Size					= new Size(75, 23);
-			this.m_btnYes.Text					= "Yes";
+			DialogLayoutHelper.setButton(this.m_btnYes, "Yes", DialogResult.Yes, 232, 96);
 
-			this.m_btnNo.DialogResult			= DialogResult.No;
-			this.m_btnNo.Location				= new Point(313, 96);
-			this.m_btnNo.Size					= new Size(75, 23);
-			this.m_btnNo.Text					= "No";
+			DialogLayoutHelper.setButton(this.m_btnNo, "No", DialogResult.No, 313, 96);
 
 			this.AcceptButton					= this.m_btnYes;
 			this.CancelButton					= this.m_btnNo;
-			this.ClientSize						= new Size(400, 130);
+			DialogLayoutHelper.setFixedDialogFrame(this, 400, 130);
 			this.Controls.Add(this.m_lblQuestion);
 			this.Controls.Add(this.m_chkMoveSubfolders);
 			this.Controls.Add(this.m_btnYes);
 			this.Controls.Add(this.m_btnNo);
-			this.FormBorderStyle				= FormBorderStyle.FixedDialog;
-			this.MaximizeBox					= false;
-			this.MinimizeBox					= false;
-			this.ShowInTaskbar					= false;
-			this.StartPosition					= FormStartPosition.CenterParent;
 			this.ResumeLayout(false);
 		}
 

@@ -72,27 +72,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 			this.m_chkAlwaysDisplayMailDialog.Text		= "Always show the mail dialog before sending";
 			iTop += 32;
 
-			this.m_btnOK.DialogResult		= DialogResult.OK;
-			this.m_btnOK.Location			= new Point(312, iTop);
-			this.m_btnOK.Size				= new Size(75, 23);
-			this.m_btnOK.Text				= "OK";
+			DialogLayoutHelper.setButton(this.m_btnOK, "OK", DialogResult.OK, 312, iTop);
 			this.m_btnOK.Click				+= new EventHandler(this.m_btnOK_Click);
 
-			this.m_btnCancel.DialogResult	= DialogResult.Cancel;
-			this.m_btnCancel.Location		= new Point(393, iTop);
-			this.m_btnCancel.Size			= new Size(75, 23);
-			this.m_btnCancel.Text			= "Cancel";
+			DialogLayoutHelper.setButton(this.m_btnCancel, "Cancel", DialogResult.Cancel, 393, iTop);
 
 			this.CancelButton				= this.m_btnCancel;
-			this.ClientSize					= new Size(480, iTop + 35);
+			DialogLayoutHelper.setFixedDialogFrame(this, 480, iTop + 35);
 			this.Controls.Add(this.m_chkAlwaysDisplayMailDialog);
 			this.Controls.Add(this.m_btnOK);
 			this.Controls.Add(this.m_btnCancel);
-			this.FormBorderStyle			= FormBorderStyle.FixedDialog;
-			this.MaximizeBox				= false;
-			this.MinimizeBox				= false;
-			this.ShowInTaskbar				= false;
-			this.StartPosition				= FormStartPosition.CenterParent;
 			this.ResumeLayout(false);
 		}
 

@@ -76,16 +76,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 			this.m_chkDeleteSourceFiles.Text		= "Delete the source files after the import";
 
 			this.m_btnOK.Anchor				= AnchorStyles.Bottom | AnchorStyles.Right;
-			this.m_btnOK.DialogResult		= DialogResult.OK;
-			this.m_btnOK.Location			= new Point(316, 338);
-			this.m_btnOK.Size				= new Size(75, 23);
-			this.m_btnOK.Text				= "OK";
+			DialogLayoutHelper.setButton(this.m_btnOK, "OK", DialogResult.OK, 316, 338);
 
 			this.m_btnCancel.Anchor			= AnchorStyles.Bottom | AnchorStyles.Right;
-			this.m_btnCancel.DialogResult	= DialogResult.Cancel;
-			this.m_btnCancel.Location		= new Point(397, 338);
-			this.m_btnCancel.Size			= new Size(75, 23);
-			this.m_btnCancel.Text			= "Cancel";
+			DialogLayoutHelper.setButton(this.m_btnCancel, "Cancel", DialogResult.Cancel, 397, 338);
 
 			this.AcceptButton				= this.m_btnOK;
 			this.CancelButton				= this.m_btnCancel;

@@ -67,21 +67,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 			this.m_prgBar.Location			= new Point(12, 36);
 			this.m_prgBar.Size				= new Size(376, 20);
 
-			this.m_btnCancel.Location		= new Point(313, 66);
-			this.m_btnCancel.Size			= new Size(75, 23);
-			this.m_btnCancel.Text			= "Cancel";
+			DialogLayoutHelper.setButton(this.m_btnCancel, "Cancel", DialogResult.None, 313, 66);
 			this.m_btnCancel.Enabled		= false;
 			this.m_btnCancel.Click			+= new EventHandler(this.m_btnCancel_Click);
 
-			this.ClientSize					= new Size(400, 100);
+			DialogLayoutHelper.setFixedDialogFrame(this, 400, 100);
 			this.Controls.Add(this.m_lblProgress);
 			this.Controls.Add(this.m_prgBar);
 			this.Controls.Add(this.m_btnCancel);
-			this.FormBorderStyle			= FormBorderStyle.FixedDialog;
-			this.MaximizeBox				= false;
-			this.MinimizeBox				= false;
-			this.ShowInTaskbar				= false;
-			this.StartPosition				= FormStartPosition.CenterParent;
 			this.ResumeLayout(false);
 		}
 		#endregion

@@ -382,9 +382,7 @@ namespace Infragistics.Win.Misc
             }
             set
             {
-                if (m_appearance != null) m_appearance.Changed -= onAppearanceChanged;
-                m_appearance = value;
-                if (value != null) value.Changed += onAppearanceChanged;
+                AppearanceBase.swap(ref m_appearance, value, onAppearanceChanged);
                 applyAppearance();
             }
         }
@@ -438,9 +436,7 @@ namespace Infragistics.Win.Misc
             }
             set
             {
-                if (m_appearance != null) m_appearance.Changed -= onAppearanceChanged;
-                m_appearance = value;
-                if (value != null) value.Changed += onAppearanceChanged;
+                AppearanceBase.swap(ref m_appearance, value, onAppearanceChanged);
                 applyAppearance();
             }
         }

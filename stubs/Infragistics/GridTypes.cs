@@ -176,9 +176,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
         private void set(ref AppearanceBase field, AppearanceBase value)
         {
-            if (field != null) field.Changed -= onAppearanceChanged;
-            field = value;
-            if (field != null) field.Changed += onAppearanceChanged;
+            AppearanceBase.swap(ref field, value, onAppearanceChanged);
             raise();
         }
         private void onAppearanceChanged(object sender, EventArgs e) { raise(); }

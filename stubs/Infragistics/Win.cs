@@ -170,6 +170,14 @@ namespace Infragistics.Win
         {
             if (Changed != null) Changed(this, EventArgs.Empty);
         }
+
+        /// <summary>Puts value into field and moves the owner's Changed handler from the old appearance to it.</summary>
+        internal static void swap(ref AppearanceBase field, AppearanceBase value, EventHandler onChanged)
+        {
+            if (field != null) field.Changed -= onChanged;
+            field = value;
+            if (field != null) field.Changed += onChanged;
+        }
     }
 
     /// <summary>A free-standing appearance, as the designers create them.</summary>

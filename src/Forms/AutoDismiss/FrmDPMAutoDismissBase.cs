@@ -39,24 +39,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
 			this.m_lblMessage.Location		= new Point(12, 12);
 			this.m_lblMessage.Size			= new Size(336, 48);
 
-			this.m_btnOK.DialogResult		= DialogResult.OK;
-			this.m_btnOK.Location			= new Point(273, 68);
-			this.m_btnOK.Size				= new Size(75, 23);
-			this.m_btnOK.Text				= "OK";
+			DialogLayoutHelper.setButton(this.m_btnOK, "OK", DialogResult.OK, 273, 68);
 
 			this.m_timDismiss.Interval		= AUTO_DISMISS_SECONDS * 1000;
 			this.m_timDismiss.Tick			+= new EventHandler(this.m_timDismiss_Tick);
 
 			this.AcceptButton				= this.m_btnOK;
 			this.CancelButton				= this.m_btnOK;
-			this.ClientSize					= new Size(360, 102);
+			DialogLayoutHelper.setFixedDialogFrame(this, 360, 102);
 			this.Controls.Add(this.m_lblMessage);
 			this.Controls.Add(this.m_btnOK);
-			this.FormBorderStyle			= FormBorderStyle.FixedDialog;
-			this.MaximizeBox				= false;
-			this.MinimizeBox				= false;
-			this.ShowInTaskbar				= false;
-			this.StartPosition				= FormStartPosition.CenterParent;
 			this.TopMost					= true;
 			this.ResumeLayout(false);
 		}

@@ -44,28 +44,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
 			this.m_radManualPath.Size			= new Size(376, 20);
 			this.m_radManualPath.Text			= "Download from the folder";
 
-			this.m_btnOK.DialogResult		= DialogResult.OK;
-			this.m_btnOK.Location			= new Point(232, 70);
-			this.m_btnOK.Size				= new Size(75, 23);
-			this.m_btnOK.Text				= "OK";
+			DialogLayoutHelper.setButton(this.m_btnOK, "OK", DialogResult.OK, 232, 70);
 
-			this.m_btnCancel.DialogResult	= DialogResult.Cancel;
-			this.m_btnCancel.Location		= new Point(313, 70);
-			this.m_btnCancel.Size			= new Size(75, 23);
-			this.m_btnCancel.Text			= "Cancel";
+			DialogLayoutHelper.setButton(this.m_btnCancel, "Cancel", DialogResult.Cancel, 313, 70);
 
 			this.AcceptButton				= this.m_btnOK;
 			this.CancelButton				= this.m_btnCancel;
-			this.ClientSize					= new Size(400, 104);
+			DialogLayoutHelper.setFixedDialogFrame(this, 400, 104);
 			this.Controls.Add(this.m_radDevice);
 			this.Controls.Add(this.m_radManualPath);
 			this.Controls.Add(this.m_btnOK);
 			this.Controls.Add(this.m_btnCancel);
-			this.FormBorderStyle			= FormBorderStyle.FixedDialog;
-			this.MaximizeBox				= false;
-			this.MinimizeBox				= false;
-			this.ShowInTaskbar				= false;
-			this.StartPosition				= FormStartPosition.CenterParent;
 			this.ResumeLayout(false);
 		}
 

@@ -1,53 +1,16 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Licensing
 {
 	/// <summary>
-	/// Shown when the trial period of the program has ended. The program's own error handling decides what happens next (at start-up it ends).
+	/// Shown when the trial period of the program has ended.
 	/// </summary>
-	internal class FrmTrialExpired : FrmBase
+	internal class FrmTrialExpired : FrmLicenceMessageBase
 	{
 		private const string MESSAGE_TEXT = "The trial period of SpeechExec has expired. Please install a full licence to go on using the program.";
 
-		private Label	m_lblMessage;
-		private Button	m_btnOK;
-
-		private FrmTrialExpired()
+		private FrmTrialExpired() : base(MESSAGE_TEXT)
 		{
-			Trace.LogEnter("FrmTrialExpired", "FrmTrialExpired");
-			InitializeComponent();
-			this.RestoreSizeInFirstPaint = false;
-		}
-
-		private void InitializeComponent()
-		{
-			this.m_lblMessage	= new Label();
-			this.m_btnOK		= new Button();
-			this.SuspendLayout();
-
-			this.m_lblMessage.Location		= new Point(12, 12);
-			this.m_lblMessage.Size			= new Size(376, 48);
-			this.m_lblMessage.Text			= MESSAGE_TEXT;
-
-			this.m_btnOK.DialogResult		= DialogResult.OK;
-			this.m_btnOK.Location			= new Point(313, 68);
-			this.m_btnOK.Size				= new Size(75, 23);
-			this.m_btnOK.Text				= "OK";
-
-			this.AcceptButton				= this.m_btnOK;
-			this.CancelButton				= this.m_btnOK;
-			this.ClientSize					= new Size(400, 102);
-			this.Controls.Add(this.m_lblMessage);
-			this.Controls.Add(this.m_btnOK);
-			this.FormBorderStyle			= FormBorderStyle.FixedDialog;
-			this.MaximizeBox				= false;
-			this.MinimizeBox				= false;
-			this.StartPosition				= FormStartPosition.CenterScreen;
-			this.Text						= "SpeechExec";
-			this.ResumeLayout(false);
 		}
 
 		/// <summary>

@@ -44,28 +44,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.SR
 			this.m_radDragon.Text			= "Dragon NaturallySpeaking";
 			this.m_radDragon.CheckedChanged	+= new EventHandler(this.onRadioCheckedChanged);
 
-			this.m_btnOK.DialogResult		= DialogResult.OK;
-			this.m_btnOK.Location			= new Point(152, 70);
-			this.m_btnOK.Size				= new Size(75, 23);
-			this.m_btnOK.Text				= "OK";
+			DialogLayoutHelper.setButton(this.m_btnOK, "OK", DialogResult.OK, 152, 70);
 
-			this.m_btnCancel.DialogResult	= DialogResult.Cancel;
-			this.m_btnCancel.Location		= new Point(233, 70);
-			this.m_btnCancel.Size			= new Size(75, 23);
-			this.m_btnCancel.Text			= "Cancel";
+			DialogLayoutHelper.setButton(this.m_btnCancel, "Cancel", DialogResult.Cancel, 233, 70);
 
 			this.AcceptButton				= this.m_btnOK;
 			this.CancelButton				= this.m_btnCancel;
-			this.ClientSize					= new Size(320, 104);
+			DialogLayoutHelper.setFixedDialogFrame(this, 320, 104);
 			this.Controls.Add(this.m_radSM);
 			this.Controls.Add(this.m_radDragon);
 			this.Controls.Add(this.m_btnOK);
 			this.Controls.Add(this.m_btnCancel);
-			this.FormBorderStyle			= FormBorderStyle.FixedDialog;
-			this.MaximizeBox				= false;
-			this.MinimizeBox				= false;
-			this.ShowInTaskbar				= false;
-			this.StartPosition				= FormStartPosition.CenterParent;
 			this.ResumeLayout(false);
 		}
 
