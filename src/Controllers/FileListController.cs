@@ -858,9 +858,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
 			foreach(IDictationProperty ai in arrDictInfo)
 			{
-				// createDictationRow returns null for skipped entries or null input, and that null
-				// is passed straight to AddDICTATIONRow.
-				dsNewFileDS.DICTATION.AddDICTATIONRow(createDictationRow(ai, ref dsNewFileDS));
+				// createDictationRow returns null for skipped entries (e.g. a notification property
+				// file outside a notification folder) or null input; those get no row.
+				DSFILELIST.DICTATIONRow row = createDictationRow(ai, ref dsNewFileDS);
+				if (row != null)
+					dsNewFileDS.DICTATION.AddDICTATIONRow(row);
 			}
 
 			dsNewFileDS.AcceptChanges();
