@@ -478,6 +478,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.False(m_program.Ui(() => WorkflowManager.convertExistingDictation(SupportedAudioFormats.CELP8kHzMono.WaveFormatEx, ref files)));
             Assert.Equal(arrBefore, File.ReadAllBytes(sWav));
             Assert.Single(m_program.TakeSeenDialogs());
+
+            // an encrypted dictation is skipped; the library's read-only permission is put back
+            string sEnc = makeDictation(sDir, "enc.wav", p => p.SetCustomProperty("Encrypted", true));
+            WAVEFORMATEX pcm16k = new WAVEFORMATEX(1, 1, 16000, 32000, 2, 16, 0);
+            m_program.Ui(() => DictContWrapper.DictFileMan.CanDeleteReadOnlyFiles = false);
+            result = m_program.Ui(() => ConvertHelper.convertDictations(new[] { sEnc }, true, false, pcm16k));
+            Assert.Null(result.GetValues(sEnc));
+            Assert.Equal(arrBefore, File.ReadAllBytes(sEnc));
+            Assert.False(m_program.Ui(() => DictContWrapper.DictFileMan.CanDeleteReadOnlyFiles));
         }
 
         /// <summary>

@@ -164,6 +164,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			bool bMultipleFiles = (arrFileSpecs.Length > 1);
 
 			bool bOverwriteDlgAppears = false;
+			// Put back in finally: skipped files (continue) and aborts leave the loop before the
+			// per-file restore below.
+			bool bCanDeleteReadOnlyBefore = DictFileMan.CanDeleteReadOnlyFiles;
 
 			if (bUpdateProgressWindow && arrFileSpecs.Length>0)
 			{
@@ -186,8 +189,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					{
 						break;
 					}
-                    // Saved here and restored after each file, but only when the loop does not
-                    // break with bAbort, because the break comes first.
+                    // Saved here and restored after each converted file; a skipped file or an
+                    // abort is covered by the restore in finally.
                     bool can_backup = DictFileMan.CanDeleteReadOnlyFiles;
                     DictFileMan.CanDeleteReadOnlyFiles = true;
 					FileOperationResult fileOpResult = new FileOperationResult(false);
@@ -389,6 +392,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			}
 			finally
 			{
+				DictFileMan.CanDeleteReadOnlyFiles = bCanDeleteReadOnlyBefore;
 				try
 				{
 					DictFileMan.ConversionProgressEvent -= new ConversionProgressDelegate(onConversionProgressEvent);
