@@ -163,12 +163,15 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Stops row rebuilding, repainting and selection events until EndUpdate.</summary>
         public void BeginUpdate()
         {
+            // Callers on worker threads (e.g. after a conversion) are handed to the grid's thread.
+            if (IsHandleCreated && InvokeRequired) { Invoke(new MethodInvoker(BeginUpdate)); return; }
             m_iUpdateLevel++;
             if (m_iUpdateLevel == 1) SuspendLayout();
         }
 
         public void EndUpdate()
         {
+            if (IsHandleCreated && InvokeRequired) { Invoke(new MethodInvoker(EndUpdate)); return; }
             if (m_iUpdateLevel == 0) return;
             m_iUpdateLevel--;
             if (m_iUpdateLevel > 0) return;
