@@ -15,8 +15,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Filtering
 	/// <summary>Kind of values of a filterable column.</summary>
 	public enum enGridColumnDataTypes
 	{
-		/// <summary>Text (or, with EnumValues, a fixed list of texts such as yes/no).</summary>
+		/// <summary>No known kind; compared as text (the program gives such columns yes/no values).</summary>
 		None,
+		/// <summary>Text (with EnumValues, a fixed list of texts).</summary>
 		String,
 		Int,
 		Float,
@@ -322,6 +323,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Filtering
 				return enGridColumnDataTypes.DateTime;
 			if (t == typeof(bool))
 				return enGridColumnDataTypes.Bool;
+			if (t == typeof(string) || t == typeof(char))
+				return enGridColumnDataTypes.String;
 			return enGridColumnDataTypes.None;
 		}
 	}
