@@ -290,7 +290,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             try
             {
                 setLocked(SettingIDs.WL_PurgingDays, iPurge.ToString(), true);
-                reloadOwnUserSettings();
                 m_program.Answer(f =>
                 {
                     FrmPreferences pref = f as FrmPreferences;
