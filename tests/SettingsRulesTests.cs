@@ -45,19 +45,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         #region helpers
 
-        private static T field<T>(object o, string sName)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(sName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-                if (fi != null)
-                {
-                    return (T)fi.GetValue(o);
-                }
-            }
-            throw new MissingFieldException(o.GetType().Name, sName);
-        }
-
         private static string FileName { get { return UserSettings.CurrentUserFileName; } }
 
         /// <summary>Loads the user settings as the start does (roaming sync included).</summary>
@@ -138,9 +125,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             m_program.Answer(f =>
             {
-                FileDialog dlg = field<FileDialog>(f, "owner");
-                field<Control>(dlg, "fileNameComboBox").Text = sFile;
-                field<Button>(dlg, "openSaveButton").PerformClick();
+                FileDialog dlg = TestData.field<FileDialog>(f, "owner");
+                TestData.field<Control>(dlg, "fileNameComboBox").Text = sFile;
+                TestData.field<Button>(dlg, "openSaveButton").PerformClick();
                 return true;
             });
         }
@@ -294,7 +281,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     FrmPreferences pref = f as FrmPreferences;
                     if (pref == null) return false;
-                    Dictionary<string, Control> editors = field<Dictionary<string, Control>>(field<SettingsPanel>(pref, "m_panel"), "m_valueEditors");
+                    Dictionary<string, Control> editors = TestData.field<Dictionary<string, Control>>(TestData.field<SettingsPanel>(pref, "m_panel"), "m_valueEditors");
                     ((NumericUpDown)editors[SettingIDs.WL_PurgingDays.Name]).Value = iPurge + 7;
                     ((NumericUpDown)editors[SettingIDs.WL_StartupDelaySeconds.Name]).Value = iDelay + 3;
                     ((Button)pref.AcceptButton).PerformClick();
