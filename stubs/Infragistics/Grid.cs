@@ -510,6 +510,37 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>Refills all rows from the view, keeping row objects, selection and active row.</summary>
+        /// <summary>
+        /// The view's rows. The program changes its data sets from worker threads too; a view whose
+        /// index was left inconsistent by that is indexed anew (once) and read again.
+        /// </summary>
+        private DataRowView[] snapshotView()
+        {
+            for (int iTry = 0; ; iTry++)
+            {
+                try
+                {
+                    DataRowView[] views = new DataRowView[m_view.Count];
+                    for (int i = 0; i < views.Length; i++) views[i] = m_view[i];
+                    return views;
+                }
+                catch (Exception) when (iTry == 0)
+                {
+                    DataViewRowState state = m_view.RowStateFilter;
+                    m_view.ListChanged -= onViewListChanged;
+                    try
+                    {
+                        m_view.RowStateFilter = DataViewRowState.None;
+                        m_view.RowStateFilter = state;
+                    }
+                    finally
+                    {
+                        m_view.ListChanged += onViewListChanged;
+                    }
+                }
+            }
+        }
+
         internal void rebuildRows()
         {
             if (m_iUpdateLevel > 0)
@@ -530,10 +561,11 @@ namespace Infragistics.Win.UltraWinGrid
             try
             {
                 Dictionary<DataRow, UltraGridRow> newMap = new Dictionary<DataRow, UltraGridRow>();
-                DataGridViewRow[] rows = new DataGridViewRow[m_view.Count];
+                DataRowView[] views = snapshotView();
+                DataGridViewRow[] rows = new DataGridViewRow[views.Length];
                 for (int i = 0; i < rows.Length; i++)
                 {
-                    DataRowView drv = m_view[i];
+                    DataRowView drv = views[i];
                     UltraGridRow r;
                     if (!m_mapRows.TryGetValue(drv.Row, out r))
                     {
