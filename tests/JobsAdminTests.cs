@@ -197,18 +197,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             string sSettings = m_program.Ui(() => UserSettController.I.SettingsObject.FileName);
             string sAfterApply = null;
+            bool[] aApplyEnabled = null;
             m_program.Answer<FrmPreferences>(pref =>
             {
                 SettingsPanel panel = field<SettingsPanel>(pref, "m_panel");
                 ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 41;
                 field<Button>(pref, "m_btnApply").PerformClick();
                 sAfterApply = settingInFile(sSettings, SettingIDs.WL_PurgingDays);
+                bool bAfterApply = pref.ApplyButtonEnabled;
                 ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 42;
+                aApplyEnabled = new[] { bAfterApply, pref.ApplyButtonEnabled };
                 ((Button)pref.AcceptButton).PerformClick();
             });
             m_program.Run(FunctionalityID.MNU_SETT_GENERAL);
             Assert.Contains(m_program.TakeSeenDialogs(), s => s.StartsWith("FrmPreferences"));
             Assert.Equal("41", sAfterApply);
+            Assert.Equal(new[] { false, true }, aApplyEnabled);
             Assert.Equal("42", settingInFile(sSettings, SettingIDs.WL_PurgingDays));
             Assert.Equal(42, m_program.Ui(() => UserSettController.I.getIntItem(SettingIDs.WL_PurgingDays).IntValue));
         }

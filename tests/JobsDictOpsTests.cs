@@ -142,8 +142,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.WaitFor(() => !Controllers.PlayRecController.I.IsFileOpen, 5000), "playback did not end");
             Assert.False(toolChecked(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE));
 
-            // a second click while playing stops
-            clickToolbar(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE);
+            // the File menu's item plays too; a second click while playing stops
+            m_program.Ui(() => { ToolStripMenuItem file = (ToolStripMenuItem)m_program.MainForm.MainMenuStrip.Items[0]; file.ShowDropDown();
+                file.DropDownItems.Cast<ToolStripItem>().First(i => i.Tag is Infragistics.Win.UltraWinToolbars.StateButtonTool && ((Infragistics.Win.UltraWinToolbars.ToolBase)i.Tag).Key == FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE.ID).PerformClick(); file.HideDropDown(); });
             Assert.True(m_program.WaitFor(() => Controllers.PlayRecController.I.IsFileOpen, 2000));
             clickToolbar(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE);
             Assert.False(m_program.Ui(() => Controllers.PlayRecController.I.IsFileOpen));

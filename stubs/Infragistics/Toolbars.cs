@@ -317,13 +317,12 @@ namespace Infragistics.Win.UltraWinToolbars
         public string OptionSetKey { get; set; }
 
         /// <summary>
-        /// A click on a toolbar button toggles the state before ToolClick, as the library does; a
-        /// popup menu item does not (the program toggles popup state buttons itself).
+        /// A click on a toolbar button or a menu item toggles the state before ToolClick; the
+        /// program's ToolClick handler flips it back, so its handlers see the state before the click.
         /// </summary>
         protected override ToolStripItem createItemCore(bool bOnToolbar)
         {
-            if (!bOnToolbar) return base.createItemCore(bOnToolbar);
-            ToolStripButton item = new ToolStripButton();
+            ToolStripItem item = bOnToolbar ? (ToolStripItem)new ToolStripButton() : new ToolStripMenuItem();
             item.Click += delegate
             {
                 StateButtonTool root = (StateButtonTool)Root;

@@ -52,6 +52,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 		public event EventHandler CheckSpeechExecUpdateNowButtonClicked;
 		public event EventHandler ConfigureDPMPinCodeButtonClicked;
 		public event EventHandler ConfigureDPMPukCodeButtonClicked;
+		/// <summary>Raised when the value of an editor on any page changes.</summary>
+		public event EventHandler SettingsChanged;
 
 		#endregion
 
@@ -305,10 +307,30 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 		private void addPage(string sKey, string sCaption, Control page)
 		{
 			page.Dock = DockStyle.Top;
+			hookChanges(page);
 			m_pages[sKey] = page;
 			TreeNode n = new TreeNode(sCaption);
 			n.Tag = sKey;
 			m_tree.Nodes.Add(n);
+		}
+
+		/// <summary>Makes the editors of a built page raise SettingsChanged when their value changes.</summary>
+		private void hookChanges(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is TextBox) c.TextChanged += onEditorChanged;
+				else if (c is CheckBox) ((CheckBox)c).CheckedChanged += onEditorChanged;
+				else if (c is ComboBox) ((ComboBox)c).SelectedIndexChanged += onEditorChanged;
+				else if (c is NumericUpDown) ((NumericUpDown)c).ValueChanged += onEditorChanged;
+				else hookChanges(c);
+			}
+		}
+
+		private void onEditorChanged(object sender, EventArgs e)
+		{
+			if (SettingsChanged != null)
+				SettingsChanged(this, EventArgs.Empty);
 		}
 
 		private static string groupCaption(string sGroup)

@@ -33,6 +33,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 			m_panel.WorkingStyle = SettingsWorkingStyleEnum.UserSettings;
 			ContentPanel.Controls.Add(m_panel);
 			m_btnApply = addButtonLeftOfOK("Apply", new EventHandler(onApply));
+			m_panel.SettingsChanged += delegate { m_btnApply.Enabled = true; };
 		}
 
 		#region properties
