@@ -189,12 +189,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.IDs
             get { return m_sText; }
         }
 
-        /// <summary>All kinds.</summary>
-        public static FolderType[] All
-        {
-            get { return m_all.ToArray(); }
-        }
-
         /// <summary>The kind of the given name, or null.</summary>
         public static FolderType fromText(string sText)
         {

@@ -65,23 +65,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Property
             get { return m_list.Count; }
         }
 
-        public EnumValue this[int index]
-        {
-            get { return m_list[index]; }
-        }
-
-        /// <summary>The value with the given number, or null.</summary>
-        public EnumValue getById(int iId)
-        {
-            return m_list.Find(delegate(EnumValue v) { return v.Value.Id == iId; });
-        }
-
-        /// <summary>The value with the given text, or null.</summary>
-        public EnumValue getByText(string sText)
-        {
-            return m_list.Find(delegate(EnumValue v) { return v.Value.Text == sText; });
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_list.GetEnumerator();
@@ -159,16 +142,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Property
             m_list.Add(prop);
         }
 
-        public void Remove(Property prop)
-        {
-            m_list.Remove(prop);
-        }
-
-        public int Count
-        {
-            get { return m_list.Count; }
-        }
-
         public Property this[int index]
         {
             get { return m_list[index]; }
@@ -178,11 +151,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Property
         public Property this[string sUniqueID]
         {
             get { return m_list.Find(delegate(Property p) { return p.UniqueID == sUniqueID; }); }
-        }
-
-        public bool Contains(string sUniqueID)
-        {
-            return this[sUniqueID] != null;
         }
 
         public IEnumerator GetEnumerator()

@@ -95,19 +95,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 			section[sKey]	=	(sValue ?? "").Replace("\r", " ").Replace("\n", " ");
 		}
 
-		/// <summary>
-		/// All keys and values of a section (empty when missing).
-		/// </summary>
-		internal IDictionary<string, string> getSection(string sSection)
-		{
-			SortedDictionary<string, string>	section;
-			if (m_sections.TryGetValue(sSection, out section))
-			{
-				return section;
-			}
-			return new SortedDictionary<string, string>();
-		}
-
 		private SortedDictionary<string, SortedDictionary<string, string>>	m_sections	=
 			new SortedDictionary<string, SortedDictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 	}

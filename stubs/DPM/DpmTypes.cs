@@ -59,7 +59,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 			m_deviceType		=	deviceType;
 			m_bDssProMode		=	bDssProMode;
 			m_authorProfiles	=	authorProfiles;
-			m_startPage			=	startPage;
 		}
 
 		/// <summary>Owner window of the dialog.</summary>
@@ -74,14 +73,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		/// <summary>Author profiles offered for the author encryption key (may be null).</summary>
 		public ProfileCollection AuthorProfiles { get { return m_authorProfiles; } }
 
-		/// <summary>The page the dialog starts on.</summary>
-		public DPMAdvancedSettingsPage StartPage { get { return m_startPage; } }
-
 		private Form						m_owner;
 		private enDpmDeviceType				m_deviceType;
 		private bool						m_bDssProMode;
 		private ProfileCollection			m_authorProfiles;
-		private DPMAdvancedSettingsPage		m_startPage;
 	}
 
 	/// <summary>

@@ -74,14 +74,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 			m_pnlButtons.Controls.Add(btn);
 		}
 
-		/// <summary>
-		/// Shows the changed values of the settings object again.
-		/// </summary>
-		internal void refreshValues()
-		{
-			m_grid.Refresh();
-		}
-
 		private void onOKClick(object sender, EventArgs e)
 		{
 			if (ValidateOK != null && !ValidateOK())

@@ -47,8 +47,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 		/// <summary>Raised when a device scans a barcode (never, here).</summary>
 		public event BarcodeScannedEventHandler BarcodeScanned;
 
-		private bool m_bActive;
-
 		public DCWizard()
 		{
 		}
@@ -56,17 +54,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 		/// <summary>Starts listening to the devices.</summary>
 		public void Activate()
 		{
-			m_bActive = true;
 		}
 
 		/// <summary>Stops listening to the devices.</summary>
 		public void Deactivate()
 		{
-			m_bActive = false;
 		}
-
-		/// <summary>True between Activate and Deactivate.</summary>
-		public bool IsActive { get { return m_bActive; } }
 
 		/// <summary>Resets the connected device to factory settings: there is none.</summary>
 		public void ResetDevice()
@@ -92,12 +85,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 			arrDeviceInfo = new DeviceInfo[0];
 		}
 
-		/// <summary>Raises BarcodeScanned (kept for a device driver to call).</summary>
-		protected void OnBarcodeScanned(string sBarcode)
-		{
-			if (BarcodeScanned != null)
-				BarcodeScanned(new BarcodeScannedEventArgs(sBarcode));
-		}
 	}
 }
 

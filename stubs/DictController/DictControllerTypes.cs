@@ -266,23 +266,9 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 	/// </summary>
 	public class DictationInformation
 	{
-		private readonly IDictationProperty m_properties;
-		private readonly IDictationFileAudioInformation m_audioInformation;
-
 		internal DictationInformation(IDictationProperty properties, IDictationFileAudioInformation audioInformation)
 		{
-			m_properties = properties;
-			m_audioInformation = audioInformation;
 		}
 
-		public IDictationProperty Properties
-		{
-			get { return m_properties; }
-		}
-
-		public IDictationFileAudioInformation AudioInformation
-		{
-			get { return m_audioInformation; }
-		}
 	}
 }

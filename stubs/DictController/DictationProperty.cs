@@ -196,12 +196,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 			return (s == "") ? null : s;
 		}
 
-		private void setTyped(string sID, object value)
-		{
-			DictationPropertyInformation info = m_config.getInfo(sID);
-			setRaw(sID, (info != null) ? info.toStored(value) : Convert.ToString(value, CultureInfo.InvariantCulture));
-		}
-
 		private int getInt(string sID)
 		{
 			int i;

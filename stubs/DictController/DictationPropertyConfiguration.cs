@@ -266,7 +266,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 			"Author", "Status", "Priority", "CreationDateTime", "LastModified", "LastUserName", "DictationLength"
 		};
 
-		private readonly string m_sFile;
 		private readonly List<DictationPropertyInformation> m_lstInfos = new List<DictationPropertyInformation>();
 		private readonly Dictionary<string, DictationPropertyInformation> m_dicInfos
 			= new Dictionary<string, DictationPropertyInformation>(StringComparer.OrdinalIgnoreCase);
@@ -277,7 +276,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 		/// </summary>
 		public DictationPropertyConfiguration(string sConfigFile)
 		{
-			m_sFile = sConfigFile;
 			XmlDocument doc = new XmlDocument();
 			try
 			{
@@ -323,12 +321,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 				throw new ExInvalidPropertyConfig("The dictation property configuration lacks required properties.",
 					sConfigFile, lstMissing.ToArray());
 			}
-		}
-
-		/// <summary>The file the configuration was read from.</summary>
-		public string FileName
-		{
-			get { return m_sFile; }
 		}
 
 		public void GetDictationPropertyInformationForAll(ref IDictationPropertyInformation[] arrAll)

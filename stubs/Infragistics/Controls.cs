@@ -36,7 +36,6 @@ namespace Infragistics.Win.UltraWinStatusBar
         public string Key { get; set; }
         public string Text { get { return m_label.Text; } set { m_label.Text = value; } }
         public bool Visible { get { return m_label.Visible; } set { m_label.Visible = value; } }
-        public int Width { get { return m_label.Width; } set { m_label.AutoSize = false; m_label.Width = value; } }
 
         public PanelSizingMode SizingMode
         {
@@ -72,14 +71,6 @@ namespace Infragistics.Win.UltraWinStatusBar
             return p;
         }
 
-        public void Clear()
-        {
-            foreach (UltraStatusPanel p in m_list) m_bar.Items.Remove(p.Label);
-            m_list.Clear();
-        }
-
-        public int Count { get { return m_list.Count; } }
-        public UltraStatusPanel this[int index] { get { return m_list[index]; } }
         public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
     }
 
@@ -149,7 +140,6 @@ namespace Infragistics.Win.UltraWinTabControl
             }
         }
 
-        public UltraTabControl TabControl { get { return Control; } }
         internal UltraTabControl Control { get; set; }
         public override string ToString() { return m_sText; }
     }
@@ -171,7 +161,6 @@ namespace Infragistics.Win.UltraWinTabControl
                 throw new ArgumentException("No tab with key '" + key + "'.");
             }
         }
-        public bool Exists(string key) { return m_list.Exists(t => t.Key == key); }
         public int IndexOf(UltraTab tab) { return m_list.IndexOf(tab); }
 
         public UltraTab Add(UltraTab tab)
@@ -199,9 +188,7 @@ namespace Infragistics.Win.UltraWinTabControl
     {
         private readonly List<Control> m_list = new List<Control>();
         internal List<Control> List { get { return m_list; } }
-        public void Add(Control c) { m_list.Add(c); }
         public void AddRange(Control[] cs) { m_list.AddRange(cs); }
-        public int Count { get { return m_list.Count; } }
         public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
     }
 
@@ -232,8 +219,6 @@ namespace Infragistics.Win.UltraWinTabControl
         private UltraTabControlStyle m_eStyle;
         private readonly ToolStrip m_header = new ToolStrip();
         private bool m_bInitializing;
-
-        public event EventHandler SelectedTabChanged;
 
         public UltraTabControl()
         {
@@ -303,7 +288,6 @@ namespace Infragistics.Win.UltraWinTabControl
             if (tab != null && tab.TabPage != null) moveSharedControls(tab.TabPage);
             ResumeLayout();
             refreshHeaders();
-            if (SelectedTabChanged != null) SelectedTabChanged(this, EventArgs.Empty);
         }
 
         private void moveSharedControls(UltraTabPageControl page)

@@ -46,14 +46,8 @@ namespace Infragistics.Win.UltraWinGrid
         #region Events
 
         public event AfterSelectChangeEventHandler AfterSelectChange;
-        public event BeforeSelectChangeEventHandler BeforeSelectChange;
         public event BeforeRowsDeletedEventHandler BeforeRowsDeleted;
         public event CellEventHandler AfterCellUpdate;
-        public event InitializeLayoutEventHandler InitializeLayout;
-        public event InitializeRowEventHandler InitializeRow;
-        public event BandEventHandler AfterSortChange;
-        public event RowEventHandler BeforeRowActivate;
-        public event EventHandler AfterRowActivate;
         public event UIElementEventHandler MouseEnterElement;
         public event UIElementEventHandler MouseLeaveElement;
 
@@ -197,10 +191,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (AfterSelectChange != null) AfterSelectChange(this, e);
         }
 
-        protected virtual void OnBeforeSelectChange(BeforeSelectChangeEventArgs e)
-        {
-            if (BeforeSelectChange != null) BeforeSelectChange(this, e);
-        }
+        protected virtual void OnBeforeSelectChange(BeforeSelectChangeEventArgs e) { }
 
         protected virtual void OnBeforeRowsDeleted(BeforeRowsDeletedEventArgs e)
         {
@@ -212,30 +203,15 @@ namespace Infragistics.Win.UltraWinGrid
             if (AfterCellUpdate != null) AfterCellUpdate(this, e);
         }
 
-        protected virtual void OnInitializeLayout(InitializeLayoutEventArgs e)
-        {
-            if (InitializeLayout != null) InitializeLayout(this, e);
-        }
+        protected virtual void OnInitializeLayout(InitializeLayoutEventArgs e) { }
 
-        protected virtual void OnInitializeRow(InitializeRowEventArgs e)
-        {
-            if (InitializeRow != null) InitializeRow(this, e);
-        }
+        protected virtual void OnInitializeRow(InitializeRowEventArgs e) { }
 
-        protected virtual void OnBeforeRowActivate(RowEventArgs e)
-        {
-            if (BeforeRowActivate != null) BeforeRowActivate(this, e);
-        }
+        protected virtual void OnBeforeRowActivate(RowEventArgs e) { }
 
-        protected virtual void OnAfterRowActivate()
-        {
-            if (AfterRowActivate != null) AfterRowActivate(this, EventArgs.Empty);
-        }
+        protected virtual void OnAfterRowActivate() { }
 
-        protected virtual void OnAfterSortChange(BandEventArgs e)
-        {
-            if (AfterSortChange != null) AfterSortChange(this, e);
-        }
+        protected virtual void OnAfterSortChange(BandEventArgs e) { }
 
         protected virtual void OnAfterRowRegionSize(RowScrollRegionEventArgs e) { }
 

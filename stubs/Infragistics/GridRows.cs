@@ -234,7 +234,6 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridCell this[string key] { get { return this[m_row.Band.Columns[key]]; } }
         public UltraGridCell this[int index] { get { return this[m_row.Band.Columns[index]]; } }
-        public int Count { get { return m_row.Band == null ? 0 : m_row.Band.Columns.Count; } }
 
         internal UltraGridCell ifCreated(UltraGridColumn col)
         {
@@ -354,7 +353,6 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private readonly RowScrollRegion m_region;
         internal RowScrollRegionsCollection(UltraGrid grid) { m_region = new RowScrollRegion(grid); }
-        public int Count { get { return 1; } }
         public RowScrollRegion this[int index]
         {
             get
@@ -417,8 +415,6 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private readonly List<VisibleRow> m_list;
         internal VisibleRowsCollection(List<VisibleRow> list) { m_list = list; }
-        public int Count { get { return m_list.Count; } }
-        public VisibleRow this[int index] { get { return m_list[index]; } }
         public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
     }
 

@@ -109,13 +109,9 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     public delegate void AfterSelectChangeEventHandler(object sender, AfterSelectChangeEventArgs e);
-    public delegate void BeforeSelectChangeEventHandler(object sender, BeforeSelectChangeEventArgs e);
     public delegate void BeforeRowsDeletedEventHandler(object sender, BeforeRowsDeletedEventArgs e);
     public delegate void CellEventHandler(object sender, CellEventArgs e);
     public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
-    public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
-    public delegate void RowEventHandler(object sender, RowEventArgs e);
-    public delegate void BandEventHandler(object sender, BandEventArgs e);
 
     #endregion
 
@@ -198,7 +194,6 @@ namespace Infragistics.Win.UltraWinGrid
                 throw new ArgumentException("No band with key '" + key + "'.");
             }
         }
-        public bool Exists(string key) { return m_list.Exists(b => b.Key == key); }
         public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
     }
 
@@ -242,8 +237,6 @@ namespace Infragistics.Win.UltraWinGrid
             m_override.Changed += delegate { m_grid.applyOverride(); };
         }
 
-        /// <summary>The grid this layout belongs to.</summary>
-        public UltraGrid Grid { get { return m_grid; } }
         public BandsCollection Bands { get { return m_bands; } }
         public BandsSerializerCollection BandsSerializer { get { return m_serializer; } }
         public UltraGridOverride Override { get { return m_override; } }
@@ -354,13 +347,6 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public UltraGridColumn Add(string key)
-        {
-            UltraGridColumn col = new UltraGridColumn(key);
-            add(col);
-            return col;
-        }
-
         internal void add(UltraGridColumn col)
         {
             col.Band = m_band;
@@ -381,8 +367,6 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private readonly UltraGridColumn[] m_cols;
         internal SortedColumnsCollection(List<UltraGridColumn> cols) { m_cols = cols.ToArray(); }
-        public int Count { get { return m_cols.Length; } }
-        public UltraGridColumn this[int index] { get { return m_cols[index]; } }
         public IEnumerator GetEnumerator() { return m_cols.GetEnumerator(); }
     }
 
@@ -544,7 +528,6 @@ namespace Infragistics.Win.UltraWinGrid
                 apply();
             }
         }
-        internal AppearanceBase CellAppearanceIfSet { get { return m_cellAppearance; } }
 
         /// <summary>Fits the width to the header and cell texts.</summary>
         public void PerformAutoResize(PerformAutoSizeType type)

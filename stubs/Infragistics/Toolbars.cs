@@ -108,7 +108,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public Shortcut Shortcut { get { return m_eShortcut; } set { m_eShortcut = value; changed(); } }
         public ToolDisplayStyle DisplayStyle { get { return m_eDisplayStyle; } set { m_eDisplayStyle = value; changed(); } }
         public string ToolTipText { get; set; }
-        public string Category { get; set; }
         public AppearancesHolder AppearancesSmall { get { return m_small; } }
         public AppearancesHolder AppearancesLarge { get { return m_large; } }
 
@@ -314,7 +313,6 @@ namespace Infragistics.Win.UltraWinToolbars
         }
 
         public StateButtonMenuDisplayStyle MenuDisplayStyle { get; set; }
-        public string OptionSetKey { get; set; }
 
         /// <summary>
         /// A click on a toolbar button or a menu item toggles the state before ToolClick; the
@@ -599,7 +597,6 @@ namespace Infragistics.Win.UltraWinToolbars
         private readonly List<UltraToolbar> m_list = new List<UltraToolbar>();
         internal ToolbarsCollection(UltraToolbarsManager m) { m_manager = m; }
 
-        public int Count { get { return m_list.Count; } }
         public UltraToolbar this[int index] { get { return m_list[index]; } }
         public UltraToolbar this[string key]
         {
@@ -609,7 +606,6 @@ namespace Infragistics.Win.UltraWinToolbars
                 throw new KeyNotFoundException("No toolbar with key '" + key + "'.");
             }
         }
-        public bool Exists(string key) { return m_list.Exists(t => t.Key == key); }
 
         public UltraToolbar Add(UltraToolbar tb)
         {
@@ -627,7 +623,6 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         private readonly List<OptionSet> m_list = new List<OptionSet>();
         public OptionSet Add(OptionSet set) { m_list.Add(set); return set; }
-        public int Count { get { return m_list.Count; } }
         public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
     }
 
@@ -658,9 +653,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public DefaultableBoolean AllowHiding { get; set; }
         public DefaultableBoolean AllowDockLeft { get; set; }
         public DefaultableBoolean AllowDockRight { get; set; }
-        public DefaultableBoolean AllowDockTop { get; set; }
-        public DefaultableBoolean AllowDockBottom { get; set; }
-        public DefaultableBoolean AllowFloating { get; set; }
         public TextPlacement CaptionPlacement { get; set; }
         public ToolDisplayStyle ToolDisplayStyle { get; set; }
     }

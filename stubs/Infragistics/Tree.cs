@@ -198,8 +198,6 @@ namespace Infragistics.Win.UltraWinTree
 
         public UltraTreeNode Add(string key) { return Add(key, key); }
 
-        public void AddRange(UltraTreeNode[] nodes) { foreach (UltraTreeNode n in nodes) Add(n); }
-
         public void Remove(UltraTreeNode node)
         {
             if (!m_list.Remove(node)) return;
@@ -213,8 +211,6 @@ namespace Infragistics.Win.UltraWinTree
             foreach (UltraTreeNode n in m_list.ToArray()) Remove(n);
         }
 
-        public bool Contains(UltraTreeNode node) { return m_list.Contains(node); }
-        public int IndexOf(UltraTreeNode node) { return m_list.IndexOf(node); }
         public IEnumerator GetEnumerator() { return m_list.ToArray().GetEnumerator(); }
 
         /// <summary>Sort comparison of the owning tree; null when unsorted.</summary>
@@ -375,8 +371,6 @@ namespace Infragistics.Win.UltraWinTree
         /// <summary>The tree control this node is in, or null.</summary>
         public UltraTree Control { get { return Tree; } }
 
-        public int Index { get { return ParentCollection == null ? -1 : ParentCollection.IndexOf(this); } }
-
         /// <summary>Shown (and its parent chain allows it).</summary>
         public virtual bool Visible
         {
@@ -413,8 +407,6 @@ namespace Infragistics.Win.UltraWinTree
                 else if (Selected) t.selectNode(null);
             }
         }
-
-        public bool IsInView { get { return IsShown; } }
 
         #endregion
 
@@ -585,8 +577,6 @@ namespace Infragistics.Win.UltraWinTree
         public new event AfterNodeSelectEventHandler AfterSelect;
         public new event BeforeNodeSelectEventHandler BeforeSelect;
         public new event BeforeNodeChangedEventHandler BeforeExpand;
-        public new event AfterNodeChangedEventHandler AfterExpand;
-        public new event BeforeNodeChangedEventHandler BeforeCollapse;
         public new event AfterNodeChangedEventHandler AfterCollapse;
 
         public UltraTree()
@@ -761,16 +751,6 @@ namespace Infragistics.Win.UltraWinTree
             if (BeforeExpand != null) BeforeExpand(this, e);
         }
 
-        protected virtual void OnAfterExpand(NodeEventArgs e)
-        {
-            if (AfterExpand != null) AfterExpand(this, e);
-        }
-
-        protected virtual void OnBeforeCollapse(CancelableNodeEventArgs e)
-        {
-            if (BeforeCollapse != null) BeforeCollapse(this, e);
-        }
-
         protected virtual void OnAfterCollapse(NodeEventArgs e)
         {
             if (AfterCollapse != null) AfterCollapse(this, e);
@@ -809,23 +789,6 @@ namespace Infragistics.Win.UltraWinTree
                 n.removePlaceholder();
                 if (bOnlyPlaceholder) ce.Cancel = true;
             }
-            e.Cancel = ce.Cancel;
-        }
-
-        protected override void OnAfterExpand(TreeViewEventArgs e)
-        {
-            base.OnAfterExpand(e);
-            UltraTreeNode n = e.Node == null ? null : e.Node.Tag as UltraTreeNode;
-            if (n != null && m_iSuppressNative == 0) OnAfterExpand(new NodeEventArgs(n));
-        }
-
-        protected override void OnBeforeCollapse(TreeViewCancelEventArgs e)
-        {
-            base.OnBeforeCollapse(e);
-            UltraTreeNode n = e.Node == null ? null : e.Node.Tag as UltraTreeNode;
-            if (n == null || m_iSuppressNative > 0) return;
-            CancelableNodeEventArgs ce = new CancelableNodeEventArgs(n);
-            OnBeforeCollapse(ce);
             e.Cancel = ce.Cancel;
         }
 

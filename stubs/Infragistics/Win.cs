@@ -222,9 +222,6 @@ namespace Infragistics.Win
             return item;
         }
 
-        public int Count { get { return m_alItems.Count; } }
-        public ValueListItem this[int index] { get { return (ValueListItem)m_alItems[index]; } }
-        public void Clear() { m_alItems.Clear(); }
         public IEnumerator GetEnumerator() { return m_alItems.GetEnumerator(); }
     }
 
@@ -275,12 +272,10 @@ namespace Infragistics.Win
     public class ValueListsCollection : IEnumerable
     {
         private readonly ArrayList m_alLists = new ArrayList();
-        internal event EventHandler Changed;
 
         public ValueList Add(ValueList valueList)
         {
             m_alLists.Add(valueList);
-            raise();
             return valueList;
         }
         public ValueList Add(string key)
@@ -289,9 +284,8 @@ namespace Infragistics.Win
             vl.Key = key;
             return Add(vl);
         }
-        public void Clear() { m_alLists.Clear(); raise(); }
+        public void Clear() { m_alLists.Clear(); }
         public bool Exists(string key) { return this[key] != null; }
-        public int Count { get { return m_alLists.Count; } }
         public ValueList this[int index] { get { return (ValueList)m_alLists[index]; } }
 
         /// <summary>The list with this key, or null.</summary>
@@ -307,7 +301,6 @@ namespace Infragistics.Win
             }
         }
         public IEnumerator GetEnumerator() { return m_alLists.GetEnumerator(); }
-        private void raise() { if (Changed != null) Changed(this, EventArgs.Empty); }
     }
 
     #endregion
@@ -331,9 +324,6 @@ namespace Infragistics.Win
 
         /// <summary>Containing element, or null at the top.</summary>
         public UIElement Parent { get { return m_parent; } }
-
-        /// <summary>The control that shows this element.</summary>
-        public System.Windows.Forms.Control Control { get { return m_control; } }
 
         /// <summary>Area in control client coordinates.</summary>
         public virtual Rectangle Rect { get { return m_control == null ? Rectangle.Empty : m_control.ClientRectangle; } }

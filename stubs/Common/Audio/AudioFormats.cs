@@ -108,12 +108,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Audio.SupportedFormats
             get { return byName("STANDARDPLAY"); }
         }
 
-        /// <summary>The DSS quality play format.</summary>
-        public static SupportedAudioFormat QUALITYPLAY
-        {
-            get { return byName("QUALITYPLAY"); }
-        }
-
         /// <summary>Whether the format is a quality-play dictation format of the table.</summary>
         public static bool isQualityPlay(WAVEFORMATEX wfx)
         {
@@ -234,12 +228,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Audio
         public static int NumOfAllSubformats
         {
             get { return m_subformats.Length; }
-        }
-
-        /// <summary>The available formats.</summary>
-        public static SupportedAudioFormat[] AllSubformats
-        {
-            get { return (SupportedAudioFormat[])m_subformats.Clone(); }
         }
 
         /// <summary>File extension (without dot) for files of the format: from the table, else by tag.</summary>

@@ -29,12 +29,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Resources
             m_resMan = new ResourceManager(m_sBaseName, asm);
         }
 
-        /// <summary>The underlying resource manager (null before initializeResourceManager).</summary>
-        public ResourceManager ResourceManager
-        {
-            get { return m_resMan; }
-        }
-
         public string GetString(ResId resId)
         {
             return GetString(resId == null ? "" : resId.ResourceID, true);

@@ -26,13 +26,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
 
         private static CommonRegistrySettings m_instance;
 
-        private readonly WorklistAppType m_appType;
-        private readonly enWorklistUserRoleEnum m_role;
-
         private CommonRegistrySettings(WorklistAppType appType, enWorklistUserRoleEnum role)
         {
-            m_appType = appType;
-            m_role = role;
         }
 
         /// <summary>Reads the settings for the given program flavour and role.</summary>
@@ -66,18 +61,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                 }
                 return s;
             }
-        }
-
-        /// <summary>The program flavour given to initialize.</summary>
-        public WorklistAppType AppType
-        {
-            get { return m_appType; }
-        }
-
-        /// <summary>The user role given to initialize.</summary>
-        public enWorklistUserRoleEnum Role
-        {
-            get { return m_role; }
         }
 
         /// <summary>Installation folder with trailing separator (registry "InstallationPath", default the folder of the program's files).</summary>

@@ -109,17 +109,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
             setItem(item);
         }
 
-        /// <summary>Copies of all entries (defaults included).</summary>
-        public SettingItemBase[] getAllItems()
-        {
-            List<SettingItemBase> list = new List<SettingItemBase>();
-            foreach (SettingID id in SettingIDs.All)
-            {
-                list.Add(getItem(id));
-            }
-            return list.ToArray();
-        }
-
         #endregion
 
         #region folders
@@ -223,17 +212,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         {
             HotkeyItem hi = m_hotkeys.Find(delegate(HotkeyItem h) { return h.FunctionID.Equals(id); });
             return hi == null ? null : (HotkeyItem)hi.Clone();
-        }
-
-        /// <summary>Adds or replaces the hot key of a function.</summary>
-        public void setHotkeyItem(HotkeyItem item)
-        {
-            if (item == null)
-            {
-                return;
-            }
-            m_hotkeys.RemoveAll(delegate(HotkeyItem h) { return h.FunctionID.Equals(item.FunctionID); });
-            m_hotkeys.Add((HotkeyItem)item.Clone());
         }
 
         #endregion

@@ -551,10 +551,5 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
     /// <summary>Path helpers (imported under an alias by the program; the work is in DirectoryHelper).</summary>
     public static class PathHelper
     {
-        /// <summary>Combines two path parts, accepting '\' and '/' as separators.</summary>
-        public static string combine(string sPath1, string sPath2)
-        {
-            return Path.Combine(DirectoryHelper.normalize(sPath1), DirectoryHelper.normalize(sPath2));
-        }
     }
 }

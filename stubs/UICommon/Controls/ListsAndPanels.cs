@@ -49,8 +49,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls.PriorityList
 
 		public Color GetColor(int iPriority) { return m_colors[clamp(iPriority)]; }
 		public bool IsUrgent(int iPriority) { return m_urgent[clamp(iPriority)]; }
-		public void SetColor(int iPriority, Color c) { m_colors[clamp(iPriority)] = c; }
-		public void SetUrgent(int iPriority, bool bUrgent) { m_urgent[clamp(iPriority)] = bUrgent; }
 
 		/// <summary>Reads "priority:ARGB:urgent;..." from base64; unreadable text gives the defaults.</summary>
 		public void fromBase64(string sBase64)
@@ -80,13 +78,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls.PriorityList
 			}
 		}
 
-		public string toBase64()
-		{
-			List<string> entries = new List<string>();
-			for (int i = 0; i <= MAX_PRIORITY; i++)
-				entries.Add(i.ToString(CultureInfo.InvariantCulture) + ":" + m_colors[i].ToArgb().ToString(CultureInfo.InvariantCulture) + ":" + (m_urgent[i] ? "1" : "0"));
-			return Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join(";", entries.ToArray())));
-		}
 	}
 }
 

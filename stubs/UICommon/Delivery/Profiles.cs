@@ -97,13 +97,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Delivery
 		public SMTPProfile(string sName) : base(sName) { }
 		public SMTPProfile() : this("") { }
 
-		public string Server { get { return getField("Server", "localhost"); } set { setField("Server", value); } }
-		public int Port { get { return getIntField("Port", 25); } set { setField("Port", value.ToString(CultureInfo.InvariantCulture)); } }
-		public string UserName { get { return getField("UserName", ""); } set { setField("UserName", value); } }
-		/// <summary>Encrypted password (FrmPwdDlg.EncryptionObject).</summary>
-		public string Password { get { return getField("Password", ""); } set { setField("Password", value); } }
-		public string SenderAddress { get { return getField("SenderAddress", ""); } set { setField("SenderAddress", value); } }
-
 		internal override string TypeName { get { return "SMTP"; } }
 	}
 
@@ -128,14 +121,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Delivery
 	{
 		public FTPProfile(string sName) : base(sName) { }
 		public FTPProfile() : this("") { }
-
-		public string Server { get { return getField("Server", "localhost"); } set { setField("Server", value); } }
-		public int Port { get { return getIntField("Port", 21); } set { setField("Port", value.ToString(CultureInfo.InvariantCulture)); } }
-		public string UserName { get { return getField("UserName", ""); } set { setField("UserName", value); } }
-		/// <summary>Encrypted password (FrmPwdDlg.EncryptionObject).</summary>
-		public string Password { get { return getField("Password", ""); } set { setField("Password", value); } }
-		public string RemoteFolder { get { return getField("RemoteFolder", "/"); } set { setField("RemoteFolder", value); } }
-		public bool PassiveMode { get { return getBoolField("Passive", true); } set { setField("Passive", value ? "True" : "False"); } }
 
 		internal override string TypeName { get { return "FTP"; } }
 	}

@@ -350,8 +350,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 		public string NewCode1Plain { get { return m_txtCode1.Text; } }
 		/// <summary>The confirmation of the new code.</summary>
 		public string NewCode2Plain { get { return m_txtCode2.Text; } }
-		/// <summary>The PUK as typed.</summary>
-		public string PUKCodePlain { get { return m_txtPUK.Text; } }
 
 		private void updateControls()
 		{
