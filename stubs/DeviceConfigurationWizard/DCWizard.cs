@@ -51,12 +51,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 		{
 		}
 
-		/// <summary>Starts listening to the devices.</summary>
+		/// <summary>Starts listening to the devices: there are none to listen to.</summary>
 		public void Activate()
 		{
 		}
 
-		/// <summary>Stops listening to the devices.</summary>
+		/// <summary>Stops listening to the devices: there are none.</summary>
 		public void Deactivate()
 		{
 		}
