@@ -327,23 +327,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Contains("SpeechExecWorklistDictate.chm", Help.I.HelpFilePath);
         }
 
-        /// <summary>J53: Help > About shows the product name of the main window and the recorder state.</summary>
+        /// <summary>J53: Help > About shows the product name of the main window and the recorder state, every line readable.</summary>
         [Fact]
         public void J53_AboutBoxShowsProductAndRecorderInfo()
         {
             m_program.TakeSeenDialogs();
             string sProduct = null, sDPM = null;
+            string[] aCut = null;
             m_program.Answer(f =>
             {
                 Common.Forms.FrmAboutBoxBase about = (Common.Forms.FrmAboutBoxBase)f;
                 sProduct = about.GALNENIAProdName;
                 sDPM = about.DPMInfo;
+                aCut = controls<Label>(f).Where(l => l.Height < l.GetPreferredSize(new System.Drawing.Size(l.Width, 0)).Height).Select(l => l.Text).ToArray();
                 f.DialogResult = DialogResult.OK;
                 return true;
             });
             m_program.Run(FunctionalityID.MNU_HELP_ABOUT);
             Assert.Equal(m_program.Ui(() => Main.Text), sProduct);
             Assert.False(string.IsNullOrEmpty(sDPM));
+            Assert.Empty(aCut);
         }
     }
 }

@@ -24,18 +24,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Forms
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(440, 300);
+            ClientSize = new Size(440, 318);
 
             m_picture.SetBounds(12, 12, 416, 110);
             m_picture.SizeMode = PictureBoxSizeMode.Zoom;
             m_lblProduct.SetBounds(12, 130, 416, 22);
             m_lblProduct.Font = new Font(Font, FontStyle.Bold);
             m_lblVersion.SetBounds(12, 154, 416, 20);
-            m_lblDPM.SetBounds(12, 176, 416, 36);
-            m_lblLicense.SetBounds(12, 214, 416, 44);
+            m_lblDPM.SetBounds(12, 176, 416, 54);
+            m_lblLicense.SetBounds(12, 232, 416, 44);
             m_btnOK.Text = "OK";
             m_btnOK.DialogResult = DialogResult.OK;
-            m_btnOK.SetBounds(353, 265, 75, 25);
+            m_btnOK.SetBounds(353, 283, 75, 25);
             AcceptButton = m_btnOK;
             CancelButton = m_btnOK;
 
