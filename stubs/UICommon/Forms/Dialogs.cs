@@ -374,6 +374,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 						MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return m_iPINChangeAttemptNumber <= 0;
 				}
+				m_iPINChangeAttemptNumber = 10;	// the PIN is set: all attempts again, as the device counts them
 			}
 			return true;
 		}
