@@ -61,9 +61,11 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 		{
 		}
 
-		/// <summary>Resets the connected device to factory settings: there is none.</summary>
+		/// <summary>Resets the connected device to factory settings: there is none, it says so.</summary>
 		public void ResetDevice()
 		{
+			MessageBox.Show(Form.ActiveForm, "No SpeechMike is connected to this computer.", "SpeechMike reset",
+				MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 
 		/// <summary>Shows the configuration wizard; with no device it says so.</summary>
