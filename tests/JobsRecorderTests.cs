@@ -187,8 +187,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
         }
 
+        /// <summary>
+        /// J42: the settings dialog without a recorder writes the device type's settings file; on a
+        /// recorder a PUK is set, and a PIN change with a wrong, then the right PUK gives all attempts back.
+        /// </summary>
         [Fact]
-        public void J42_SettingsDialogWithoutRecorderWritesTheDeviceTypeSettingsFile()
+        public void J42_RecorderSettingsFileAndPINChangeWithPUK()
         {
             settle();
             string typeFile = Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_defaultePCDTS4.ini");
@@ -213,6 +217,35 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Contains("DeviceType=ePCDTS4", ini);
             Assert.Contains("Keyword3Label=j42label", ini);
             Assert.Contains("Keyword3Label=j42label", File.ReadAllText(Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_default.ini")));
+
+            try
+            {
+                connectRecorder("[Device]\r\nType=PocketMemo\r\n", false);
+                settle();
+                Action<FrmCodeDlg, string, string> type = (dlg, sPUK, sCode) =>
+                {
+                    field<TextBox>(dlg, "m_txtPUK").Text = sPUK;
+                    field<TextBox>(dlg, "m_txtCode1").Text = field<TextBox>(dlg, "m_txtCode2").Text = sCode;
+                    ((Button)dlg.AcceptButton).PerformClick();
+                };
+                m_program.Answer<FrmCodeDlg>(dlg => type(dlg, "", "4242"));
+                m_program.Ui(() => call(UserSettController.I, "onPrefConfigureDPMPukCodeButtonClicked", null, EventArgs.Empty));
+                m_program.Answer<FrmCodeDlg>(dlg => dlg.BeginInvoke((MethodInvoker)delegate
+                {
+                    type(dlg, "1111", "5678");   // wrong PUK: an attempt is used up
+                    type(dlg, "4242", "5678");
+                    if (dlg.DialogResult == DialogResult.None)
+                        dlg.DialogResult = DialogResult.Cancel;
+                }));
+                m_program.Answer(DialogResult.OK);   // the PIN could not be set
+                m_program.Ui(() => call(UserSettController.I, "onPrefConfigureDPMPinCodeButtonClicked", null, EventArgs.Empty));
+                settle();
+                Assert.Contains("PINChangeAttempts=10", File.ReadAllText(Path.Combine(RecorderFolder, "DPM_DEVICE.INI")));
+            }
+            finally
+            {
+                disconnectRecorder();
+            }
         }
 
         [Fact]
@@ -300,12 +333,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J46_SpeechMikeWizardReportsThatNoSpeechMikeIsConnected()
+        public void J46_SpeechMikeWizardAndResetReportThatNoSpeechMikeIsConnected()
         {
             settle();
             m_program.Answer(DialogResult.OK);
             m_program.Ui(() => call(UserSettController.I, "onPrefSpeechMikeRelatedConfiguration", new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ShowConfigWizard)));
             Assert.Contains(m_program.TakeSeenDialogs(), d => d.EndsWith("SpeechMike configuration"));
+
+            string sReset = null;
+            m_program.Answer(f => { sReset = field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
+            m_program.Ui(() => call(UserSettController.I, "onPrefSpeechMikeRelatedConfiguration", new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ResetDevice)));
+            Assert.Contains("No SpeechMike is connected", sReset);
         }
 
         [Fact]
