@@ -735,6 +735,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 							EditDeliveryProfile(e);
 						coll.Add(prof);
 						refill();
+						onEditorChanged(this, EventArgs.Empty);
 					}
 				});
 			}
@@ -746,6 +747,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 				EditProfileEventArgs e = new EditProfileEventArgs(pe.Profile);
 				if (EditDeliveryProfile != null)
 					EditDeliveryProfile(e);
+				if (!e.Cancel)
+					onEditorChanged(this, EventArgs.Empty);
 			});
 			pb.addButton("Remove profile", delegate
 			{
@@ -755,6 +758,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 				m_mailProfiles.Remove(pe.Profile);
 				m_ftpProfiles.Remove(pe.Profile);
 				refill();
+				onEditorChanged(this, EventArgs.Empty);
 			});
 			pb.addButton("Mail contents of finished dictations...", delegate
 			{
