@@ -198,21 +198,34 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             string sSettings = m_program.Ui(() => UserSettController.I.SettingsObject.FileName);
             string sAfterApply = null;
             bool[] aApplyEnabled = null;
-            m_program.Answer<FrmPreferences>(pref =>
+            m_program.Answer<FrmPreferences>(pref => pref.BeginInvoke((MethodInvoker)delegate
             {
-                SettingsPanel panel = field<SettingsPanel>(pref, "m_panel");
-                ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 41;
-                field<Button>(pref, "m_btnApply").PerformClick();
-                sAfterApply = settingInFile(sSettings, SettingIDs.WL_PurgingDays);
-                bool bAfterApply = pref.ApplyButtonEnabled;
-                ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 42;
-                aApplyEnabled = new[] { bAfterApply, pref.ApplyButtonEnabled };
-                ((Button)pref.AcceptButton).PerformClick();
-            });
+                try
+                {
+                    SettingsPanel panel = field<SettingsPanel>(pref, "m_panel");
+                    ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 41;
+                    field<Button>(pref, "m_btnApply").PerformClick();
+                    sAfterApply = settingInFile(sSettings, SettingIDs.WL_PurgingDays);
+                    bool bAfterApply = pref.ApplyButtonEnabled;
+                    panel.selectTreeNode(SettingsPanel.TreeNodeKeysEnum.DELIVERY_ROOT);
+                    findControl<Button>(panel, "Add FTP profile...").PerformClick();   // its name, then its plug-in settings
+                    bool bAfterProfile = pref.ApplyButtonEnabled;
+                    ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 42;
+                    aApplyEnabled = new[] { bAfterApply, bAfterProfile, pref.ApplyButtonEnabled };
+                    ((Button)pref.AcceptButton).PerformClick();
+                }
+                finally
+                {
+                    if (pref.DialogResult == DialogResult.None)
+                        pref.DialogResult = DialogResult.Cancel;
+                }
+            }));
+            m_program.Answer<FrmTextInput>(dlg => { dlg.TextInput = "j48ftp"; dlg.DialogResult = DialogResult.OK; });
+            m_program.Answer(DialogResult.OK);
             m_program.Run(FunctionalityID.MNU_SETT_GENERAL);
             Assert.Contains(m_program.TakeSeenDialogs(), s => s.StartsWith("FrmPreferences"));
             Assert.Equal("41", sAfterApply);
-            Assert.Equal(new[] { false, true }, aApplyEnabled);
+            Assert.Equal(new[] { false, true, true }, aApplyEnabled);
             Assert.Equal("42", settingInFile(sSettings, SettingIDs.WL_PurgingDays));
             Assert.Equal(42, m_program.Ui(() => UserSettController.I.getIntItem(SettingIDs.WL_PurgingDays).IntValue));
         }
@@ -239,10 +252,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
                 // a newer version: the question is answered Yes and the installer is fetched
                 File.WriteAllText(sList, list("9999.0"));
+                string sNext = null;
                 m_program.Answer(f => { if (f is FrmProgressWindow) return false; f.DialogResult = DialogResult.Yes; return true; });
+                m_program.Answer(f => { sNext = field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
                 m_program.Ui(() => call(settController, "onPrefCheckSpeechExecUpdateNowButtonClicked", null, EventArgs.Empty));
                 Assert.True(m_program.Ui(() => SWUpdateHelper.I.IsSpeechExecUpdateDownloaded));
                 Assert.Equal("installer", File.ReadAllText(sDownloaded));
+                Assert.Contains("installed when you close the program", sNext);   // what happens next
             }
             finally
             {
