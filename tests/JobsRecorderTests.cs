@@ -281,12 +281,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 settle();
                 connectRecorder("[Device]\r\nType=PocketMemo\r\nFirmwareVersion=1.00\r\n", false);
                 m_program.Answer<Form>(f => { f.DialogResult = DialogResult.Yes; });   // download the update?
-                m_program.Answer(DialogResult.OK);                          // steps explanation: install
+                string sSteps = null;
+                m_program.Answer(f => { sSteps = field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });   // steps explanation: install
                 m_program.Answer(DialogResult.OK);                          // copied, disconnect now
                 m_program.Ui(() => call(UserSettController.I, "onPrefCheckDPMUpdateNowButtonClicked", null, EventArgs.Empty));
                 settle();
 
                 Assert.Equal("firmware 2.10", File.ReadAllText(Path.Combine(RecorderFolder, "fw44.bin")));
+                Assert.Contains("disconnect the recorder", sSteps);
             }
             finally
             {
