@@ -204,10 +204,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     SettingsPanel panel = field<SettingsPanel>(pref, "m_panel");
                     ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 41;
+                    panel.selectTreeNode(SettingsPanel.TreeNodeKeysEnum.DELIVERY_ROOT);   // Apply keeps the page shown
                     field<Button>(pref, "m_btnApply").PerformClick();
                     sAfterApply = settingInFile(sSettings, SettingIDs.WL_PurgingDays);
                     bool bAfterApply = pref.ApplyButtonEnabled;
-                    panel.selectTreeNode(SettingsPanel.TreeNodeKeysEnum.DELIVERY_ROOT);
                     findControl<Button>(panel, "Add FTP profile...").PerformClick();   // its name, then its plug-in settings
                     bool bAfterProfile = pref.ApplyButtonEnabled;
                     ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 42;

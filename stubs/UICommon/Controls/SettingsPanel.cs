@@ -193,6 +193,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 		/// <summary>Builds the pages from the settings object.</summary>
 		public void transferSettingsToControls()
 		{
+			string sShown = m_sSelectedKey;	// rebuilding the tree selects another node
 			m_tree.Nodes.Clear();
 			foreach (Control c in m_pages.Values)
 				c.Dispose();
@@ -231,8 +232,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 			foreach (KeyValuePair<string, List<SettingID>> kv in groups)
 				addPage("GROUP_" + kv.Key, groupCaption(kv.Key), buildValuePage(kv.Key, kv.Value));
 
-			if (m_sSelectedKey != null && m_pages.ContainsKey(m_sSelectedKey))
-				selectKey(m_sSelectedKey);
+			if (sShown != null && m_pages.ContainsKey(sShown))
+				selectKey(sShown);
 			else
 				selectFirstTreeNode();
 		}
