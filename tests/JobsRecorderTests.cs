@@ -96,6 +96,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return Directory.Exists(finish) ? Directory.GetFiles(finish, name, SearchOption.AllDirectories).FirstOrDefault() : null;
         }
 
+        /// <summary>
+        /// The most CPU time (clock ticks) a thread of the program takes in the next second: a
+        /// download must leave no thread behind that keeps running (as a sound that never ends).
+        /// </summary>
+        private static long busiestThreadTicks()
+        {
+            Func<System.Collections.Generic.Dictionary<string, long>> ticks = () => Directory.GetDirectories("/proc/self/task").ToDictionary(d => d, d =>
+            {
+                try
+                {
+                    string sStat = File.ReadAllText(Path.Combine(d, "stat"));
+                    string[] f = sStat.Substring(sStat.LastIndexOf(')') + 2).Split(' ');
+                    return long.Parse(f[11]) + long.Parse(f[12]);   // utime + stime
+                }
+                catch (IOException) { return 0L; }
+            });
+            var before = ticks();
+            System.Threading.Thread.Sleep(1000);
+            return ticks().Max(kv => kv.Value - (before.ContainsKey(kv.Key) ? before[kv.Key] : 0));
+        }
+
         #endregion
 
         [Fact]
@@ -116,6 +137,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.Equal(enDictationState.TranscriptionPending, props.State);
                 Assert.Contains("DPMDownloadDate", File.ReadAllText(props.XMLFileName));
                 Assert.True(File.Exists(Path.Combine(RecorderFolder, "rec39a.wav")));   // the recorder keeps them (delete is off)
+                Assert.InRange(busiestThreadTicks(), 0, 40);                               // the beep after it has ended
             }
             finally
             {
@@ -151,6 +173,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.NotNull(findInFinishFolder("man40.wav"));
                 Assert.Null(findInFinishFolder("dev40.wav"));
                 Assert.True(File.Exists(Path.Combine(manual, "man40.wav")));         // never deleted from the manual folder
+                Assert.InRange(busiestThreadTicks(), 0, 40);                         // its beep too
             }
             finally
             {

@@ -1,8 +1,10 @@
 // Stand-in for the maker's Common.API library (Win32 wrappers), written from this program's
 // calls. There is no user32.dll here: each call is done in managed WinForms code on the windows
-// of this process (Application.OpenForms); sounds go through System.Media.
+// of this process (Application.OpenForms); sounds go through System.Media when ALSA has a
+// playback device (without one Mono's player loops on a silent device and never ends).
 using System;
 using System.Media;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 
@@ -208,6 +210,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.API
         {
             try
             {
+                if (!hasAudioDevice())
+                {
+                    return;
+                }
                 SystemSounds.Beep.Play();
             }
             catch (Exception ex)
@@ -221,6 +227,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.API
         {
             try
             {
+                if (!hasAudioDevice())
+                {
+                    return false;
+                }
                 if (string.IsNullOrEmpty(sFileName) || !System.IO.File.Exists(Utility.DirectoryHelper.normalize(sFileName)))
                 {
                     if ((flags & sndPlaySoundFlags.SND_NODEFAULT) == 0)
@@ -246,6 +256,35 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.API
                 return false;
             }
         }
+
+        /// <summary>Whether a sound can be played: off Windows, whether ALSA opens its default playback device.</summary>
+        private static bool hasAudioDevice()
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix)
+            {
+                return true;
+            }
+            try
+            {
+                IntPtr pcm;
+                if (snd_pcm_open(out pcm, "default", 0, 1) < 0)   // playback, not waiting for a busy device
+                {
+                    return false;
+                }
+                snd_pcm_close(pcm);
+                return true;
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("libasound.so.2")]
+        private static extern int snd_pcm_open(out IntPtr pcm, string sName, int iStream, int iMode);
+
+        [DllImport("libasound.so.2")]
+        private static extern int snd_pcm_close(IntPtr pcm);
 
         private static Form formOf(IntPtr hWnd)
         {
