@@ -112,6 +112,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
             Assert.Equal("63", settingInFile(sFile, SettingIDs.WL_PurgingDays));
             Assert.Equal(sOldDays, settingInFile(sFile + ".bkp", SettingIDs.WL_PurgingDays));
+            Assert.Contains("TRAN_PENDING_FOLDER", File.ReadAllText(sFile + ".bkp"));   // the other role's folders stay
+            Assert.Contains("TRAN_PENDING_FOLDER", File.ReadAllText(sFile));
         }
 
         [Fact]
@@ -120,29 +122,37 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             // a system file that does not exist yet (as on a machine where no user has started)
             string sFile = Path.Combine(m_program.Home, "j10-" + Guid.NewGuid().ToString("N"), "SystemDefaultSettings.xml");
 
-            FrmAdminWizard wiz = m_program.Ui(() =>
+            // twice: the new file, then the file read back
+            for (int iPass = 0; iPass < 2; iPass++)
             {
-                FrmAdminWizard w = new FrmAdminWizard();
-                w.WizardType = SettingsWorkingStyleEnum.SysAdmin;
-                w.attachHelpers();
-                w.Show();
-                return w;
-            });
-            try
-            {
-                // the wizard opens on the system file page
-                Assert.True(m_program.Ui(() => field<Control>(wiz, "tpSysSettFileSel").Visible));
-                m_program.Ui(() => { field<TextBox>(wiz, "txtSelGlobalSettFile").Text = sFile; });
-                nextToFinish(wiz, sett => ((CheckBox)editor(sett, SettingIDs.WL_AutoSendEnabled)).Checked = true);
-                Assert.True(m_program.WaitFor(() => !wiz.Visible));
+                FrmAdminWizard wiz = m_program.Ui(() =>
+                {
+                    FrmAdminWizard w = new FrmAdminWizard();
+                    w.WizardType = SettingsWorkingStyleEnum.SysAdmin;
+                    w.attachHelpers();
+                    w.Show();
+                    return w;
+                });
+                try
+                {
+                    // the wizard opens on the system file page
+                    Assert.True(m_program.Ui(() => field<Control>(wiz, "tpSysSettFileSel").Visible));
+                    m_program.Ui(() => { field<TextBox>(wiz, "txtSelGlobalSettFile").Text = sFile; });
+                    nextToFinish(wiz, sett => ((CheckBox)editor(sett, SettingIDs.WL_AutoSendEnabled)).Checked = true);
+                    Assert.True(m_program.WaitFor(() => !wiz.Visible));
+                }
+                finally
+                {
+                    m_program.Ui(() => wiz.Dispose());
+                    m_program.TakeSeenDialogs();
+                }
+                Assert.True(File.Exists(sFile));
+                Assert.Equal(iPass == 1, File.Exists(sFile + ".bkp"));
             }
-            finally
-            {
-                m_program.Ui(() => wiz.Dispose());
-                m_program.TakeSeenDialogs();
-            }
-            Assert.True(File.Exists(sFile));
-            Assert.False(File.Exists(sFile + ".bkp"));
+            // the folder paths keep the data root placeholder, filled in for each user
+            XmlDocument doc = new XmlDocument();
+            doc.Load(sFile);
+            Assert.StartsWith(SettingsBase.DATA_ROOT_TOKEN, ((XmlElement)doc.SelectSingleNode("//Folder[@Type='AUTH_FINISH_FOLDER']")).GetAttribute("Path"));
             SysSettings sys = new SysSettings();
             sys.initFromFile(sFile, Shared.enWorklistUserRoleEnum.Author);
             Assert.Equal(SettingsType.SystemSettings, sys.SettingsType);

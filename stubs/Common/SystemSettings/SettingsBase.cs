@@ -354,7 +354,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                         }
                         break;
                     case "Folder":
-                        FolderItem fi = readFolder(el);
+                        FolderItem fi = readFolder(el, m_settingsType == SettingsType.UserSettings);
                         if (fi != null && (iRole < 0 || fi.Role < 0 || fi.Role == iRole))
                         {
                             m_folders.Add(fi);
@@ -437,14 +437,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
             m_sFileName = sFile;
         }
 
-        private static FolderItem readFolder(XmlElement el)
+        /// <summary>A folder entry; with bExpand (user files) its path is filled in, else it keeps its placeholders.</summary>
+        private static FolderItem readFolder(XmlElement el, bool bExpand)
         {
             FolderType type = FolderType.fromText(el.GetAttribute("Type"));
             if (type == null)
             {
                 return null;
             }
-            string sPath = expandPath(el.GetAttribute("Path"));
+            string sPath = bExpand ? expandPath(el.GetAttribute("Path")) : el.GetAttribute("Path");
             string sName = el.HasAttribute("DisplayName") ? el.GetAttribute("DisplayName") : FolderType.getLocalizedText(type);
             FolderItem fi = new FolderItem(el.GetAttribute("ID"), type, sPath, sName,
                 parseBool(el.GetAttribute("Visible")), parseBool(el.GetAttribute("ShowSubfolderContents")), parseBool(el.GetAttribute("ShowSubfoldersInTree")));
@@ -502,10 +503,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         }
 
         /// <summary>
-        /// The system defaults of a role from CommonRegistrySettings.SystemDefaultSettingsFile.
-        /// When the file does not exist it is written first from the built-in defaults (values
-        /// from SettingIDs, folder layouts of both roles); when it cannot be read the built-in
-        /// defaults are used.
+        /// The system defaults of a role from CommonRegistrySettings.SystemDefaultSettingsFile, their
+        /// folder paths filled in for the user. When the file does not exist it is written first
+        /// from the built-in defaults (values from SettingIDs, folder layouts of both roles); when
+        /// it cannot be read the built-in defaults are used.
         /// </summary>
         public static SysSettings loadSystemDefaults(enWorklistUserRoleEnum role)
         {
@@ -518,6 +519,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                     writeBuiltInDefaults(sFile);
                 }
                 sys.initFromFile(sFile, role);
+                foreach (FolderItem fi in sys.getFolderItems())
+                {
+                    fi.Path = expandPath(fi.Path);
+                    sys.setFolderItem(fi);
+                }
             }
             catch (Exception ex)
             {
