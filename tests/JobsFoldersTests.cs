@@ -183,25 +183,31 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             string sFolder = m_program.MakeFolder("j14filter");
             m_program.MakeDictation(sFolder, "j14a.wav", "Alice", 500);
             m_program.MakeDictation(sFolder, "j14b.wav", "Bob", 500);
-            m_program.ShowFolder(sFolder, 2);
+            m_program.MakeDictation(sFolder, "j14c.wav", "Carol", 500, p => p.SetCustomProperty("Status", 9));
+            m_program.ShowFolder(sFolder, 3);
             try
             {
+                // "Author is Bob OR State is Ready", the state picked from its list
                 m_program.Answer(f =>
                 {
                     GridFilter filter = new GridFilter();
+                    filter.MatchAll = false;
                     filter.Conditions.Add(new GridFilterCondition("Author", enGridFilterOperator.Equals, "Bob"));
+                    filter.Conditions.Add(new GridFilterCondition("Status", enGridFilterOperator.Equals, "1"));
                     ((FrmFilterDesigner)f).Filter = filter;
+                    ComboBox cboState = controls<ComboBox>(f).Single(c => c.Items.Cast<object>().Any(o => o.ToString() == "Ready"));
+                    cboState.SelectedItem = cboState.Items.Cast<object>().Single(o => o.ToString() == "Ready");
                     return clickButton(f, "OK");
                 });
                 m_program.Run(FunctionalityID.MNU_VIEW_EDIT_FILTER);
-                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1));
-                Assert.Equal("j14b.wav", m_program.Ui(() => (string)MainGridController.ActiveGrid.Rows[0].Cells["WL_FILENAME"].Value));
+                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
+                Assert.Equal(new[] { "j14b.wav", "j14c.wav" }, m_program.Ui(() => ((DataGridView)MainGridController.ActiveGrid).Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["WL_FILENAME"].Value).OrderBy(n => n).ToArray()));
                 FilteringInfo stored = m_program.Ui(() => LocalPreferencesManager.I.loadFilteringInfo(RoleInfo.UserRoleAsInt));
                 Assert.True(stored.FilterActive);
                 Assert.Equal("Author", stored.Filter.Conditions[0].ColumnID);
 
                 m_program.Run(FunctionalityID.MNU_VIEW_FILTERED_VIEW);
-                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 2));
+                Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 3));
             }
             finally
             {
@@ -305,6 +311,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Run(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER);
             Assert.Single(Directory.GetDirectories(sFolder));
             Assert.True(m_program.WaitFor(() => m_program.NodeOf(sFolder).Nodes.Count == 1));
+            // the new folder lists what is put in it
+            m_program.MakeDictation(Directory.GetDirectories(sFolder)[0], "j18a.wav", "A", 500);
+            Assert.True(m_program.WaitFor(() => (m_program.NodeOf(sFolder).Nodes[0].Selected = true) && MainGridController.ActiveGrid.Rows.Count == 1));
         }
 
         /// <summary>J19: rename and a new path of a folder; its dictations move along when confirmed.</summary>

@@ -258,8 +258,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Filtering
 					cbo.DropDownStyle = ComboBoxStyle.DropDownList;
 					foreach (EnumValue ev in col.EnumValues)
 					{
-						// enum columns hold the IDs, text columns the texts
-						string sKey = col.Datatype == enGridColumnDataTypes.Enum
+						// typed columns with a value list hold the IDs (a text one as digits), others the texts
+						string sKey = col.Datatype != enGridColumnDataTypes.None
 							? CommonAdapter.enumValueId(ev).ToString(CultureInfo.InvariantCulture)
 							: CommonAdapter.enumValueText(ev);
 						cbo.Items.Add(new ValueItem(sKey, CommonAdapter.enumValueText(ev)));

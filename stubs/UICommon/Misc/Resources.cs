@@ -42,7 +42,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources
 			{ "DBCOL_NAME_FLDR_ALLOW_SUBFILES_IN_LIST", "Show subfolder contents in list" },
 			{ "DBCOL_DESC_FLDR_ALLOW_SUBDIRS_IN_TREE", "Shows the subfolders of this folder in the folder tree." },
 			{ "DBCOL_DESC_FLDR_ALLOW_SUBFILES_IN_LIST", "Lists the dictations of the subfolders together with this folder's." },
-			{ "NEW_FOLDER_DISPLAY_NAME", "New folder" },
+			{ "NEW_FOLDER_DISPLAY_NAME", "new folder" },   // lower case: the program compares lower-cased paths
 			{ "ERROR_GENERIC_TITLE", "Error" },
 			{ "ERROR_FILE_ALREADY_EXISTS", "The file already exists." },
 			{ "ERROR_DIR_OR_FILE_PROPERTY_IS_INVALID", "A folder or file entered is not valid or cannot be created." },
