@@ -158,6 +158,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(SettingsType.SystemSettings, sys.SettingsType);
             Assert.Equal("True", settingInFile(sFile, SettingIDs.WL_AutoSendEnabled));
             Assert.NotNull(sys.getFolderItem(FolderType.AUTH_FINISH_FOLDER));
+            Assert.NotNull(doc.SelectSingleNode("//Folder[@Type='TRAN_PENDING_FOLDER']"));   // the other role's folders stay
         }
 
         [Fact]

@@ -482,24 +482,57 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
     /// </summary>
     public class SysSettings : SettingsBase
     {
+        private FolderItem[] m_otherRoleFolders = new FolderItem[0];
+        private int m_iRole = -1;
+
         public SysSettings() : base(SettingsType.SystemSettings)
         {
         }
 
         /// <summary>
-        /// Loads a system settings file for one role (folders of other roles are left out). A file
-        /// that does not exist yet (the administrator names a new one) gives the built-in defaults,
-        /// to be saved under that name.
+        /// Loads a system settings file for one role (folders of other roles are left out, and kept
+        /// for saving). A file that does not exist yet (the administrator names a new one) gives the
+        /// built-in defaults of both roles, to be saved under that name.
         /// </summary>
         public void initFromFile(string sFile, enWorklistUserRoleEnum role)
         {
+            m_iRole = (int)role;
             if (!DirectoryHelper.CommonFastFileExists(sFile))
             {
                 fillBuiltInDefaults(role, false);
+                m_otherRoleFolders = createDefaultFolders(role == enWorklistUserRoleEnum.Author ? enWorklistUserRoleEnum.Transcriptionist : enWorklistUserRoleEnum.Author);
                 FileName = sFile;
                 return;
             }
             initFromFile(sFile, (int)role);
+            SysSettings all = new SysSettings();
+            all.initFromFile(sFile, -1);
+            m_otherRoleFolders = all.getFolderItems();
+        }
+
+        /// <summary>Saves to the file, with the folders of the other role read with this role's.</summary>
+        public override void saveToFile(string sFile)
+        {
+            List<string> addedIDs = new List<string>();
+            foreach (FolderItem fi in m_otherRoleFolders)
+            {
+                if (fi.Role >= 0 && fi.Role != m_iRole && getFolderItem(fi.ID) == null)
+                {
+                    setFolderItem(fi);
+                    addedIDs.Add(fi.ID);
+                }
+            }
+            try
+            {
+                base.saveToFile(sFile);
+            }
+            finally
+            {
+                foreach (string sID in addedIDs)
+                {
+                    removeFolderItem(sID);
+                }
+            }
         }
 
         /// <summary>
