@@ -56,12 +56,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_mail1.wav")));
                     Assert.Contains(RECIPIENT, File.ReadAllText(Path.Combine(item, "delivery.xml")));
+                    showInMailFolder("OUTBOX_FOLDER", "dlv_mail1.wav");
 
                     sendNow();
                     string mail = Assert.Single(smtp.Messages);
                     Assert.Contains(RECIPIENT, mail);
                     Assert.Equal(File.ReadAllBytes(dict), LocalSmtpServer.attachment(mail, "dlv_mail1.wav"));
                     Assert.Empty(outboxItems());
+                    Assert.Contains("Sent by e-mail (localhost) to " + RECIPIENT, deliveryInfoInSent("dlv_mail1.wav"));
                 }
                 finally
                 {
@@ -87,12 +89,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_ftp1.wav")));
+                    showInMailFolder("OUTBOX_FOLDER", "dlv_ftp1.wav");
 
                     sendNow();
                     string uploaded = Path.Combine(root, "dictations", "dlv", "dlv_ftp1.wav");
                     Assert.True(File.Exists(uploaded));
                     Assert.Equal(File.ReadAllBytes(dict), File.ReadAllBytes(uploaded));
                     Assert.Empty(outboxItems());
+                    Assert.Contains("Uploaded by FTP to localhost/dictations/dlv", deliveryInfoInSent("dlv_ftp1.wav"));
                 }
                 finally
                 {
@@ -130,6 +134,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 string sent = Path.Combine(m_program.Ui(() => UserSettController.QuickAccess.USER_SENT_FOLDER_PATH), Path.GetFileName(item));
                 Assert.True(File.Exists(Path.Combine(sent, "dlv_retry1.wav")));
                 Assert.Contains("<Sent>", File.ReadAllText(Path.Combine(sent, "delivery.xml")));
+            }
+            finally
+            {
+                cleanUp(dict);
+            }
+        }
+
+        [Fact]
+        public void DeletingAQueuedDictationInTheOutboxRemovesItsItemFolder()
+        {
+            string dict = null;
+            try
+            {
+                useFtpProfile(LocalServerBase.freePort());
+                dict = selectNewDictation("dlv_del1.wav");
+                m_program.Run(FunctionalityID.MNU_FILE_UPLOAD_FTP);
+                string item = Assert.Single(outboxItems());
+
+                showInMailFolder("OUTBOX_FOLDER", "dlv_del1.wav");
+                m_program.SelectRows("dlv_del1.wav");
+                answer(f => { f.DialogResult = DialogResult.Yes; return true; });
+                m_program.Run(FunctionalityID.MNU_EDIT_DELETE_DICT);
+
+                Assert.False(Directory.Exists(item));
+                Assert.True(m_program.WaitFor(() => rowOf("dlv_del1.wav") == null));
+                Assert.True(File.Exists(dict));
             }
             finally
             {
@@ -197,19 +227,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         /// <summary>
         /// Creates a delivery profile as Preferences does: the plug-in's settings dialog opens and
-        /// the values are entered there.
+        /// the values are entered in the fields it shows.
         /// </summary>
         private DeliveryProfileBase editProfile(string kind, string name, Dictionary<string, object> values)
         {
             DeliveryProfileBase profile = XMLProfileListHelper.createProfile(kind, name);
+            List<string> missing = new List<string>();
             answer(f =>
             {
                 PropertyGrid grid = controls<PropertyGrid>(f).FirstOrDefault();
                 if (grid == null) return false;
-                object settings = grid.SelectedObject;
+                GridItem root = grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
                 foreach (KeyValuePair<string, object> kv in values)
                 {
-                    TypeDescriptor.GetProperties(settings)[kv.Key].SetValue(settings, kv.Value);
+                    GridItem item = gridItems(root).FirstOrDefault(i => i.GridItemType == GridItemType.Property && i.Label == kv.Key);
+                    if (item == null) { missing.Add(kv.Key); continue; }
+                    item.Select();
+                    item.PropertyDescriptor.SetValue(grid.SelectedObject, kv.Value);
                 }
                 f.DialogResult = DialogResult.OK;
                 return true;
@@ -217,7 +252,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             EditProfileEventArgs e = new EditProfileEventArgs(profile);
             m_program.Ui(() => DeliveryUIHelper.I.genericEditDeliveryProfile(e));
             Assert.False(e.Cancel);
+            Assert.Empty(missing);
             return profile;
+        }
+
+        private static IEnumerable<GridItem> gridItems(GridItem parent)
+        {
+            foreach (GridItem item in parent.GridItems)
+            {
+                yield return item;
+                foreach (GridItem inner in gridItems(item)) yield return inner;
+            }
         }
 
         private void useMailProfile(int port)
@@ -253,12 +298,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             });
         }
 
-        /// <summary>Writes a dictation into the finished folder and selects it in the grid.</summary>
+        /// <summary>Writes a dictation (audio and property file) into the finished folder and selects it in the grid.</summary>
         private string selectNewDictation(string fileName)
         {
             PhysFolderNode inbox = m_program.FolderNodeByKey("INBOX_FOLDER");
             PhysFolderNode finished = m_program.FolderNodeByKey("AUTH_FINISH_FOLDER");
-            string path = TestData.writeWav(Path.Combine(finished.FolderPath, fileName), 800);
+            string path = m_program.MakeDictation(finished.FolderPath, fileName, "dlv", 800);
             m_program.Ui(() => { inbox.Selected = true; });
             m_program.Ui(() => { finished.Selected = true; });
             Assert.True(m_program.WaitFor(() => rowOf(fileName) != null));
@@ -273,6 +318,31 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 if ((string)row.Cells["WL_FILENAME"].Value == fileName) return row;
             }
             return null;
+        }
+
+        /// <summary>Selects the mail folder (OUTBOX_FOLDER, SENT_FOLDER) and waits until its list shows the dictation.</summary>
+        private void showInMailFolder(string key, string fileName)
+        {
+            PhysFolderNode node = m_program.FolderNodeByKey(key);
+            m_program.Ui(() => { node.Selected = true; });
+            Assert.True(m_program.WaitFor(() => FolderTreeController.SelectedFolderNode == node && rowOf(fileName) != null), key + " does not list " + fileName);
+        }
+
+        /// <summary>Edit > Delivery information on the dictation in the Sent list; gives the text shown.</summary>
+        private string deliveryInfoInSent(string fileName)
+        {
+            showInMailFolder("SENT_FOLDER", fileName);
+            m_program.SelectRows(fileName);
+            string shown = null;
+            answer(f =>
+            {
+                if (f.Text != "Delivery Information") return false;
+                shown = field<string>(f, "msgbox_text");
+                f.DialogResult = DialogResult.OK;
+                return true;
+            });
+            m_program.Run(FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO);
+            return shown ?? "";
         }
 
         private string[] outboxItems()

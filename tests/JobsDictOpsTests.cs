@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -199,28 +200,48 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Ui(() => { UserSettController.QuickAccess.Dict_HiddenDictPropIDs = ""; });
         }
 
-        /// <summary>J25: a delivered dictation shows its delivery information.</summary>
+        /// <summary>J25: a double-click on a sent dictation in the Sent list shows its delivery information.</summary>
         [Fact]
         public void J25_DeliveryInformation_Shown()
         {
-            string sDir = m_program.MakeFolder("dictops_j25");
-            string sWav = m_program.MakeDictation(sDir, "sent1.wav", "dictops");
-            m_program.Ui(() =>
+            // A sent dictation lies in its item folder below the sent items folder, as the delivery leaves it.
+            string sItem = Path.Combine(m_program.Ui(() => UserSettController.QuickAccess.USER_SENT_FOLDER_PATH), "dlv_j25");
+            m_program.MakeDictation(sItem, "sent1.wav", "dictops", 600, prop => prop.SetCustomProperty("Delivery", "E-mail to typist@localhost"));
+            try
             {
-                IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sWav);
-                prop.SetCustomProperty("Delivery", "E-mail to typist@localhost");
-                prop.SaveDictationProperties();
-            });
-            m_program.ShowFolder(sDir, 1);
-            m_program.SelectRows("sent1.wav");
+                var sent = m_program.FolderNodeByKey("SENT_FOLDER");
+                m_program.Ui(() => { sent.Selected = true; });
+                Assert.True(m_program.WaitFor(() => FolderTreeController.SelectedFolderNode == sent && rowIndex("sent1.wav") >= 0), "the Sent list does not list sent1.wav");
 
-            string sShown = null;
-            m_program.Answer(f => { sShown = f.Text + ": " + field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
-            m_program.Run(FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO);
-            m_program.TakeSeenDialogs();
-            Assert.NotNull(sShown);
-            Assert.StartsWith("Delivery Information: sent1.wav", sShown);
-            Assert.Contains("E-mail to typist@localhost", sShown);
+                string sShown = null;
+                m_program.Answer(f => { sShown = f.Text + ": " + field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
+                m_program.Ui(() =>
+                {
+                    DataGridView grid = MainGridController.ActiveGrid;
+                    Rectangle rc = grid.GetCellDisplayRectangle(grid.Columns["WL_FILENAME"].Index, rowIndex("sent1.wav"), false);
+                    MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, rc.X + rc.Width / 2, rc.Y + rc.Height / 2, 0);
+                    call(grid, "OnMouseDown", e);
+                    call(grid, "OnMouseUp", e);
+                    call(grid, "OnDoubleClick", EventArgs.Empty);
+                });
+                m_program.TakeSeenDialogs();
+                Assert.NotNull(sShown);
+                Assert.StartsWith("Delivery Information: sent1.wav", sShown);
+                Assert.Contains("E-mail to typist@localhost", sShown);
+            }
+            finally
+            {
+                Directory.Delete(sItem, true);
+            }
+        }
+
+        /// <summary>The grid row of the named file, or -1.</summary>
+        private static int rowIndex(string sName)
+        {
+            foreach (Infragistics.Win.UltraWinGrid.UltraGridRow row in MainGridController.ActiveGrid.Rows)
+                if ((string)row.Cells["WL_FILENAME"].Value == sName)
+                    return row.Index;
+            return -1;
         }
 
         /// <summary>J26: deleting two dictations (progress window, worker thread) moves them to the recycle bin.</summary>

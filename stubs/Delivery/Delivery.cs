@@ -309,7 +309,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 		{
 			DeliveryPlugInBase	plugIn	=	getPlugInEntry(sPlugInId);
 			string				sGuid	=	Guid.NewGuid().ToString("N");
-			string				sFolder	=	createItemFolder("DLV_" + sGuid);
+			// lower case: the program keeps lower-cased paths (file names ignore case on Windows)
+			string				sFolder	=	createItemFolder("dlv_" + sGuid);
 			sOriginalGuid		=	sGuid;
 			if (plugIn is FtpPlugInEntry)
 			{
@@ -512,7 +513,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 					{
 						client.Credentials	=	new System.Net.NetworkCredential(settings.UserName, settings.Password);
 					}
-					client.Send(msg);
+					try
+					{
+						client.Send(msg);
+					}
+					finally
+					{
+						// Mono's MailMessage.Dispose leaves the attachment files open; the property
+						// files could not be written afterwards.
+						foreach (Attachment att in msg.Attachments) att.Dispose();
+					}
 				}
 			}
 			return string.Format(CultureInfo.CurrentCulture, "Sent by e-mail ({0}) to {1} on {2}.", settings.Server, string.Join("; ", arrTo), DateTime.Now);

@@ -14,11 +14,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 	/// </summary>
 	internal class SmtpPlugInSettings
 	{
-		[Category("Server")] public string Server { get; set; }
-		[Category("Server")] public int Port { get; set; }
-		[Category("Server")] public bool UseSsl { get; set; }
-		[Category("Server")] public string UserName { get; set; }
-		[Category("Server"), PasswordPropertyText(true)] public string Password { get; set; }
+		// Not "Server": Mono's property grid drops a category named like one of its properties.
+		[Category("Mail server")] public string Server { get; set; }
+		[Category("Mail server")] public int Port { get; set; }
+		[Category("Mail server")] public bool UseSsl { get; set; }
+		[Category("Mail server")] public string UserName { get; set; }
+		[Category("Mail server"), PasswordPropertyText(true)] public string Password { get; set; }
 		[Category("Sender")] public string SenderAddress { get; set; }
 		[Category("Sender")] public string SenderName { get; set; }
 

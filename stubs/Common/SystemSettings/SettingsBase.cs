@@ -295,8 +295,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                 list.Add(defaultFolder(FolderType.TRAN_ARCHIVE_FOLDER, Path.Combine(sBase, "transcriptionarchive"), true));
             }
             list.Add(defaultFolder(FolderType.INBOX_FOLDER, Path.Combine(sBase, "inbox"), true));
-            list.Add(defaultFolder(FolderType.OUTBOX_FOLDER, Path.Combine(sBase, "outbox"), true));
-            list.Add(defaultFolder(FolderType.SENT_FOLDER, Path.Combine(sBase, "sent"), true));
+            // The mail folders list the dictations of their per-item folders; the tree shows none of these.
+            list.Add(new FolderItem(FolderType.OUTBOX_FOLDER.Text, FolderType.OUTBOX_FOLDER, Path.Combine(sBase, "outbox"), FolderType.getLocalizedText(FolderType.OUTBOX_FOLDER), true, true, false));
+            list.Add(new FolderItem(FolderType.SENT_FOLDER.Text, FolderType.SENT_FOLDER, Path.Combine(sBase, "sent"), FolderType.getLocalizedText(FolderType.SENT_FOLDER), true, true, false));
             list.Add(defaultFolder(FolderType.DPM_FOLDER, "", true));
             list.Add(defaultFolder(FolderType.TEMP_FOLDER, Path.Combine(sBase, "temp"), false));
             list.Add(defaultFolder(FolderType.BACKUP_FOLDER, Path.Combine(sBase, "backup"), false));

@@ -172,6 +172,19 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 				FormInstanceLoaded(this);
 		}
 
+		/// <summary>
+		/// Mono hints a resizable window's least height as MinimumSize (at least the least window size)
+		/// less the frame, -5 without a MinimumSize; window managers that obey the hint (fluxbox) open
+		/// the window 65531 px high. A least height that clears the frame keeps the hint positive.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			int iLeastHeight = SystemInformation.MinimumWindowSize.Height + SystemInformation.CaptionHeight + 2 * SystemInformation.FrameBorderSize.Height;
+			if (MinimumSize.Height < iLeastHeight && (FormBorderStyle == FormBorderStyle.Sizable || FormBorderStyle == FormBorderStyle.SizableToolWindow))
+				MinimumSize = new Size(MinimumSize.Width, iLeastHeight);
+			base.OnHandleCreated(e);
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
