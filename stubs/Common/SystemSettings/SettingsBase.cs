@@ -46,6 +46,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
 
         private readonly Dictionary<string, SettingItemBase> m_items = new Dictionary<string, SettingItemBase>();
         private readonly List<FolderItem> m_folders = new List<FolderItem>();
+        /// <summary>Folders of the other role, left out when one role was read; saved with the others.</summary>
+        protected readonly List<FolderItem> m_otherRoleFolders = new List<FolderItem>();
         private readonly List<HotkeyItem> m_hotkeys = new List<HotkeyItem>();
         private SettingsType m_settingsType;
         private string m_sFileName = "";
@@ -232,6 +234,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         {
             m_items.Clear();
             m_folders.Clear();
+            m_otherRoleFolders.Clear();
             m_hotkeys.Clear();
             foreach (SettingID id in SettingIDs.All)
             {
@@ -337,6 +340,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
             m_settingsType = parseType(root.GetAttribute("SettingsType"));
             m_items.Clear();
             m_folders.Clear();
+            m_otherRoleFolders.Clear();
             m_hotkeys.Clear();
             foreach (XmlNode node in root.ChildNodes)
             {
@@ -359,6 +363,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                         if (fi != null && (iRole < 0 || fi.Role < 0 || fi.Role == iRole))
                         {
                             m_folders.Add(fi);
+                        }
+                        else if (fi != null)
+                        {
+                            m_otherRoleFolders.Add(fi);
                         }
                         break;
                     case "Hotkey":
@@ -407,7 +415,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
                 el.InnerText = item.Value;
                 root.AppendChild(el);
             }
-            foreach (FolderItem fi in m_folders)
+            List<FolderItem> folders = new List<FolderItem>(m_folders);
+            folders.AddRange(m_otherRoleFolders.FindAll(fi => getFolderItem(fi.ID) == null));
+            foreach (FolderItem fi in folders)
             {
                 XmlElement el = doc.CreateElement("Folder");
                 el.SetAttribute("ID", fi.ID);
@@ -483,9 +493,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
     /// </summary>
     public class SysSettings : SettingsBase
     {
-        private FolderItem[] m_otherRoleFolders = new FolderItem[0];
-        private int m_iRole = -1;
-
         public SysSettings() : base(SettingsType.SystemSettings)
         {
         }
@@ -497,43 +504,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
         /// </summary>
         public void initFromFile(string sFile, enWorklistUserRoleEnum role)
         {
-            m_iRole = (int)role;
             if (!DirectoryHelper.CommonFastFileExists(sFile))
             {
                 fillBuiltInDefaults(role, false);
-                m_otherRoleFolders = createDefaultFolders(role == enWorklistUserRoleEnum.Author ? enWorklistUserRoleEnum.Transcriptionist : enWorklistUserRoleEnum.Author);
+                m_otherRoleFolders.AddRange(createDefaultFolders(role == enWorklistUserRoleEnum.Author ? enWorklistUserRoleEnum.Transcriptionist : enWorklistUserRoleEnum.Author));
                 FileName = sFile;
                 return;
             }
             initFromFile(sFile, (int)role);
-            SysSettings all = new SysSettings();
-            all.initFromFile(sFile, -1);
-            m_otherRoleFolders = all.getFolderItems();
-        }
-
-        /// <summary>Saves to the file, with the folders of the other role read with this role's.</summary>
-        public override void saveToFile(string sFile)
-        {
-            List<string> addedIDs = new List<string>();
-            foreach (FolderItem fi in m_otherRoleFolders)
-            {
-                if (fi.Role >= 0 && fi.Role != m_iRole && getFolderItem(fi.ID) == null)
-                {
-                    setFolderItem(fi);
-                    addedIDs.Add(fi.ID);
-                }
-            }
-            try
-            {
-                base.saveToFile(sFile);
-            }
-            finally
-            {
-                foreach (string sID in addedIDs)
-                {
-                    removeFolderItem(sID);
-                }
-            }
         }
 
         /// <summary>

@@ -13,9 +13,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
 {
 	/// <summary>
 	/// The settings of one user, for one role. A file holds the folders of both roles; an object
-	/// reads those of its role (and the shared ones) and writes those of the other role it read
-	/// (or, never read, those in the file) back with them. An object made without defaults and
-	/// never read from a file only changes the values set on it when it is saved into an existing file.
+	/// reads those of its role (and the shared ones) and keeps those of the other role when it
+	/// writes the file back. An object made without defaults and never read from a file only
+	/// changes the values set on it when it is saved into an existing file.
 	/// </summary>
 	public class UserSettings : SettingsBase
 	{
@@ -24,7 +24,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
 		private enWorklistUserRoleEnum m_role;
 		private bool m_bContentLoaded;
 		private List<SettingItemBase> m_explicitItems = new List<SettingItemBase>();
-		private FolderItem[] m_readFolders;
 
 		#endregion
 
@@ -83,9 +82,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
 		{
 			if (bValidate && !SettingsValidator.validateFile(sFile))
 				throw new InvalidDataException("The settings file '" + sFile + "' is not valid.");
-			UserSettings all = new UserSettings(false, m_role, false);
-			all.loadAllRoles(sFile);
-			m_readFolders = all.getFolderItems();
 			base.initFromFile(sFile, (int)RoleNormalized);
 			m_bContentLoaded = true;
 			m_explicitItems.Clear();
@@ -118,21 +114,19 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
 				FileName = sFile;
 				return;
 			}
-			// the folders of the other role read with this role's (else those in the file) are kept
+			// the folders of the other role in the file are kept
 			List<string> addedIDs = new List<string>();
-			FolderItem[] others = m_readFolders;
-			if (others == null && File.Exists(sFile) && SettingsValidator.validateFile(sFile))
+			if (File.Exists(sFile) && SettingsValidator.validateFile(sFile))
 			{
 				UserSettings existing = new UserSettings(false, m_role, false);
 				existing.loadAllRoles(sFile);
-				others = existing.getFolderItems();
-			}
-			foreach (FolderItem fi in others ?? new FolderItem[0])
-			{
-				if (fi.Role >= 0 && fi.Role != (int)RoleNormalized && getFolderItem(fi.ID) == null)
+				foreach (FolderItem fi in existing.getFolderItems())
 				{
-					setFolderItem(fi);
-					addedIDs.Add(fi.ID);
+					if (fi.Role >= 0 && fi.Role != (int)RoleNormalized && getFolderItem(fi.ID) == null)
+					{
+						setFolderItem(fi);
+						addedIDs.Add(fi.ID);
+					}
 				}
 			}
 			try
