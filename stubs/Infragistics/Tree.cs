@@ -573,6 +573,7 @@ namespace Infragistics.Win.UltraWinTree
         private readonly Dictionary<Image, int> m_images = new Dictionary<Image, int>();
         private int m_iBlankImage = -1;
         internal int m_iSuppressNative;
+        private TreeNode m_selectionOfLostHandle;
 
         public new event AfterNodeSelectEventHandler AfterSelect;
         public new event BeforeNodeSelectEventHandler BeforeSelect;
@@ -617,7 +618,7 @@ namespace Infragistics.Win.UltraWinTree
         /// <summary>The selected nodes (none or one).</summary>
         public SelectedNodesCollection SelectedNodes
         {
-            get { return new SelectedNodesCollection(base.SelectedNode == null ? null : base.SelectedNode.Tag as UltraTreeNode); }
+            get { return new SelectedNodesCollection(SelectedViewNode == null ? null : SelectedViewNode.Tag as UltraTreeNode); }
         }
 
         public new UIElementBorderStyle BorderStyle
@@ -629,7 +630,12 @@ namespace Infragistics.Win.UltraWinTree
         /// <summary>A right click selects the node under the mouse.</summary>
         public bool ActivateNodeOnRightClick { get; set; }
 
-        internal TreeNode SelectedViewNode { get { return base.SelectedNode; } }
+        /// <summary>
+        /// The shown selected node. Mono's TreeView without a handle answers (and selects again in
+        /// a new handle) the node chosen before its first handle; the lost handle's selection is
+        /// kept for both.
+        /// </summary>
+        internal TreeNode SelectedViewNode { get { return IsHandleCreated || m_selectionOfLostHandle == null ? base.SelectedNode : m_selectionOfLostHandle; } }
 
         #endregion
 
@@ -754,6 +760,18 @@ namespace Infragistics.Win.UltraWinTree
         protected virtual void OnAfterCollapse(NodeEventArgs e)
         {
             if (AfterCollapse != null) AfterCollapse(this, e);
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            m_selectionOfLostHandle = base.SelectedNode;
+            base.OnHandleDestroyed(e);
+        }
+
+        protected override void CreateHandle()
+        {
+            if (m_selectionOfLostHandle != null && m_selectionOfLostHandle.TreeView == this) base.SelectedNode = m_selectionOfLostHandle;
+            base.CreateHandle();
         }
 
         protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
