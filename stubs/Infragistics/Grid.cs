@@ -354,7 +354,8 @@ namespace Infragistics.Win.UltraWinGrid
                 int pb = b.Header.PresetPosition < 0 ? 100000 + cols.IndexOf(b) : b.Header.PresetPosition;
                 return pa.CompareTo(pb);
             });
-            for (int i = 0; i < order.Count; i++) order[i].DgvColumn.DisplayIndex = i;
+            // Mono numbers the columns anew after each change: each goes to the end in turn
+            foreach (UltraGridColumn c in order) c.DgvColumn.DisplayIndex = order.Count;
         }
 
         /// <summary>A designer band added after binding presets the bound columns.</summary>

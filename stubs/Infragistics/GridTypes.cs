@@ -402,7 +402,14 @@ namespace Infragistics.Win.UltraWinGrid
                 DataGridViewColumn dc = m_col.DgvColumn;
                 if (dc != null && dc.DataGridView != null && value >= 0)
                 {
-                    dc.DisplayIndex = Math.Min(value, dc.DataGridView.Columns.Count - 1);
+                    // The column moves to the position, the others keep their order. Mono numbers
+                    // the columns anew after each DisplayIndex change, so the order is made by
+                    // moving each column to the end in turn.
+                    List<DataGridViewColumn> order = new List<DataGridViewColumn>();
+                    foreach (DataGridViewColumn c in dc.DataGridView.Columns) if (c != dc) order.Add(c);
+                    order.Sort(delegate (DataGridViewColumn a, DataGridViewColumn b) { return a.DisplayIndex.CompareTo(b.DisplayIndex); });
+                    order.Insert(Math.Min(value, order.Count), dc);
+                    foreach (DataGridViewColumn c in order) c.DisplayIndex = order.Count;
                 }
             }
         }

@@ -483,7 +483,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
 		/// <summary>Stores the column layout of the grid.</summary>
 		public void storeGridColumnSettings(ExecUltraGrid grid, string sGridType)
 		{
-			if (grid == null)
+			// a grid not yet bound has no layout: the stored one stays
+			if (grid == null || grid.Columns.Count == 0)
 				return;
 			List<string> lines = new List<string>();
 			foreach (UltraGridColumn col in grid.Columns)
