@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Infragistics.Win.UltraWinToolbars;
@@ -142,7 +143,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Ui(() => WorklistMainClass.FreeLicenses());
         }
 
-        /// <summary>J4: with /h the main window goes to the tray on load and leaves the taskbar.</summary>
+        /// <summary>
+        /// J4: with /h the main window goes to the tray and leaves the taskbar; Mono/X11 drops a
+        /// minimize made before the window is shown, so the load itself leaves the window as it is.
+        /// </summary>
         [Fact]
         public void J4_HiddenStartMinimizesToTheTray()
         {
@@ -152,7 +156,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 CommandLineParameters hidden = new CommandLineParameters();
                 hidden.ParseCommandLineString(" /h ");
                 WorklistMainClass.CommandLineInfo = hidden;
-                m_program.Ui(() => call(Main, "OnLoad", EventArgs.Empty));
+                Assert.True(m_program.Ui(() => { call(Main, "OnLoad", EventArgs.Empty); return Main.ShowInTaskbar; }));
                 m_program.Pump(300);
                 assertMinimized();
                 Assert.False(m_program.Ui(() => Main.ShowInTaskbar));
@@ -251,14 +255,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.True(m_program.Ui(() => Main.ShowInTaskbar));
                 restoreWindow();
 
-                // the close button of the title bar
+                // the close button of the title bar: Mono's X11 driver sends SC_CLOSE, then WM_CLOSE
+                bool bClosing = false;
+                FormClosingEventHandler veto = (s, e) => { bClosing = true; e.Cancel = true; };
                 m_program.Ui(() =>
                 {
-                    object[] args = { Message.Create(Main.Handle, 0x0112, new IntPtr(0xF060), IntPtr.Zero) };
-                    call(Main, "WndProc", args);
+                    Main.FormClosing += veto;
+                    call(Main, "WndProc", new object[] { Message.Create(Main.Handle, 0x0112, new IntPtr(0xF060), IntPtr.Zero) });
+                    call(Main, "WndProc", new object[] { Message.Create(Main.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero) });
+                    Main.FormClosing -= veto;
                 });
                 m_program.Pump(200);
-                Assert.False(m_program.Ui(() => Main.IsDisposed));
+                Assert.False(bClosing);
                 assertMinimized();
 
                 // tray menu: Show
@@ -283,7 +291,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         /// <summary>
         /// J8: File > Exit closes the main window after storing the window state; here the close is
-        /// vetoed by the window's FormClosing subscriber so the shared program stays up.
+        /// vetoed by the window's FormClosing subscriber so the shared program stays up. The
+        /// selected folder is saved after the window (and the tree's handle) has gone.
         /// </summary>
         [Fact]
         public void J8_ExitStoresTheWindowStateBeforeClosing()
@@ -300,10 +309,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.True(bClosing);
                 Assert.Contains("\"" + iWidth + "\"", File.ReadAllText(sPrefs));
                 Assert.False(m_program.Ui(() => Main.IsDisposed));
+
+                m_program.Ui(() => FolderTreeController.getNode("AUTH_SUSPENDED_FOLDER").Selected = true);
+                m_program.Ui(() => { call(Main.FolderTree, "DestroyHandle"); FolderTreeController.saveSelectedFolder(); });
+                Assert.Equal(FolderType.AUTH_SUSPENDED_FOLDER, m_program.Ui(() =>
+                    UICommon.UserSettings.LocalPreferencesManager.I.loadSelectedFolderInfo(RoleInfo.UserRoleAsInt).StoredFolderType));
             }
             finally
             {
-                m_program.Ui(() => Main.FormClosing -= veto);
+                m_program.Ui(() => { Main.FormClosing -= veto; IntPtr hTree = Main.FolderTree.Handle; FolderTreeController.getNode("AUTH_FINISH_FOLDER").Selected = true; });
             }
         }
 

@@ -1441,6 +1441,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 // Starting hidden is skipped when the new-user wizard or automatic dictation
                 // creation is due on startup. Both need a visible window.
                 if (!UserSettController.QuickAccess.WL_StartupNewUserWizard && !UserSettController.QuickAccess.WL_StartupAutomaticallyCreateNewDictation) {
+                    // Mono/X11 drops a minimized state and a taskbar change made before the
+                    // window is shown: posted, they run once it is shown.
+                    BeginInvoke(new MethodInvoker(delegate {
                     minimizeApplicationToTray();
                     // The taskbar flag is cleared only around the ShowInTaskbar change and then
                     // restored to true. Later minimizing keeps the taskbar button unless a caller
@@ -1448,6 +1451,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                     m_bShowInTaskbarWhenMinimized = false;
                     ShowInTaskbar = false;
                     m_bShowInTaskbarWhenMinimized = true;
+                    }));
                 }
             }
 
@@ -1576,6 +1580,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         }
 
         private const int SC_CLOSE = 0xF060;
+        // Mono's X11 driver answers the close button with SC_CLOSE and then a WM_CLOSE of its
+        // own; that WM_CLOSE is dropped when SC_CLOSE was turned into a hide.
+        private bool m_bDropNextClose;
 
         protected override void WndProc(ref Message m) {
             switch (m.Msg) {
@@ -1617,12 +1624,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                         if (!bRunningOnTerminalServer) {
                             // Returning before base.WndProc drops SC_CLOSE, so the default close
                             // never runs.
+                            m_bDropNextClose = true;
+                            BeginInvoke(new MethodInvoker(delegate { m_bDropNextClose = false; }));
                             HandleClosing();
                             return;
                         }
                         else {
                             Trace.Log("Main window close requested.");
                         }
+                    }
+                    break;
+                case (int)ActiveWindowMessages.WM_CLOSE:
+                    if (m_bDropNextClose) {
+                        m_bDropNextClose = false;
+                        return;
                     }
                     break;
                 // Only the low word of wParam tells activation apart from deactivation. Any
@@ -1640,8 +1655,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                     break;
             }
 
-            // Every message reaches the base except the two early returns above: a vetoed session
-            // end and a close turned into a hide.
+            // Every message reaches the base except the early returns above: a vetoed session
+            // end and a close turned into a hide (with Mono's WM_CLOSE after it).
             base.WndProc(ref m);
         }
 
