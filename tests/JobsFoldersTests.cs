@@ -16,6 +16,7 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
@@ -209,7 +210,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
         }
 
-        /// <summary>J15: View > Sort sorts by a column; the column dialog hides a column.</summary>
+        /// <summary>
+        /// J15: View > Sort sorts by a column; the column dialog hides a column and keeps the order
+        /// of the others; the layout comes back in a new grid, as after a restart.
+        /// </summary>
         [Fact]
         public void J15_SortMenuAndColumnDialog()
         {
@@ -231,6 +235,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.WaitFor(() => (string)MainGridController.ActiveGrid.Rows[0].Cells["Author"].Value == "Amy"));
             Assert.Equal(SortIndicator.Ascending, m_program.Ui(() => grid().Columns["Author"].SortIndicator));
 
+            Func<string[]> shown = () => m_program.Ui(() => grid().Columns.OfType<UltraGridColumn>().Where(c => !c.Hidden)
+                .OrderBy(c => c.Header.VisiblePosition).Select(c => c.Key).ToArray());
+            string[] before = shown();
             m_program.Answer(f =>
             {
                 FrmCheckBoxList frm = (FrmCheckBoxList)f;
@@ -239,14 +246,30 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                         frm.SetItemChecked(i, false);
                 return clickButton(f, "OK");
             });
+            GridControllerBase ctrl = m_program.Ui(() => MainGridController.ActiveController);
+            WorklistGrid old = m_program.Ui(() => ctrl.Grid);
             try
             {
                 m_program.Run(FunctionalityID.MNU_VIEW_COLUMNS_DIALOG);
                 Assert.True(m_program.Ui(() => grid().Columns["Worktype"].Hidden));
-                Assert.False(m_program.Ui(() => grid().Columns["Author"].Hidden));
+                Assert.Equal(before.Where(k => k != "Worktype"), shown());
+
+                // a restart: changeView stores the settings of a grid not yet bound, then the bound grid loads them
+                m_program.Ui(() =>
+                {
+                    ctrl.storeGridColumnSettings();
+                    ctrl.attachGrid(new FileListGrid());
+                    MainGridController.storeGridSettings();
+                    ctrl.Grid.Dispose();
+                    ctrl.attachGrid(old);
+                    ctrl.activate();
+                });
+                Assert.True(m_program.Ui(() => grid().Columns["Worktype"].Hidden));
+                Assert.Equal(SortIndicator.Ascending, m_program.Ui(() => grid().Columns["Author"].SortIndicator));
             }
             finally
             {
+                m_program.Ui(() => { if (ctrl.Grid != old) { ctrl.attachGrid(old); ctrl.activate(); } });
                 m_program.Ui(() => grid().setColumnVisibleState("Worktype", true));
                 m_program.Ui(() => grid().clearColumnSorting("Author"));
             }
