@@ -292,7 +292,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         /// <summary>
         /// J8: File > Exit closes the main window after storing the window state; here the close is
         /// vetoed by the window's FormClosing subscriber so the shared program stays up. The
-        /// selected folder is saved after the window (and the tree's handle) has gone.
+        /// selected folder is saved after the window (and the tree's handle) has gone; the tray
+        /// icon is disposed with the window, not finalized after the display has closed.
         /// </summary>
         [Fact]
         public void J8_ExitStoresTheWindowStateBeforeClosing()
@@ -309,6 +310,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.True(bClosing);
                 Assert.Contains("\"" + iWidth + "\"", File.ReadAllText(sPrefs));
                 Assert.False(m_program.Ui(() => Main.IsDisposed));
+                System.ComponentModel.IContainer components = (System.ComponentModel.IContainer)typeof(SpecialMinimizableForm)
+                    .GetField("components", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Main);
+                NotifyIcon icon = field<NotifyIcon>(field<TrayIconWrapper>(Main, "m_trayIconWrapper"), "m_trayIconControl");
+                Assert.Contains(icon, components.Components.Cast<System.ComponentModel.IComponent>());
 
                 m_program.Ui(() => FolderTreeController.getNode("AUTH_SUSPENDED_FOLDER").Selected = true);
                 m_program.Ui(() => { call(Main.FolderTree, "DestroyHandle"); FolderTreeController.saveSelectedFolder(); });

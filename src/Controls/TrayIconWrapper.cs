@@ -44,6 +44,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 			}
 
 			m_trayIconControl = new NotifyIcon(components);
+			// Mono's NotifyIcon(IContainer) leaves the container empty: added here, the icon is
+			// disposed with the form instead of finalized after the display has closed.
+			components.Add(m_trayIconControl);
 			m_trayIconControl.DoubleClick += new EventHandler(this.onTrayIconControl_DoubleClick);
 			m_trayIconControl.ContextMenu = this.m_Ctx;
 			m_Ctx.Popup += new EventHandler(this.onCtx_Popup);
