@@ -1,5 +1,6 @@
 // Part of the stand-ins for the Delivery and DPM libraries, written from this program's calls:
-// the plain settings dialog they show (a property grid with OK/Cancel and optional extra buttons).
+// the plain settings dialog they show (a property grid with OK/Cancel and optional extra buttons),
+// on the base form of the program's windows (which keeps a resizable window's least height).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 	/// <summary>
 	/// Modal dialog that edits the public properties of one settings object.
 	/// </summary>
-	internal class FrmStandInPropertyDialog : Form
+	internal class FrmStandInPropertyDialog : UICommon.Forms.FrmBase
 	{
 		/// <summary>
 		/// Creates the dialog for the settings object.
