@@ -466,6 +466,8 @@ namespace Infragistics.Win.UltraWinTree
         {
             if (!IsShown) return;
             UltraTree t = Tree;
+            // a disposed tree keeps its shown nodes: Mono would make it a new handle to collapse one
+            if (t != null && t.IsDisposed) return;
             bool bWasSelected = t != null && t.SelectedViewNode != null && (t.SelectedViewNode == m_view || isAncestorOf(t.SelectedViewNode));
             m_bExpanded = m_view.IsExpanded;
             if (t != null) t.m_iSuppressNative++;
