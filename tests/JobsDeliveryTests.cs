@@ -89,8 +89,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_ftp1.wav")));
                     showInMailFolder("OUTBOX_FOLDER", "dlv_ftp1.wav");
+                    PhysFolderNode outbox = m_program.FolderNodeByKey("OUTBOX_FOLDER"), sent = m_program.FolderNodeByKey("SENT_FOLDER");
+                    PhysFolderNode finished = m_program.FolderNodeByKey("AUTH_FINISH_FOLDER");
+                    m_program.Ui(() => { finished.Selected = true; });
+                    string sentText = m_program.Ui(() => sent.Text);
 
                     sendNow();
+                    // The tree's counts follow without the folders being selected again.
+                    Assert.True(m_program.WaitFor(() => outbox.Text == outbox.BaseText && sent.Text != sentText), "tree shows " + outbox.Text + ", " + sent.Text);
                     string uploaded = Path.Combine(root, "dictations", "dlv", "dlv_ftp1.wav");
                     Assert.True(File.Exists(uploaded));
                     Assert.Equal(File.ReadAllBytes(dict), File.ReadAllBytes(uploaded));

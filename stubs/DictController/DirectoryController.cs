@@ -292,6 +292,15 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 					List<string> lstDirs = new List<string>();
 					scan(wd, dicNew, lstDirs);
 
+					// The dictations of a folder that went (e.g. moved away as a whole) are reported
+					// one by one, before the folder itself, as they are for a folder emptied file by file.
+					foreach (string sFile in wd.Files.Keys)
+					{
+						if (!dicNew.ContainsKey(sFile))
+						{
+							lstChanges.Add(newChange(2, sFile));
+						}
+					}
 					List<string> lstGoneDirs = new List<string>();
 					foreach (string sDir in wd.Directories)
 					{
@@ -314,13 +323,6 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 						else if (!old.sameAs(kv.Value))
 						{
 							lstChanges.Add(newChange(1, kv.Key));
-						}
-					}
-					foreach (string sFile in wd.Files.Keys)
-					{
-						if (!dicNew.ContainsKey(sFile) && !isBelowAny(sFile, lstGoneDirs))
-						{
-							lstChanges.Add(newChange(2, sFile));
 						}
 					}
 					wd.Files = dicNew;
