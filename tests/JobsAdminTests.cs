@@ -219,10 +219,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     field<Button>(pref, "m_btnApply").PerformClick();
                     sAfterApply = settingInFile(sSettings, SettingIDs.WL_PurgingDays);
                     bool bAfterApply = pref.ApplyButtonEnabled;
+                    findControl<Button>(panel, "Add SMTP profile...").PerformClick();   // cancelled in its plug-in settings
+                    bool bAfterCancelled = pref.ApplyButtonEnabled;
                     findControl<Button>(panel, "Add FTP profile...").PerformClick();   // its name, then its plug-in settings
                     bool bAfterProfile = pref.ApplyButtonEnabled;
                     ((NumericUpDown)editor(panel, SettingIDs.WL_PurgingDays)).Value = 42;
-                    aApplyEnabled = new[] { bAfterApply, bAfterProfile, pref.ApplyButtonEnabled };
+                    aApplyEnabled = new[] { bAfterApply, bAfterCancelled, bAfterProfile, pref.ApplyButtonEnabled };
                     ((Button)pref.AcceptButton).PerformClick();
                 }
                 finally
@@ -231,12 +233,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                         pref.DialogResult = DialogResult.Cancel;
                 }
             }));
+            m_program.Answer<FrmTextInput>(dlg => { dlg.TextInput = "j48smtp"; dlg.DialogResult = DialogResult.OK; });
+            m_program.Answer(DialogResult.Cancel);
             m_program.Answer<FrmTextInput>(dlg => { dlg.TextInput = "j48ftp"; dlg.DialogResult = DialogResult.OK; });
             m_program.Answer(DialogResult.OK);
             m_program.Run(FunctionalityID.MNU_SETT_GENERAL);
             Assert.Contains(m_program.TakeSeenDialogs(), s => s.StartsWith("FrmPreferences"));
             Assert.Equal("41", sAfterApply);
-            Assert.Equal(new[] { false, true, true }, aApplyEnabled);
+            Assert.Equal(new[] { false, false, true, true }, aApplyEnabled);
             Assert.Equal("42", settingInFile(sSettings, SettingIDs.WL_PurgingDays));
             Assert.Equal(42, m_program.Ui(() => UserSettController.I.getIntItem(SettingIDs.WL_PurgingDays).IntValue));
         }
@@ -270,6 +274,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.True(m_program.Ui(() => SWUpdateHelper.I.IsSpeechExecUpdateDownloaded));
                 Assert.Equal("installer", File.ReadAllText(sDownloaded));
                 Assert.Contains("installed when you close the program", sNext);   // what happens next
+
+                // a newer offer declined: the download made before stays the one installed at exit
+                File.WriteAllText(sList, list("9999.1"));
+                m_program.Answer(f => { if (f is FrmProgressWindow) return false; f.DialogResult = DialogResult.No; return true; });
+                m_program.Ui(() => call(settController, "onPrefCheckSpeechExecUpdateNowButtonClicked", null, EventArgs.Empty));
+                Assert.True(m_program.Ui(() => SWUpdateHelper.I.LastSpeechExecApplicationUpdateResults.UpdateSucceeded));
+                Assert.Equal(sDownloaded, m_program.Ui(() => SWUpdateHelper.I.LastSpeechExecApplicationUpdateResults.Binaries[0]));
             }
             finally
             {

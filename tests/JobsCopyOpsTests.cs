@@ -140,6 +140,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Run(FunctionalityID.MNU_EDIT_PASTE);
             Assert.Equal("Bert", propertyOnDisk(Path.Combine(sDst, "j31copy.wav"), "Author"));
             Assert.Equal("Bert", propertyOnDisk(Path.Combine(sSrc, "j31copy.wav"), "Author"));
+
+            // cut onto the same dictation with an older property file: that file is replaced and
+            // the source dictation is gone
+            string sSame = m_program.MakeDictation(sSrc, "j31same.wav", "Dora");
+            File.Copy(sSame, Path.Combine(sDst, "j31same.wav"));
+            File.Copy(sSame + ".xml", Path.Combine(sDst, "j31same.wav.xml"));
+            File.SetLastWriteTime(Path.Combine(sDst, "j31same.wav.xml"), DateTime.Now.AddHours(-1));
+            m_program.Ui(() => { IDictationProperty prop = DictContWrapper.getDictationPropertyObject(sSame); prop.SetCustomProperty("Comments", "newer"); prop.SaveDictationProperties(); });
+            m_program.ShowFolder(sSrc, 2);
+            m_program.SelectRows("j31same.wav");
+            m_program.Run(FunctionalityID.MNU_EDIT_CUT);
+            m_program.ShowFolder(sDst, 3);
+            m_program.Run(FunctionalityID.MNU_EDIT_PASTE);
+            Assert.Equal("newer", propertyOnDisk(Path.Combine(sDst, "j31same.wav"), "Comments"));
+            Assert.False(File.Exists(sSame) || File.Exists(sSame + ".xml"));
         }
         /// <summary>
         /// J32: dictation files dropped from a file manager on a tree folder are moved there (plain

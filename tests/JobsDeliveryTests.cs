@@ -56,13 +56,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     Assert.True(File.Exists(Path.Combine(item, "dlv_mail1.wav")));
                     Assert.Contains(RECIPIENT, File.ReadAllText(Path.Combine(item, "delivery.xml")));
                     showInMailFolder("OUTBOX_FOLDER", "dlv_mail1.wav");
+                    Assert.Contains("Queued for e-mail to " + RECIPIENT, deliveryInfoIn("OUTBOX_FOLDER", "dlv_mail1.wav"));   // J25
 
                     sendNow();
                     string mail = Assert.Single(smtp.Messages);
                     Assert.Contains(RECIPIENT, mail);
                     Assert.Equal(File.ReadAllBytes(dict), LocalSmtpServer.attachment(mail, "dlv_mail1.wav"));
                     Assert.Empty(outboxItems());
-                    Assert.Contains("Sent by e-mail (localhost) to " + RECIPIENT, deliveryInfoInSent("dlv_mail1.wav"));
+                    Assert.Contains("Sent by e-mail (localhost) to " + RECIPIENT, deliveryInfoIn("SENT_FOLDER", "dlv_mail1.wav"));
                 }
                 finally
                 {
@@ -88,7 +89,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_ftp1.wav")));
-                    showInMailFolder("OUTBOX_FOLDER", "dlv_ftp1.wav");
+                    Assert.Contains("Queued for upload by FTP to localhost/dictations/dlv", deliveryInfoIn("OUTBOX_FOLDER", "dlv_ftp1.wav"));   // J25
                     PhysFolderNode outbox = m_program.FolderNodeByKey("OUTBOX_FOLDER"), sent = m_program.FolderNodeByKey("SENT_FOLDER");
                     PhysFolderNode finished = m_program.FolderNodeByKey("AUTH_FINISH_FOLDER");
                     m_program.Ui(() => { finished.Selected = true; });
@@ -101,7 +102,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     Assert.True(File.Exists(uploaded));
                     Assert.Equal(File.ReadAllBytes(dict), File.ReadAllBytes(uploaded));
                     Assert.Empty(outboxItems());
-                    Assert.Contains("Uploaded by FTP to localhost/dictations/dlv", deliveryInfoInSent("dlv_ftp1.wav"));
+                    Assert.Contains("Uploaded by FTP to localhost/dictations/dlv", deliveryInfoIn("SENT_FOLDER", "dlv_ftp1.wav"));
                 }
                 finally
                 {
@@ -333,10 +334,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.WaitFor(() => FolderTreeController.SelectedFolderNode == node && rowOf(fileName) != null), key + " does not list " + fileName);
         }
 
-        /// <summary>Edit > Delivery information on the dictation in the Sent list; gives the text shown.</summary>
-        private string deliveryInfoInSent(string fileName)
+        /// <summary>Edit > Delivery information on the dictation in the mail folder's list; gives the text shown.</summary>
+        private string deliveryInfoIn(string key, string fileName)
         {
-            showInMailFolder("SENT_FOLDER", fileName);
+            showInMailFolder(key, fileName);
             m_program.SelectRows(fileName);
             string shown = null;
             answer(f =>

@@ -337,6 +337,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             // the new folder lists what is put in it
             m_program.MakeDictation(Directory.GetDirectories(sFolder)[0], "j18a.wav", "A", 500);
             Assert.True(m_program.WaitFor(() => (m_program.NodeOf(sFolder).Nodes[0].Selected = true) && MainGridController.ActiveGrid.Rows.Count == 1));
+
+            // Folder > Rename renames it in place; it keeps listing its dictation
+            Func<string, Func<Form, bool>> rename = sName => f =>
+            {
+                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID, sName);
+                ((FrmPropertyList)f).CloseWithOK();
+                return true;
+            };
+            m_program.Answer(rename("projects"));
+            m_program.Run(FunctionalityID.MNU_FOLDER_RENAME);
+            string sRenamed = Path.Combine(sFolder, "projects");
+            Assert.Equal(new[] { sRenamed }, Directory.GetDirectories(sFolder));
+            Assert.True(File.Exists(Path.Combine(sRenamed, "j18a.wav")));
+            Assert.True(m_program.WaitFor(() => samePath(((PhysFolderNode)m_program.NodeOf(sFolder).Nodes[0]).FolderPath, sRenamed) && MainGridController.ActiveGrid.Rows.Count == 1));
+
+            // a name that is taken is refused with a message
+            Directory.CreateDirectory(Path.Combine(sFolder, "taken"));
+            string sShown = null;
+            m_program.Answer(rename("taken"));
+            m_program.Answer(f => { sShown = field<string>(f, "msgbox_text"); f.DialogResult = DialogResult.OK; return true; });
+            m_program.Run(FunctionalityID.MNU_FOLDER_RENAME);
+            Assert.Equal(Resources.ResManWLStrings.GetString(Resources.WLResIDs.MESSAGE_ERROR_FOLDER_ALREADY_EXISTS), sShown);
+            Assert.True(File.Exists(Path.Combine(sRenamed, "j18a.wav")));
         }
 
         /// <summary>J19: rename and a new path of a folder; its dictations move along when confirmed.</summary>

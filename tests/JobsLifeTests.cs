@@ -319,6 +319,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 m_program.Ui(() => { call(Main.FolderTree, "DestroyHandle"); FolderTreeController.saveSelectedFolder(); });
                 Assert.Equal(FolderType.AUTH_SUSPENDED_FOLDER, m_program.Ui(() =>
                     UICommon.UserSettings.LocalPreferencesManager.I.loadSelectedFolderInfo(RoleInfo.UserRoleAsInt).StoredFolderType));
+
+                // the next start puts a window closed in the normal state at its place and size, not
+                // maximized as the designer made it; one that covered the screen was maximized
+                System.Drawing.Rectangle rcNormal = new System.Drawing.Rectangle(60, 50, 900, 700);
+                m_program.Ui(() => { Main.Bounds = rcNormal; Main.storeSizeToUserLocalPreferences(); Main.Bounds = new System.Drawing.Rectangle(0, 0, 1000, 700); });
+                m_program.Ui(() => call(Main, "OnLoad", EventArgs.Empty));
+                Assert.Equal(rcNormal, m_program.Ui(() => Main.Bounds));
+                System.Drawing.Rectangle rcStored;
+                FormWindowState stored = FormWindowState.Normal;
+                m_program.Ui(() =>
+                {
+                    Main.Bounds = System.Drawing.Rectangle.Inflate(Screen.FromControl(Main).WorkingArea, 4, 4);
+                    Main.storeSizeToUserLocalPreferences();
+                    UICommon.UserSettings.LocalPreferencesManager.I.loadWindowPlacement(typeof(FrmWorkListMain).FullName, out rcStored, out stored);
+                    Main.Bounds = rcNormal;
+                    Main.storeSizeToUserLocalPreferences();
+                });
+                Assert.Equal(FormWindowState.Maximized, stored);
             }
             finally
             {

@@ -864,6 +864,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 				{
 					sTemp = collNewProps[ ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID ].Value;
 					changedNode.rename( sTemp );
+					// a pure physical folder is renamed on disk: its list is reloaded from the new path
+					if ( physFolderNode != null ) bPathChanged = bPathIsValid = true;
 
 					if ( fi != null ) fi.DisplayName = sTemp;
 				}

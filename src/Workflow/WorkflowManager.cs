@@ -193,6 +193,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Workflow
                 bPerformDictationEqualityCheck, bDeleteSourceFile, bMultipleFiles);
 
             bool bOtherDictFileExists = false;
+            // The source dictation; fiSource may be swapped to its XML file below.
+            string sSourceDictation = fiSource.FullName;
 			var ret = new FileOperationResult(false);
 			ret.AlwaysOverwriteExistingDestination = AlwaysOverwriteExistingDestination;
 
@@ -377,7 +379,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Workflow
 						{
 							try
 							{
-								DictContWrapper.deleteDictation(fiSource.FullName);
+								DictContWrapper.deleteDictation(sSourceDictation);
 							}
 							catch {}
 						}

@@ -348,7 +348,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 			{
 				throw new ExBaseDeliveryException("The delivery item has no attachment folder.");
 			}
-			template.createItemXml().Save(Path.Combine(template.AttachmentPath, ITEM_FILE));
+			XmlDocument	doc		=	template.createItemXml();
+			doc.Save(Path.Combine(template.AttachmentPath, ITEM_FILE));
+			XmlElement	item	=	doc.DocumentElement;
+			string		sInfo;
+			if (item.GetAttribute("PlugIn") == PLUGIN_FTP)
+			{
+				string	sServer, sMainPath;
+				getFtpTarget(item, out sServer, out sMainPath);
+				sInfo	=	string.Format(CultureInfo.CurrentCulture, "Queued for upload by FTP to {0}/{1} since {2}.", sServer.TrimEnd('/'), sMainPath.Trim('/'), DateTime.Now);
+			}
+			else
+			{
+				sInfo	=	string.Format(CultureInfo.CurrentCulture, "Queued for e-mail to {0} since {1}.", string.Join("; ", DeliverySettingsXml.splitList(itemText(item, "To"))), DateTime.Now);
+			}
+			recordDeliveryProperty(template.AttachmentPath, sInfo);
 		}
 
 		#endregion
@@ -534,13 +548,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 		private string sendFtpItem(string sDir, XmlElement item)
 		{
 			FtpPlugInEntry	entry		=	(FtpPlugInEntry)getPlugInEntry(PLUGIN_FTP);
-			string			sServer		=	itemText(item, "FTPServer");
-			string			sMainPath	=	itemText(item, "MainPath");
-			if (sServer.Trim() == "")
-			{
-				sServer		=	entry.PlugIn.FTPServer;
-				sMainPath	=	entry.PlugIn.MainPath;
-			}
+			string			sServer, sMainPath;
+			getFtpTarget(item, out sServer, out sMainPath);
 			if (sServer.Trim() == "")
 			{
 				throw new ExBaseDeliveryException("No FTP server is set in the FTP profile.");
@@ -550,7 +559,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Delivery
 			{
 				entry.PlugIn.upload(sServer, sMainPath, arrFiles[i]);
 			}
-			return string.Format(CultureInfo.CurrentCulture, "Uploaded by FTP to {0}/{1} on {2}.", sServer.TrimEnd('/'), (sMainPath ?? "").Trim('/'), DateTime.Now);
+			return string.Format(CultureInfo.CurrentCulture, "Uploaded by FTP to {0}/{1} on {2}.", sServer.TrimEnd('/'), sMainPath.Trim('/'), DateTime.Now);
+		}
+
+		/// <summary>
+		/// The FTP server and path of an item; an item without a server goes to the FTP profile's.
+		/// </summary>
+		private void getFtpTarget(XmlElement item, out string sServer, out string sMainPath)
+		{
+			FtpPlugInEntry	entry	=	(FtpPlugInEntry)getPlugInEntry(PLUGIN_FTP);
+			sServer		=	itemText(item, "FTPServer");
+			sMainPath	=	itemText(item, "MainPath");
+			if (sServer.Trim() == "")
+			{
+				sServer		=	entry.PlugIn.FTPServer ?? "";
+				sMainPath	=	entry.PlugIn.MainPath;
+			}
+			sMainPath	=	sMainPath ?? "";
 		}
 
 		/// <summary>

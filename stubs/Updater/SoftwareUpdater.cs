@@ -312,7 +312,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Updater
                     OnQueryDownloadUpdate(q);
                     if (q.QueryFormResult != DialogResult.Yes && q.QueryFormResult != DialogResult.OK)
                     {
-                        raiseComplete(new UpdateCompleteEventArgs(false, true, null, null));
+                        // declined: no download ran, so an earlier download stays the one to install
                         return false;
                     }
                 }

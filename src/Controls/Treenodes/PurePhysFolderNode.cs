@@ -32,7 +32,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
             if (sNewName != m_sFolderName)
             {
                 DirectoryInfo info = new DirectoryInfo(FolderPath);
-                string path = info.Parent.FullName + @"\" + sNewName;
+                string path = Path.Combine(info.Parent.FullName, sNewName);
                 // If the target already exists, the user sees a message and the method returns.
                 // The node keeps its old name and path.
                 if (Directory.Exists(path))

@@ -734,6 +734,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 						EditProfileEventArgs e = new EditProfileEventArgs(prof);
 						if (EditDeliveryProfile != null)
 							EditDeliveryProfile(e);
+						if (e.Cancel)
+							return;
 						coll.Add(prof);
 						refill();
 						onEditorChanged(this, EventArgs.Empty);

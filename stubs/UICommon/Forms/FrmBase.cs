@@ -167,6 +167,10 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
 		protected override void OnLoad(EventArgs e)
 		{
+			// Mono maximizes a window that the designer made maximized after its first paint, too
+			// late for the restore there; so the stored place and state are set before it is shown.
+			if (m_bRestoreSizeInFirstPaint)
+				restoreSizeFromUserLocalPreferences();
 			base.OnLoad(e);
 			if (FormInstanceLoaded != null)
 				FormInstanceLoaded(this);
@@ -193,6 +197,17 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 				m_bFirstPaintDone = true;
 				OnFirstPaint(e);
 			}
+		}
+
+		/// <summary>
+		/// Mono paints a form that its controls cover only where it is exposed, so a window shown
+		/// from the tray had no first paint; once it is active, it is painted.
+		/// </summary>
+		protected override void OnActivated(EventArgs e)
+		{
+			base.OnActivated(e);
+			if (!m_bFirstPaintDone && WindowState != FormWindowState.Minimized)
+				Invalidate();
 		}
 
 		/// <summary>Called once, at the first paint of the form.</summary>
@@ -223,6 +238,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 					bOnScreen = true;
 			if (!bOnScreen || bounds.Width < 50 || bounds.Height < 50)
 				return;
+			if (state != FormWindowState.Maximized)
+				WindowState = FormWindowState.Normal;
 			if (FormBorderStyle == FormBorderStyle.Sizable || FormBorderStyle == FormBorderStyle.SizableToolWindow)
 				Bounds = bounds;
 			else
@@ -239,6 +256,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 				return;
 			FormWindowState state = WindowState;
 			Rectangle bounds = state == FormWindowState.Normal ? Bounds : RestoreBounds;
+			// Mono reports a window that the window manager maximized as normal, covering the screen
+			if (state == FormWindowState.Normal && Bounds.Contains(Screen.FromControl(this).WorkingArea))
+				state = FormWindowState.Maximized;
 			if (state == FormWindowState.Minimized)
 				state = FormWindowState.Normal;
 			prefs.storeWindowPlacement(PreferencesKey, bounds, state);
