@@ -257,7 +257,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 			FormWindowState state = WindowState;
 			Rectangle bounds = state == FormWindowState.Normal ? Bounds : RestoreBounds;
 			// Mono reports a window that the window manager maximized as normal, covering the screen
-			if (state == FormWindowState.Normal && Bounds.Contains(Screen.FromControl(this).WorkingArea))
+			// but for a panel (Mono's working area is the whole screen)
+			if (state == FormWindowState.Normal && Rectangle.Inflate(Bounds, 0, 48).Contains(Screen.FromControl(this).WorkingArea))
 				state = FormWindowState.Maximized;
 			if (state == FormWindowState.Minimized)
 				state = FormWindowState.Normal;
