@@ -486,7 +486,6 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        /// <summary>Refills all rows from the view, keeping row objects, selection and active row.</summary>
         /// <summary>
         /// The view's rows. The program changes its data sets from worker threads too; a view whose
         /// index was left inconsistent by that is indexed anew (once) and read again.
@@ -518,6 +517,7 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>Refills all rows from the view, keeping row objects, selection and active row.</summary>
         internal void rebuildRows()
         {
             if (m_iUpdateLevel > 0)
