@@ -1227,12 +1227,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 			{
 				// Import default settings
 				StringCollection	scDefaultHelpTexts		=	new StringCollection();
-				// The worktype info is used below without a null check here, while the worktype
-				// enum loop does check it.
+				// When the worktype info is missing, an empty help text keeps its place in the
+				// list, and the worktype enum loop is skipped.
 				IDictationPropertyInformation	info	=	DictContWrapper.getDictationPropertyInfoObject("Author");	// This should work for an SCE5 dictation server as well as SCE4
 				scDefaultHelpTexts.Add(info.DisplayName);
 				info	=	DictContWrapper.getDictationPropertyInfoObject("Worktype");
-				scDefaultHelpTexts.Add(info.DisplayName);
+				scDefaultHelpTexts.Add(info != null ? info.DisplayName : "");
 				
 				// Mantis 1603
 				StringCollection	scDictationWorktypeEnumIds	=	new StringCollection();
