@@ -606,7 +606,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 		
 		/// <summary>
 		/// Existing rows are updated in place with an event per changed row; a row not found
-		/// triggers a merge of the whole incoming set.
+		/// is imported on its own.
 		/// </summary>
 		internal void MergeNewData(DSFILELIST newDS)
 		{
@@ -636,9 +636,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 					else
 					{
 						bMerge = false;
-						// Merges the entire incoming dataset, not only this row, and raises no
-						// event for new rows.
-						base.Merge(newDS);
+						// Imports only this row and raises no event for new rows.
+						this.DICTATION.ImportRow(newRow);
 					}
 				}
 				finally
