@@ -428,6 +428,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             DirectoryHelper.deleteDirectorySafe(m_sReceivingPath, true);
 			m_sReceivingPath = "";
 
+			UserSettController.UserSettingsChanged -= new DelUserSettingsChanged(this.onUserSettingsChanged);
+			if (m_timDelivery != null)
+			{
+				m_timDelivery.Stop();
+				m_timDelivery.Elapsed -= new ElapsedEventHandler(this.onDeliveryTimerElapsed);
+			}
+
 			m_sInbox = "";
 			m_sOutbox = "";
 			m_sSentItems = "";
@@ -718,7 +725,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 						}
 						sPluginID = DeliveryUIHelper.I.getPluginIDFromProfile(emailProfile);
 
-						this.applyEMailConfiguration(this.m_objDel);
+						this.m_objDel.ApplyXMLSettingsString(sPluginID, emailProfile.SpecialSettingString);
 
 						return this.queueDictation(sDictFileSpec, sPluginID, UserSettController.QuickAccess.Dict_MailContentsXMLWhenDictFinished, UserSettController.QuickAccess.Dict_AlwaysDisplayMailDialogWhenDictFinished);
 					}
@@ -834,7 +841,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
 			if (bDoEmail)
 			{
-				this.applyEMailConfiguration(this.m_objDel);
+				if (bUseDPMDownloadSettings)
+					this.m_objDel.ApplyXMLSettingsString(sPluginID, getDPMDownloadDelActiveEmailProfile().SpecialSettingString);
+				else
+					this.applyEMailConfiguration(this.m_objDel);
 			}
 
 			return this.startBatchDelivery(arrDictFileSpec, bDoEmail, sPluginID, bAlwaysDispEmailDialog, sPreConfEmailContents, bDoFTP
