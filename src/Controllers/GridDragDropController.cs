@@ -191,9 +191,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             // already selected.
             m_lastClickPoint = null;
 
-            if (e.Button == MouseButtons.Left)
+            if (e.Button == MouseButtons.Left && fileListController != null)
             {
-                // fileListController is not checked for null here.
                 UltraGridRow row = fileListController.Grid.GetRowFromPoint(e);
                 if (row != null && row.Selected)
                     m_lastClickPoint = new GridHitInfo(new Point(e.X, e.Y));		
