@@ -399,7 +399,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
             if (IsFileOpenAndVisible && m_dict.SpecialInstruction != null)
             {
-                if ((m_dict.SpecialInstruction.State != enAudioState.AS_RECORDPAUSE) && (m_dict.State != enAudioState.AS_RECORD))
+                if ((m_dict.SpecialInstruction.State != enAudioState.AS_RECORD) && (m_dict.State != enAudioState.AS_RECORD))
                 {
                     m_dict.Stop();
                     m_dict.SpecialInstruction.Record();
