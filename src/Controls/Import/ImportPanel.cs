@@ -266,6 +266,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Import
                 al.CopyTo(arrRows);
                 addNewRowsToDS(arrRows);
             }
+            catch (System.Exception ex)
+            {
+                Trace.LogError(ex.Message);
+            }
             finally
             {
                 // End runs even if checking a file throws, so the progress operation is always
