@@ -98,7 +98,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 			if (this.m_requestMenuItems != null)
 				this.m_requestMenuItems(ref mia);
 
-			this.m_Ctx.MenuItems.AddRange(mia);
+			if (mia != null)
+				this.m_Ctx.MenuItems.AddRange(mia);
 		}
 
 
