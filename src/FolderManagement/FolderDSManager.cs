@@ -242,7 +242,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 			{
 				// The old entry is removed without an event, because the add that follows raises
 				// the single FolderPropertiesChanged for this change.
-				removeWatchedFolder( wrapper.ID, false );
+				removeWatchedFolder( newItem.ID, false );
 				addWatchedFolder( newItem, true );
 			}
 		}
@@ -307,7 +307,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
 			ArrayList dss = new ArrayList();
 
-			lock(m_hshDSByPath)
+			lock(m_hshDSByPath.SyncRoot)
 			{
 				foreach( WatchedFolderWrapper wrapper in m_hshDSByPath.Values )
 				{
@@ -444,7 +444,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
             Trace.LogEnter("FolderDSManager", "getFileListWrappers");
             ArrayList wrappers = new ArrayList(5);
 
-			lock(m_hshDSByPath)
+			lock(m_hshDSByPath.SyncRoot)
 			{
 				foreach( WatchedFolderWrapper wrapper in m_hshDSByPath.Values )
 				{
@@ -923,7 +923,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
 			sDirectoryName = DirectoryHelper.addMissingBackslash( sDirectoryName.ToLower() );
 
-			lock( m_hshDSByPath )
+			lock( m_hshDSByPath.SyncRoot )
 			{
 				Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DSFILELIST.DICTATIONRow rowToRemove = null;
 			
@@ -1326,7 +1326,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
 			sPath = DirectoryHelper.addMissingBackslash( sPath.ToLower() );
 
-			lock( m_hshDSByPath )
+			lock( m_hshDSByPath.SyncRoot )
 			{
 				if ( !m_hshDSByPath.ContainsKey( sPath ) ) 
                 {
@@ -1347,7 +1347,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
 			ArrayList result = new ArrayList( 5 );
 
-			lock( m_hshDSByPath )
+			lock( m_hshDSByPath.SyncRoot )
 			{
 				foreach( WatchedFolderWrapper folderWrapper in m_hshDSByPath.Values )
 				{
