@@ -230,15 +230,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             try
             {
                 Common.Utility.DirectoryHelper.copyFileWithReadOnlyClear (m_tmpSourceUserFile, fileNameSelected);
-                // Dictionary Add throws on a key already present, so copying twice to the same
-                // target in one session lands in the catch, cancels the dialog and still falls
-                // through to rewrite the display name.
-                htUserNamesByUserConfigFiles.Add(fileNameSelected, Common.Utility.DirectoryHelper.getFileNameWithoutExtension (m_tmpSourceUserFile));
+                // A copy over a listed file replaces that file's user name with the one it was
+                // copied from.
+                htUserNamesByUserConfigFiles[fileNameSelected] = Common.Utility.DirectoryHelper.getFileNameWithoutExtension (m_tmpSourceUserFile);
 			}
 			catch (Exception excp)
 			{
 				Helpers.ErrorHelper.ShowErrorMessage (excp);
 				e.Cancel = true;
+				return;
 			}
 
 			// Update the display name for user (for both roles) 
