@@ -117,6 +117,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
                 sett.transferSettingsFromControls();
                 string settingsFileName = sett.SettingsObject.FileName;
 
+                byte[] originalContent = null;
                 // create BACKUP
                 if (DirectoryHelper.CommonFastFileExists(settingsFileName))
                 {
@@ -131,16 +132,28 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
                         }
                         catch (System.Exception ex)
                         {
-                            // A failed backup is only logged, and the save still goes ahead.
+                            // A failed backup is logged, the original content is kept in memory,
+                            // and the save still goes ahead.
                             Trace.LogError(ex);
+                            originalContent = File.ReadAllBytes(settingsFileName);
                         }
                     }
                 }
                 
 				// The old file is deleted before saving, so the new content never merges with the
-				// old one. If saveToFile throws, only the .bkp copy is left.
+				// old one. If saveToFile throws, the .bkp copy is left, or the content kept in
+				// memory is written back when no backup could be made.
 				DirectoryHelper.deleteFile(settingsFileName);
-                sett.SettingsObject.saveToFile();
+                try
+                {
+                    sett.SettingsObject.saveToFile();
+                }
+                catch
+                {
+                    if (originalContent != null)
+                        File.WriteAllBytes(settingsFileName, originalContent);
+                    throw;
+                }
 				
                 
 				// Only in user administration mode is the administrator asked whether to edit
