@@ -468,9 +468,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 			// then reenable it.  If it's currently disabled we'll change
 			// the interval (time) but not enable the timer until later.
 			iAutoCloseIntervalSeconds = iAutoCloseIntervalSeconds * 1000;
-			// For example, 30 seconds becomes 30000 ms. A running timer is stopped only when the
-			// interval differs. With the same interval it keeps counting from where it was.
-			if (timerAutoClose.Enabled && timerAutoClose.Interval != (double) iAutoCloseIntervalSeconds)
+			// For example, 30 seconds becomes 30000 ms. A running timer is always stopped, so
+			// the countdown starts again from the full interval.
+			if (timerAutoClose.Enabled)
 			{
 				timerAutoClose.Stop();
 				timerAutoClose.Interval = (double) iAutoCloseIntervalSeconds;
@@ -520,7 +520,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
 			}
 
 			// show the dialog.
-			return base.ShowDialog(owner);
+			System.Windows.Forms.DialogResult result = base.ShowDialog(owner);
+			timerAutoClose.Stop();
+			return result;
 		}
 
 		private void FrmFileOpDlgBase_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
