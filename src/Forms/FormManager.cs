@@ -68,7 +68,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         internal static DialogResult MsgBoxError(string errorMessage)
         {
             Trace.LogEnter("FormManager", "MsgBoxError");
-            return MsgBox(errorMessage, WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return MsgBox(errorMessage, ResManWLStrings.GetString(WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
 
