@@ -69,6 +69,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         private System.Windows.Forms.RadioButton radTranSusp;
         private System.Windows.Forms.RadioButton radTranFin;
         private System.Windows.Forms.CheckBox chkSetDictPos;
+        private bool isDictator;
 
         /// <summary>
         /// Required designer variable.
@@ -434,7 +435,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
             set
             {
-                radDictSusp.Visible = value == enWorklistUserRoleEnum.Dictator;
+                isDictator = value == enWorklistUserRoleEnum.Dictator;
+                radDictSusp.Visible = isDictator;
             }
         }
 
@@ -493,7 +495,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 }
                 // A hidden button is never selected. For a non-dictator, assigning DS_Suspend
                 // leaves the selection unchanged, and the getter may then return Undefined.
-                if (rad != null && rad.Visible)
+                if (rad != null && (rad != radDictSusp || isDictator))
                 {
                     rad.Checked = true;
                 }
