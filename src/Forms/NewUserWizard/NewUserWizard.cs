@@ -398,7 +398,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard {
 				UserSettController.I.setAllFolderItems(Folders, false);
 			}
 
-			// Notification and worktype choices are not written here.
+			if (!RoleInfo.IsAuthor && AppType.I.WorklistAppType == WorklistAppType.SpeechExec) {
+				UserSettController.I.setBoolItemValue(SettingIDs.Notif_NotificationEnabled,        chkNotification.Checked);
+				UserSettController.I.setBoolItemValue(SettingIDs.Notif_VisibleNotificationEnabled, chkNotification.Checked);
+				UserSettController.I.setBoolItemValue(SettingIDs.Notif_ReminderEnabled,            chkReminder.Checked);
+				UserSettController.I.setIntItemValue(SettingIDs.Notif_ReminderIntervalMinutes, Convert.ToInt32(numReminderInterval.Value));
+			}
+
+			// Worktype choices are not written here.
 			UserSettController.QuickAccess.WL_StartupNewUserWizard = chkStartNewUserWizard.Checked;
 		}
 
