@@ -73,6 +73,49 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
+        public void RemovingTheOriginalsAfterSendingKeepsADictationWhoseSendWasCancelled()
+        {
+            string kept = null, gone = null;
+            try
+            {
+                useMailProfile(LocalServerBase.freePort());
+                m_program.Ui(() =>
+                {
+                    UserSettController.I.setBoolItemValue(SettingIDs.ManDel_RemoveOriginalDict, true);
+                    UserSettController.I.setBoolItemValue(SettingIDs.ManDel_AlwaysDisplayMailDialog, true);
+                });
+                kept = selectNewDictation("dlv_keep1.wav");
+                gone = selectNewDictation("dlv_gone1.wav");
+                m_program.SelectRows("dlv_keep1.wav", "dlv_gone1.wav");
+                for (int i = 0; i < 2; i++)
+                {
+                    answer(f =>
+                    {
+                        if (!f.Text.StartsWith("Send")) return false;
+                        f.DialogResult = f.Text.Contains("dlv_gone1") ? DialogResult.OK : DialogResult.Cancel;
+                        return true;
+                    });
+                }
+
+                m_program.Run(FunctionalityID.MNU_FILE_SEND_EMAIL);
+
+                Assert.Contains("dlv_gone1.wav", Directory.GetFiles(Assert.Single(outboxItems())).Select(Path.GetFileName));
+                Assert.False(File.Exists(gone));
+                Assert.True(File.Exists(kept));
+            }
+            finally
+            {
+                m_program.Ui(() =>
+                {
+                    UserSettController.I.setBoolItemValue(SettingIDs.ManDel_RemoveOriginalDict, false);
+                    UserSettController.I.setBoolItemValue(SettingIDs.ManDel_AlwaysDisplayMailDialog, false);
+                });
+                cleanUp(gone);
+                cleanUp(kept);
+            }
+        }
+
+        [Fact]
         public void FtpToolQueuesTheDictationAndSendNowUploadsItToTheProfilesFtpServer()
         {
             string root = Path.Combine(m_program.Home, "dlv_ftproot");

@@ -2075,6 +2075,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
 				//perform the real send operation now
 				bool sent = false;
+				ArrayList sentFiles = new ArrayList();
 				bool bRemoveOriginals = UserSettController.QuickAccess.ManDel_RemoveOriginalDict;
 				// When asking is enabled, the user's answer replaces the stored default for
 				// removing originals.
@@ -2090,6 +2091,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 				if (bEmail && UserSettController.QuickAccess.Del_EmailUseQuickSend)
 				{
 					sent = DeliveryController.I.quickSendDictationsWithDefaultProgram(arrSelected, UserSettController.QuickAccess.ManDel_MailContentsXML);
+					if (sent)
+						sentFiles.AddRange(arrSelected);
 				}
 				else
 				{
@@ -2101,6 +2104,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 							sent = DeliveryController.I.manualEMailDeliverDictationIfConfigured(sFileSpec);
 						else if (bFTP)
 							sent = DeliveryController.I.manualFTPDeliverDictationIfConfigured(sFileSpec);
+						if (sent)
+							sentFiles.Add(sFileSpec);
 					}
 
 					//show a message
@@ -2116,11 +2121,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 				//question for delete if at least one dictation was sent (although checksend prompt shown!)
 				if (sent)
 				{ 
-					// With removal enabled, every selected dictation is deleted, not only those
-					// that were sent.
+					// With removal enabled, only the dictations that were sent are deleted.
 					if (bRemoveOriginals)
 					{
-						foreach (string sFileSpec in arrSelected) 
+						foreach (string sFileSpec in sentFiles) 
 						{
 						    // Originals are removed one by one after sending.
 						    DictContWrapper.deleteDictation(sFileSpec);
