@@ -43,8 +43,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
         internal void OnSelectDictationProperties(RequestDictationPropertiesEventArgs e)
         {
-            // Preselects Worktype each time, replacing whatever selection the event args carried.
-            e.DictPropIDs = "Worktype";
+            // Preselects Worktype only when the event args carry no selection yet.
+            if (string.IsNullOrEmpty(e.DictPropIDs))
+                e.DictPropIDs = "Worktype";
             // No limit on the number of properties and ordering is not enabled, because subfolders
             // are nested per chosen property.
             this.showSelectDictationProperties(ResManWLStrings.GetString(WLResIDs.FORM_TITLE_CONFIG_AUTO_SUBFOLDER_CREATION_PROPERTIES), e , -1 /* unlimited */, true, /* sortable= */ false, /* enable Misc_Label creation with regexp */false);
