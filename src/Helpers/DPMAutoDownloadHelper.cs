@@ -271,6 +271,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 if (!DirectoryHelper.isPathAccessible(sSourcePath))
                 {
                     FormManager.MsgBox(WLResIDs.MESSAGE_ERROR_DPM_IS_NOT_CONNECTED_TO_DOWNLOAD_FILES, WLResIDs.FORM_TITLE_APP_ROLE_SPECIFIC, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    DPMController.showFailureSymbolSafe();
                     return;
                 }
 
@@ -300,6 +301,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 //restore original mouse cursor icon
                 WorklistMainClass.I.MainForm.Cursor = Cursors.Default;
                 return;
+            }
+            finally
+            {
+                //restore original mouse cursor icon
+                WorklistMainClass.I.MainForm.Cursor = Cursors.Default;
             }
 
             string[] arrFilesInOperation = new string[result.FilesInOperation.Count];
@@ -629,9 +635,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 string[] arrDestFiles = new string[CopyThreadParam.FilesInOperation.Count];
                 CopyThreadParam.FilesInOperation.CopyTo(arrDestFiles, 0);
 
-                // The two arrays are paired by index. This assumes every file got an entry during
-                // preparation.
-                DictCopyHelper.copyDictations(arrFileNames, arrDestFiles, true, true, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_COPYING), DPMController.I.IsDTSDevice);
+                // The two arrays are paired by index. Both are taken from the prepared entries, so
+                // files without an entry are left out.
+                string[] arrSrcFiles = CopyThreadParam.FilesInOperation.AllKeys;
+                DictCopyHelper.copyDictations(arrSrcFiles, arrDestFiles, true, true, ResManWLStrings.GetString(WLResIDs.PROGRESS_TITLE_COPYING), DPMController.I.IsDTSDevice);
             }
         }
 
