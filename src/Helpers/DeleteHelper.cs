@@ -47,7 +47,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			threadParam.RunInNewThread = bRunInNewThread;
 
 			// Avoid "two sided" progress dialog...
-			if (bRunInNewThread && arrFileSpecs.Length == 1)
+			if (bRunInNewThread && arrFileSpecs.Length <= 1)
 			{
 				threadParam.RunInNewThread = false;
 			}
@@ -88,8 +88,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			string[] sFileNames = threadParam.FileSpecs;
 			threadParam.DeletedFiles = new FilesByFolderCollection();
 
-			// Empty input returns an empty collection, and Begin/End are never called, so the
-			// dialog would stay open. With several files it is always non-empty.
+			// Empty input returns an empty collection without Begin/End, so it never runs with
+			// the progress dialog.
 			if (sFileNames.Length == 0)
 			{
 				return;
