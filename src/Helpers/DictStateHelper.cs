@@ -80,7 +80,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                     // Dictation events are switched off for the whole batch and switched back on
                     // in finally, so one refresh at the end replaces events for each file.
                     FolderDSManager.I.DictationEventsEnabled = false;
-                    FormManager.I.WLMain.Cursor = Cursors.WaitCursor;
+                    FormManager.I.WLMain.Invoke((MethodInvoker)delegate { FormManager.I.WLMain.Cursor = Cursors.WaitCursor; });
 
                     double stepSize = 0;
                     try
@@ -135,7 +135,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                     FolderDSManager.I.refreshDictationEntries(fileSpecs);
                     FolderDSManager.I.DictationEventsEnabled = true;
 
-                    FormManager.I.WLMain.Cursor = Cursors.Default;
+                    FormManager.I.WLMain.Invoke((MethodInvoker)delegate { FormManager.I.WLMain.Cursor = Cursors.Default; });
                 }
 
                 tParam.ProgressCallback.End();
