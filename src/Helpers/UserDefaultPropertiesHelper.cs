@@ -168,9 +168,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
           DictContWrapper.DictPropUI.SaveDictationProperties(enPropertySaveMode.dpsmAllPropertiesAlways);
           e.Base64String = getBase64StringOfDictationXML(sTempFileName);
 
-          // After saving, the in-memory defaults are reloaded from the edited file, so new
-          // recordings get the changes straight away.
-          fillDefaultPropertiesFromFile(sTempFileName);
+          // After saving, the in-memory defaults are reloaded from the edited file when it belongs
+          // to the current author, so new recordings get the changes straight away.
+          if (Common.Utility.StringHelper.compare(e.AuthorProfileName, m_currentAuthorName, true))
+          {
+            fillDefaultPropertiesFromFile(sTempFileName);
+          }
         }
       }
       finally
