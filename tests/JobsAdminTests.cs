@@ -19,7 +19,7 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J9/J10 admin wizards, J11 new-user wizard, J48 preferences, J50 software update, J51 purge.
+    /// The admin wizards, the new-user wizard, preferences, software update and purge.
     /// </summary>
     [Collection("Program")]
     public class JobsAdminTests
@@ -73,7 +73,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         #endregion
 
         [Fact]
-        public void J9_UserAdminWizardEditsAUserFileAndKeepsABackup()
+        public void UserAdminWizardEditsAUserFileAndKeepsABackup()
         {
             string sFile = Path.Combine(CommonRegistrySettings.CommonInstance.UserSettingsPath, "j9user.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(sFile));
@@ -117,7 +117,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J10_SystemAdminWizardWritesANewSystemSettingsFile()
+        public void SystemAdminWizardWritesANewSystemSettingsFile()
         {
             // a system file that does not exist yet (as on a machine where no user has started)
             string sFile = Path.Combine(m_program.Home, "j10-" + Guid.NewGuid().ToString("N"), "SystemDefaultSettings.xml");
@@ -162,7 +162,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J11_NewUserWizardAtFirstPaintSavesTheUserAndCopiesTheWelcomeDictation()
+        public void NewUserWizardAtFirstPaintSavesTheUserAndCopiesTheWelcomeDictation()
         {
             // the sample is not shipped; a test copy stands where the installer would put it
             string sSample = Path.Combine(Common.Utility.DirectoryHelper.getSpeechExecAppDirectoryForActualLanguage(), "WelcomeToSpeechExec.dss");
@@ -176,7 +176,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 {
                     Control pan = field<Control>(f, "m_panWizard");
                     field<RadioButton>(pan, "radUseCustomUserName").Checked = true;
-                    field<TextBox>(pan, "txtUserName").Text = "J11 Tester";
+                    field<TextBox>(pan, "txtUserName").Text = "Wizard Tester";
                     Button btnNext = field<Button>(f, "m_btnNext");
                     for (int i = 0; i < 10 && f.DialogResult != DialogResult.OK; i++)
                         btnNext.PerformClick();
@@ -189,7 +189,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 Assert.Contains(m_program.TakeSeenDialogs(), s => s.StartsWith("FrmNewUserWizard"));
 
                 string sSettings = m_program.Ui(() => UserSettController.I.SettingsObject.FileName);
-                Assert.Equal("J11 Tester", settingInFile(sSettings, SettingIDs.User_DisplayedName));
+                Assert.Equal("Wizard Tester", settingInFile(sSettings, SettingIDs.User_DisplayedName));
                 Assert.Equal("True", settingInFile(sSettings, SettingIDs.Dict_UseCustomUserName));
                 Assert.Equal("False", settingInFile(sSettings, SettingIDs.WL_StartupNewUserWizard));
                 Assert.True(File.Exists(sCopy));
@@ -204,7 +204,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J48_PreferencesApplyAndOkSaveTheUserSettingsFile()
+        public void PreferencesApplyAndOkSaveTheUserSettingsFile()
         {
             string sSettings = m_program.Ui(() => UserSettController.I.SettingsObject.FileName);
             string sAfterApply = null;
@@ -246,7 +246,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J50_UpdateCheckDownloadsOnlyANewerVersionFromTheUpdateFolder()
+        public void UpdateCheckDownloadsOnlyANewerVersionFromTheUpdateFolder()
         {
             string sUpdates = CommonRegistrySettings.CommonInstance.UpdateServer;
             Directory.CreateDirectory(sUpdates);
@@ -294,7 +294,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J51_PurgeDeletesOnlyArchiveFoldersOlderThanTheDays()
+        public void PurgeDeletesOnlyArchiveFoldersOlderThanTheDays()
         {
             string sArchive = m_program.Ui(() => UserSettController.QuickAccess.COMMON_ARCHIVE_PATH);
             string sOld = Path.Combine(sArchive, "ARCH_20000101_j51");

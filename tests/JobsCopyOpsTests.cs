@@ -14,7 +14,7 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J30-J35: copying and moving dictations between folders (menu, clipboard, drag and drop,
+    /// Copying and moving dictations between folders (menu, clipboard, drag and drop,
     /// import, local work folder). Each test works in folders of its own below the inbox.
     /// </summary>
     [Collection("Program")]
@@ -82,7 +82,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         #endregion
 
         /// <summary>
-        /// J30: Edit > Move to folder moves the selected dictations (audio and property file) to
+        /// Edit > Move to folder moves the selected dictations (audio and property file) to
         /// the folder chosen in the folder dialog; an existing one asks whether to overwrite.
         /// </summary>
         [Fact]
@@ -110,7 +110,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(new[] { "j30c.wav", "j30c.wav.xml" }, Directory.GetFiles(sSrc).Select(Path.GetFileName).OrderBy(s => s));
         }
         /// <summary>
-        /// J31: Edit > Cut puts the selected dictation on the clipboard as a file drop with the
+        /// Edit > Cut puts the selected dictation on the clipboard as a file drop with the
         /// "cut" drop effect; Edit > Paste in another folder moves it there with its property file.
         /// Edit > Copy then Paste copies.
         /// </summary>
@@ -157,7 +157,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.False(File.Exists(sSame) || File.Exists(sSame + ".xml"));
         }
         /// <summary>
-        /// J32: dictation files dropped from a file manager on a tree folder are moved there (plain
+        /// Dictation files dropped from a file manager on a tree folder are moved there (plain
         /// drag); dropped on the grid with Ctrl they are copied into the shown folder.
         /// </summary>
         [Fact]
@@ -195,7 +195,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(File.Exists(sCopy + ".xml"));
         }
         /// <summary>
-        /// J34: File > Import: the files chosen in the file dialog are listed, the destination is
+        /// File > Import: the files chosen in the file dialog are listed, the destination is
         /// chosen in the folder dialog, and with "delete the source files" they are moved there.
         /// </summary>
         [Fact]
@@ -242,7 +242,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal("Anna", propertyOnDisk(Path.Combine(sDst, "j34.wav"), "Author"));
             Assert.Empty(Directory.GetFiles(sSrc));
         }
-        /// <summary>J33: Edit > Select all selects every dictation of the shown folder.</summary>
+        /// <summary>Edit > Select all selects every dictation of the shown folder.</summary>
         [Fact]
         public void SelectAllSelectsEveryDictationOfTheFolder()
         {
@@ -260,7 +260,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J35: File > Move from local work folder moves the author's ready dictations to the
+        /// File > Move from local work folder moves the author's ready dictations to the
         /// finished folder and the ongoing ones to the suspended folder, property files along.
         /// </summary>
         [Fact]

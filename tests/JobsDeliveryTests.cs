@@ -19,7 +19,7 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J36/J37/J38/J54: sending dictations by e-mail and FTP through the outbox to servers on this
+    /// Sending dictations by e-mail and FTP through the outbox to servers on this
     /// machine (tests/LocalServers.cs), the send-now pass with its progress window, and the system
     /// check of the delivery plug-ins. The profiles are edited as in Preferences (the plug-in's
     /// settings dialog) and stored in the user settings.
@@ -56,7 +56,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     Assert.True(File.Exists(Path.Combine(item, "dlv_mail1.wav")));
                     Assert.Contains(RECIPIENT, File.ReadAllText(Path.Combine(item, "delivery.xml")));
                     showInMailFolder("OUTBOX_FOLDER", "dlv_mail1.wav");
-                    Assert.Contains("Queued for e-mail to " + RECIPIENT, deliveryInfoIn("OUTBOX_FOLDER", "dlv_mail1.wav"));   // J25
+                    Assert.Contains("Queued for e-mail to " + RECIPIENT, deliveryInfoIn("OUTBOX_FOLDER", "dlv_mail1.wav"));
 
                     sendNow();
                     string mail = Assert.Single(smtp.Messages);
@@ -132,7 +132,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
                     string item = Assert.Single(outboxItems());
                     Assert.True(File.Exists(Path.Combine(item, "dlv_ftp1.wav")));
-                    Assert.Contains("Queued for upload by FTP to localhost/dictations/dlv", deliveryInfoIn("OUTBOX_FOLDER", "dlv_ftp1.wav"));   // J25
+                    Assert.Contains("Queued for upload by FTP to localhost/dictations/dlv", deliveryInfoIn("OUTBOX_FOLDER", "dlv_ftp1.wav"));
                     PhysFolderNode outbox = m_program.FolderNodeByKey("OUTBOX_FOLDER"), sent = m_program.FolderNodeByKey("SENT_FOLDER");
                     PhysFolderNode finished = m_program.FolderNodeByKey("AUTH_FINISH_FOLDER");
                     m_program.Ui(() => { finished.Selected = true; });

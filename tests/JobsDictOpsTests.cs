@@ -17,7 +17,7 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J22-J29: the operations on the selected dictations (player, quick play, properties,
+    /// The operations on the selected dictations (player, quick play, properties,
     /// delivery information, delete, rename, state, conversion). Each test works in a folder of
     /// its own below the inbox, selects the rows as the user does and runs the menu's handler.
     /// </summary>
@@ -93,9 +93,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         #endregion
 
-        /// <summary>J22: the player opens the selected dictation; its INFO button edits the properties.</summary>
+        /// <summary>The player opens the selected dictation; its INFO button edits the properties.</summary>
         [Fact]
-        public void J22_OpenInPlayer_InfoSavesProperties()
+        public void OpenInPlayer_InfoSavesProperties()
         {
             string sDir = m_program.MakeFolder("dictops_j22");
             string sWav = m_program.MakeDictation(sDir, "player1.wav", "dictops");
@@ -124,9 +124,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.Ui(() => m_program.MainForm.Visible), "the worklist stays hidden after the player");
         }
 
-        /// <summary>J23: Play/Stop plays the selected dictation hidden; the button follows the player's state.</summary>
+        /// <summary>Play/Stop plays the selected dictation hidden; the button follows the player's state.</summary>
         [Fact]
-        public void J23_QuickPlay_ButtonFollowsPlayerState()
+        public void QuickPlay_ButtonFollowsPlayerState()
         {
             string sDir = m_program.MakeFolder("dictops_j23");
             m_program.MakeDictation(sDir, "quick1.wav", "dictops", 1200);
@@ -153,11 +153,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J24: the properties dialog saves an edited property; its "Fields..." button hides a
+        /// The properties dialog saves an edited property; its "Fields..." button hides a
         /// property for the next showing (ChangeDictPropsVisibilityAndOrderHelper).
         /// </summary>
         [Fact]
-        public void J24_Properties_SavedAndFieldChoiceKept()
+        public void Properties_SavedAndFieldChoiceKept()
         {
             string sDir = m_program.MakeFolder("dictops_j24");
             string sWav = m_program.MakeDictation(sDir, "props1.wav", "dictops");
@@ -200,9 +200,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Ui(() => { UserSettController.QuickAccess.Dict_HiddenDictPropIDs = ""; });
         }
 
-        /// <summary>J25: a double-click on a sent dictation in the Sent list shows its delivery information.</summary>
+        /// <summary>A double-click on a sent dictation in the Sent list shows its delivery information.</summary>
         [Fact]
-        public void J25_DeliveryInformation_Shown()
+        public void DeliveryInformation_Shown()
         {
             // A sent dictation lies in its item folder below the sent items folder, as the delivery leaves it.
             string sItem = Path.Combine(m_program.Ui(() => UserSettController.QuickAccess.USER_SENT_FOLDER_PATH), "dlv_j25");
@@ -244,9 +244,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return -1;
         }
 
-        /// <summary>J26: deleting two dictations (progress window, worker thread) moves them to the recycle bin.</summary>
+        /// <summary>Deleting two dictations (progress window, worker thread) moves them to the recycle bin.</summary>
         [Fact]
-        public void J26_Delete_ToRecycleBin()
+        public void Delete_ToRecycleBin()
         {
             string sDir = m_program.MakeFolder("dictops_j26");
             string sWav1 = m_program.MakeDictation(sDir, "del1.wav", "dictops");
@@ -275,9 +275,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1), "rows not removed");
         }
 
-        /// <summary>J27: renaming a dictation renames its audio and property files.</summary>
+        /// <summary>Renaming a dictation renames its audio and property files.</summary>
         [Fact]
-        public void J27_Rename_MovesAllParts()
+        public void Rename_MovesAllParts()
         {
             string sDir = m_program.MakeFolder("dictops_j27");
             string sWav = m_program.MakeDictation(sDir, "old.wav", "dictops");
@@ -300,9 +300,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 && (string)MainGridController.ActiveGrid.Rows[0].Cells["WL_FILENAME"].Value == "new name.wav"), "grid not updated");
         }
 
-        /// <summary>J28: the chosen state is written into the property file of each selected dictation.</summary>
+        /// <summary>The chosen state is written into the property file of each selected dictation.</summary>
         [Fact]
-        public void J28_ChangeState_WrittenToPropertyFiles()
+        public void ChangeState_WrittenToPropertyFiles()
         {
             string sDir = m_program.MakeFolder("dictops_j28");
             string sWav1 = m_program.MakeDictation(sDir, "st1.wav", "dictops");
@@ -325,9 +325,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(sFinished, propertyOnDisk(sWav2, "Status"));
         }
 
-        /// <summary>J29: converting to another PCM format rewrites the WAV file in that format.</summary>
+        /// <summary>Converting to another PCM format rewrites the WAV file in that format.</summary>
         [Fact]
-        public void J29_Convert_RewritesWav()
+        public void Convert_RewritesWav()
         {
             string sDir = m_program.MakeFolder("dictops_j29");
             string sWav = m_program.MakeDictation(sDir, "conv1.wav", "dictops", 1000);

@@ -24,7 +24,7 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J12-J21: browsing, refreshing, filtering, sorting the list; view options; creating,
+    /// Browsing, refreshing, filtering, sorting the list; view options; creating,
     /// changing, removing and deleting folders. Each test works in folders of its own below the inbox.
     /// </summary>
     [Collection("Program")]
@@ -138,9 +138,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         #endregion
 
-        /// <summary>J12: the grid shows the dictation properties as the program formats them.</summary>
+        /// <summary>The grid shows the dictation properties as the program formats them.</summary>
         [Fact]
-        public void J12_GridShowsPropertiesAsFormatted()
+        public void GridShowsPropertiesAsFormatted()
         {
             string sFolder = m_program.MakeFolder("j12list");
             m_program.MakeDictation(sFolder, "j12a.wav", "Alice", 65000, p =>
@@ -158,9 +158,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal("5", cellText("j12a.wav", "Priority"));
             Assert.Matches(@"^\d{4}\D\d{2}\D\d{2} \d{2}:\d{2}:\d{2}$", cellText("j12a.wav", "CreationDateTime"));
         }
-        /// <summary>J13: refresh reloads the list, keeps the selection and updates the status bar.</summary>
+        /// <summary>Refresh reloads the list, keeps the selection and updates the status bar.</summary>
         [Fact]
-        public void J13_RefreshReloadsAndKeepsSelection()
+        public void RefreshReloadsAndKeepsSelection()
         {
             string sFolder = m_program.MakeFolder("j13refresh");
             m_program.MakeDictation(sFolder, "j13a.wav", "A", 500);
@@ -177,9 +177,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(2, m_program.Ui(() => MainGridController.getActiveGridDictationsInfo().RowCount));
         }
 
-        /// <summary>J14: the filter designer's filter limits the list; the toggle switches it off; it is stored.</summary>
+        /// <summary>The filter designer's filter limits the list; the toggle switches it off; it is stored.</summary>
         [Fact]
-        public void J14_FilterLimitsTheListAndIsStored()
+        public void FilterLimitsTheListAndIsStored()
         {
             string sFolder = m_program.MakeFolder("j14filter");
             m_program.MakeDictation(sFolder, "j14a.wav", "Alice", 500);
@@ -217,11 +217,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J15: View > Sort sorts by a column; the column dialog hides a column and keeps the order
+        /// View > Sort sorts by a column; the column dialog hides a column and keeps the order
         /// of the others; the layout comes back in a new grid, as after a restart.
         /// </summary>
         [Fact]
-        public void J15_SortMenuAndColumnDialog()
+        public void SortMenuAndColumnDialog()
         {
             string sFolder = m_program.MakeFolder("j15sort");
             m_program.MakeDictation(sFolder, "j15a.wav", "Zed", 500);
@@ -281,9 +281,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
         }
 
-        /// <summary>J16: toolbar, status bar, tree and grid lines toggle and their state is stored.</summary>
+        /// <summary>Toolbar, status bar, tree and grid lines toggle and their state is stored.</summary>
         [Fact]
-        public void J16_ViewTogglesAreStored()
+        public void ViewTogglesAreStored()
         {
             Func<bool[]> state = () => m_program.Ui(() => new[]
             {
@@ -314,20 +314,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(before, state());
         }
 
-        /// <summary>J17: a new top-level folder gets a tree node and is saved in the user settings.</summary>
+        /// <summary>A new top-level folder gets a tree node and is saved in the user settings.</summary>
         [Fact]
-        public void J17_CreateTopLevelFolder()
+        public void CreateTopLevelFolder()
         {
             string sPath = Path.Combine(m_program.Home, "j17top");
-            PhysFolderNode node = createTopFolder("J17 Top", sPath);
+            PhysFolderNode node = createTopFolder("Created Top", sPath);
             Assert.NotNull(node);
             Assert.Equal(Path.GetFullPath(sPath).TrimEnd('/'), node.FolderPath.TrimEnd('/', '\\'));
-            Assert.Contains("J17 Top", userSettingsOnDisk());
+            Assert.Contains("Created Top", userSettingsOnDisk());
         }
 
-        /// <summary>J18: Folder > Create subfolder makes "New folder" below the selected folder.</summary>
+        /// <summary>Folder > Create subfolder makes "New folder" below the selected folder.</summary>
         [Fact]
-        public void J18_CreateSubfolder()
+        public void CreateSubfolder()
         {
             string sFolder = m_program.MakeFolder("j18sub");
             m_program.ShowFolder(sFolder, 0);
@@ -362,20 +362,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(File.Exists(Path.Combine(sRenamed, "j18a.wav")));
         }
 
-        /// <summary>J19: rename and a new path of a folder; its dictations move along when confirmed.</summary>
+        /// <summary>Rename and a new path of a folder; its dictations move along when confirmed.</summary>
         [Fact]
-        public void J19_FolderPropertiesRenameAndMove()
+        public void FolderPropertiesRenameAndMove()
         {
             string sOld = Path.Combine(m_program.Home, "j19old");
             string sNew = Path.Combine(m_program.Home, "j19new");
             Directory.CreateDirectory(sNew);
-            PhysFolderNode node = createTopFolder("J19 Folder", sOld);
+            PhysFolderNode node = createTopFolder("Folder To Rename", sOld);
             m_program.MakeDictation(sOld, "j19a.wav", "Moved", 500);
             m_program.ShowFolder(sOld, 1);
 
             m_program.Answer(f =>
             {
-                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID, "J19 Renamed");
+                setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_DISPLAY_NAME.ResourceID, "Renamed Folder");
                 setProperty(f, ResIdsUICommon.DBCOL_NAME_FLDR_PATH.ResourceID, sNew);
                 ((FrmPropertyList)f).CloseWithOK();
                 return true;
@@ -383,22 +383,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Answer(DialogResult.Yes);
             m_program.Run(FunctionalityID.MNU_FOLDER_PROPERTIES);
 
-            Assert.Equal("J19 Renamed", m_program.Ui(() => node.BaseText));
+            Assert.Equal("Renamed Folder", m_program.Ui(() => node.BaseText));
             Assert.True(File.Exists(Path.Combine(sNew, "j19a.wav")));
             Assert.True(File.Exists(Path.Combine(sNew, "j19a.wav.xml")));
             Assert.False(File.Exists(Path.Combine(sOld, "j19a.wav")));
             Assert.True(m_program.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 1));
             string sSettings = userSettingsOnDisk();
-            Assert.Contains("J19 Renamed", sSettings);
+            Assert.Contains("Renamed Folder", sSettings);
             Assert.Contains("j19new", sSettings);
         }
 
-        /// <summary>J20: removing a folder from the tree hides it and stores that; the files stay.</summary>
+        /// <summary>Removing a folder from the tree hides it and stores that; the files stay.</summary>
         [Fact]
-        public void J20_RemoveFolderFromTree()
+        public void RemoveFolderFromTree()
         {
             string sPath = Path.Combine(m_program.Home, "j20top");
-            PhysFolderNode node = createTopFolder("J20 Top", sPath);
+            PhysFolderNode node = createTopFolder("Removed Top", sPath);
             string sWav = m_program.MakeDictation(sPath, "j20a.wav", "Kept", 500);
             m_program.ShowFolder(sPath, 1);
 
@@ -409,9 +409,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(File.Exists(sWav));
         }
 
-        /// <summary>J21: deleting a subfolder from disk removes it and its dictations after Yes.</summary>
+        /// <summary>Deleting a subfolder from disk removes it and its dictations after Yes.</summary>
         [Fact]
-        public void J21_DeleteFolderFromDisk()
+        public void DeleteFolderFromDisk()
         {
             string sFolder = m_program.MakeFolder("j21del");
             m_program.MakeDictation(sFolder, "j21a.wav", "Gone", 500);

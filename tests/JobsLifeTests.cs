@@ -19,9 +19,9 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// Life-cycle jobs: start (J1), single instance (J2), licence gate (J3), hidden start (J4),
-    /// delay and autostart (J5), settings roaming (J6), window and tray (J7), exit (J8), and the
-    /// Settings/Help menu items OS audio (J49), help (J52) and about (J53).
+    /// Life-cycle jobs: start, single instance, licence gate, hidden start,
+    /// delay and autostart, settings roaming, window and tray, exit, and the
+    /// Settings/Help menu items OS audio, help and about.
     /// </summary>
     [Collection("Program")]
     public class JobsLifeTests
@@ -73,9 +73,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             m_program.Pump(200);
         }
 
-        /// <summary>J1: a new home gets settings with system defaults and the whole main window.</summary>
+        /// <summary>A new home gets settings with system defaults and the whole main window.</summary>
         [Fact]
-        public void J1_NewUserStartShowsTheMainWindowWithSystemDefaultSettings()
+        public void NewUserStartShowsTheMainWindowWithSystemDefaultSettings()
         {
             string sUserFile = Path.Combine(m_program.Home, "speechexec/user/" + UICommon.UserSettings.UserSettings.CurrentUserFileName);
             Assert.True(File.Exists(sUserFile));
@@ -94,11 +94,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J2: a second start while one runs is not first and brings the running window to the
+        /// A second start while one runs is not first and brings the running window to the
         /// front. Both instances are made in this process: Mono sees named mutexes only inside one process.
         /// </summary>
         [Fact]
-        public void J2_SecondInstanceIsNotFirstAndBringsTheWindowForward()
+        public void SecondInstanceIsNotFirstAndBringsTheWindowForward()
         {
             WorklistMainClass.SingleInstance first = null, second = null;
             try
@@ -131,9 +131,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
         }
 
-        /// <summary>J3: the licence is asked for at start-up and refused; the Dictate start goes on.</summary>
+        /// <summary>The licence is asked for at start-up and refused; the Dictate start goes on.</summary>
         [Fact]
-        public void J3_RefusedLicenceRequestLetsTheDictateStartGoOn()
+        public void RefusedLicenceRequestLetsTheDictateStartGoOn()
         {
             string sLog = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SpeechExec/Logs/Licensing.log");
             string sText = File.ReadAllText(sLog);
@@ -144,11 +144,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J4: with /h the main window goes to the tray and leaves the taskbar; Mono/X11 drops a
+        /// With /h the main window goes to the tray and leaves the taskbar; Mono/X11 drops a
         /// minimize made before the window is shown, so the load itself leaves the window as it is.
         /// </summary>
         [Fact]
-        public void J4_HiddenStartMinimizesToTheTray()
+        public void HiddenStartMinimizesToTheTray()
         {
             CommandLineParameters before = WorklistMainClass.CommandLineInfo;
             try
@@ -173,9 +173,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(FormWindowState.Normal, m_program.Ui(() => Main.WindowState));
         }
 
-        /// <summary>J5: saving the autostart settings writes "exe /wN" under the Run key; /w1 waits a second.</summary>
+        /// <summary>Saving the autostart settings writes "exe /wN" under the Run key; /w1 waits a second.</summary>
         [Fact]
-        public void J5_AutostartEntryAndStartupDelay()
+        public void AutostartEntryAndStartupDelay()
         {
             try
             {
@@ -208,11 +208,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J6: re-initializing the user settings pushes the local file to the roaming folder, and
+        /// Re-initializing the user settings pushes the local file to the roaming folder, and
         /// a newer roaming file is taken over at the next start.
         /// </summary>
         [Fact]
-        public void J6_UserSettingsRoamBothWays()
+        public void UserSettingsRoamBothWays()
         {
             string sFileName = UICommon.UserSettings.UserSettings.CurrentUserFileName;
             string sRemote = Path.Combine(CommonRegistrySettings.CommonInstance.UserSettingsPath, sFileName);
@@ -232,11 +232,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J7: File > Minimize from the menu bar, the title-bar close button hides to the tray,
+        /// File > Minimize from the menu bar, the title-bar close button hides to the tray,
         /// the tray menu's Show brings the window back.
         /// </summary>
         [Fact]
-        public void J7_MinimizeCloseToTrayAndShowFromTray()
+        public void MinimizeCloseToTrayAndShowFromTray()
         {
             try
             {
@@ -290,13 +290,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J8: File > Exit closes the main window after storing the window state; here the close is
+        /// File > Exit closes the main window after storing the window state; here the close is
         /// vetoed by the window's FormClosing subscriber so the shared program stays up. The
         /// selected folder is saved after the window (and the tree's handle) has gone; the tray
         /// icon is disposed with the window, not finalized after the display has closed.
         /// </summary>
         [Fact]
-        public void J8_ExitStoresTheWindowStateBeforeClosing()
+        public void ExitStoresTheWindowStateBeforeClosing()
         {
             string sPrefs = Path.Combine(m_program.Home, "speechexec/user/preferences/LocalPreferences.xml");
             bool bClosing = false;
@@ -344,9 +344,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
         }
 
-        /// <summary>J49: Settings > Windows audio properties starts the control panel; where there is none the failure is only logged.</summary>
+        /// <summary>Settings > Windows audio properties starts the control panel; where there is none the failure is only logged.</summary>
         [Fact]
-        public void J49_OsAudioPropertiesShowsNoErrorDialog()
+        public void OsAudioPropertiesShowsNoErrorDialog()
         {
             m_program.TakeSeenDialogs();
             m_program.Run(FunctionalityID.MNU_SETT_OS_AUDIO_PROPERTIES);
@@ -354,9 +354,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Empty(m_program.TakeSeenDialogs());
         }
 
-        /// <summary>J52: Help > Contents opens the author's help file, or says that it is not installed.</summary>
+        /// <summary>Help > Contents opens the author's help file, or says that it is not installed.</summary>
         [Fact]
-        public void J52_HelpContentsOpensTheDictateHelpFile()
+        public void HelpContentsOpensTheDictateHelpFile()
         {
             m_program.TakeSeenDialogs();
             m_program.Run(FunctionalityID.MNU_HELP_CONTENTS);
@@ -364,9 +364,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Contains("SpeechExecWorklistDictate.chm", Help.I.HelpFilePath);
         }
 
-        /// <summary>J53: Help > About shows the product name of the main window and the recorder state, every line readable.</summary>
+        /// <summary>Help > About shows the product name of the main window and the recorder state, every line readable.</summary>
         [Fact]
-        public void J53_AboutBoxShowsProductAndRecorderInfo()
+        public void AboutBoxShowsProductAndRecorderInfo()
         {
             m_program.TakeSeenDialogs();
             string sProduct = null, sDPM = null;

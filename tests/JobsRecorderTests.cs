@@ -26,7 +26,7 @@ using static Zentevik.GALNENIA.SpeechExec.Worklist.Tests.TestData;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J39-J47: the recorder (a folder standing in for its drive), the SpeechMike and speech
+    /// The recorder (a folder standing in for its drive), the SpeechMike and speech
     /// recognition, run through the program's own chains against the stand-ins.
     /// </summary>
     [Collection("Program")]
@@ -120,7 +120,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         #endregion
 
         [Fact]
-        public void J39_ConnectingTheRecorderDownloadsItsDictationsWithTheirProperties()
+        public void ConnectingTheRecorderDownloadsItsDictationsWithTheirProperties()
         {
             bool oldProps = m_program.SetBoolSetting(SettingIDs.DPM_CreateDictationPropertiesAfterDownload, true);
             bool oldPending = m_program.SetBoolSetting(SettingIDs.DPM_EnforceTranPendingStateForDPMDownloadedFiles, true);
@@ -148,7 +148,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J40_ManualDownloadFromTheAssignedFolderWhenTheRecorderIsAlsoThere()
+        public void ManualDownloadFromTheAssignedFolderWhenTheRecorderIsAlsoThere()
         {
             string manual = Path.Combine(m_program.Home, "manualdpm40");
             TestData.writeWav(Path.Combine(manual, "man40.wav"), 1000);
@@ -185,7 +185,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J41_ConnectSynchronisesTheClockLoadsTheSettingsAndShowsTheRecorderNode()
+        public void ConnectSynchronisesTheClockLoadsTheSettingsAndShowsTheRecorderNode()
         {
             bool oldLoad = m_program.SetBoolSetting(SettingIDs.DPM_LoadDPMSettingsAutomatically, true);
             try
@@ -211,11 +211,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         /// <summary>
-        /// J42: the settings dialog without a recorder writes the device type's settings file; on a
+        /// The settings dialog without a recorder writes the device type's settings file; on a
         /// recorder a PUK is set, and a PIN change with a wrong, then the right PUK gives all attempts back.
         /// </summary>
         [Fact]
-        public void J42_RecorderSettingsFileAndPINChangeWithPUK()
+        public void RecorderSettingsFileAndPINChangeWithPUK()
         {
             settle();
             string typeFile = Path.Combine(DirectoryHelper.LOCAL_USER_PREF_FOLDER, "dpm_defaultePCDTS4.ini");
@@ -272,7 +272,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J43_SettingsDownloadedFromTheRecorderAreSavedToTheSettingsFiles()
+        public void SettingsDownloadedFromTheRecorderAreSavedToTheSettingsFiles()
         {
             try
             {
@@ -293,7 +293,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J44_FirmwareUpdateIsCopiedToTheRecorder()
+        public void FirmwareUpdateIsCopiedToTheRecorder()
         {
             string updates = CommonRegistrySettings.CommonInstance.UpdateServer;
             Directory.CreateDirectory(updates);
@@ -329,7 +329,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J45_RecorderBarcodeGoesToTheTopDialogWithTheTargetProperties()
+        public void RecorderBarcodeGoesToTheTopDialogWithTheTargetProperties()
         {
             settle();
             string oldIds = m_program.Ui(() => UserSettController.I.getStringItem(SettingIDs.BarCode_ScanToPropertyIDs).Value);
@@ -358,7 +358,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J46_SpeechMikeWizardAndResetReportThatNoSpeechMikeIsConnected()
+        public void SpeechMikeWizardAndResetReportThatNoSpeechMikeIsConnected()
         {
             settle();
             m_program.Answer(DialogResult.OK);
@@ -372,7 +372,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void J47_SelectedDictationsGoToTheChosenRecogniserWithoutTheUnsupportedOnes()
+        public void SelectedDictationsGoToTheChosenRecogniserWithoutTheUnsupportedOnes()
         {
             settle();
             PhysFolderNode inbox = m_program.FolderNodeByKey("INBOX_FOLDER");

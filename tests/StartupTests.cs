@@ -6,7 +6,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
     /// <summary>
-    /// J1/J12: the start-up chain on a new home creates the settings with system defaults and the
+    /// The start-up chain on a new home creates the settings with system defaults and the
     /// main window with its tree and grid joined; selecting a folder lists its dictations.
     /// </summary>
     [Collection("Program")]
