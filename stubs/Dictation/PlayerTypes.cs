@@ -1,6 +1,6 @@
 // Stand-in for the enums and delegates of the SpeechExec dictation player/recorder library
 // (Dictation assembly), written from this program's calls. They sit in the root namespace because
-// Controllers/CommonDeviceButtonEventArgs.cs and the player's callers find them there.
+// Controllers/CommonDeviceButtonEventHandler.cs and the player's callers find them there.
 using System;
 
 namespace Zentevik.GALNENIA.SpeechExec
