@@ -31,7 +31,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
 		private const string	SECT_DEVICE				=	"Device";
 		private const string	SECT_SECURITY			=	"Security";
 		private const int		POLL_INTERVAL_MS		=	1000;
-		private const int		PIN_ATTEMPTS			=	10;
+		internal const int		PIN_ATTEMPTS			=	10;
 		private const long		DEVICE_ID				=	1;
 
 		#endregion

@@ -187,7 +187,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
 			return ordered;
 		}
 
-		private bool IsAuthor { get { return (int)m_role == 0; } }
+		private bool IsAuthor { get { return m_role == enWorklistUserRoleEnum.Author; } }
 
 		private Property createProperty(IDictationPropertyInformation info)
 		{

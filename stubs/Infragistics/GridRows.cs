@@ -34,7 +34,7 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public IEnumerator GetEnumerator() { return ((object[])All).GetEnumerator(); }
+        public IEnumerator GetEnumerator() { return All.GetEnumerator(); }
     }
 
     /// <summary>Selected rows, cells and columns of a grid.</summary>

@@ -453,7 +453,7 @@ namespace Infragistics.Win.UltraWinTree
                 m_view.Remove();
                 ParentCollection.ViewNodes.Insert(ParentCollection.viewIndexOf(this), m_view);
                 if (bExpanded) m_view.Expand();
-                if (selected != null) ((TreeView)t).SelectedNode = selected;
+                if (selected != null) t.SelectedNode = selected;
             }
             finally
             {

@@ -209,7 +209,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Audio
         /// <summary>PCM, 16 kHz, 16 bit, mono.</summary>
         public static WAVEFORMATEX Pcm16kHzMonoFormat
         {
-            get { return new WAVEFORMATEX(1, 1, 16000, 32000, 2, 16, 0); }
+            get { return new WAVEFORMATEX((ushort)enAudioFormat.ecfWAV, 1, 16000, 32000, 2, 16, 0); }
         }
 
         /// <summary>DSS standard play (12 kHz mono).</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the UICommon forms library (UICommon.Forms), written from this program's calls: the
-// small dialogs the jobs open (question, check lists, list choice, PIN/PUK and password entry,
+// small dialogs the program opens (question, check lists, list choice, PIN/PUK and password entry,
 // text input, warning details), built in code.
 using System;
 using System.Collections;
@@ -326,7 +326,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 		private TextBox m_txtCode2;
 		private bool m_bSetPINCode = true;
 		private bool m_bHasPUKCode;
-		private int m_iPINChangeAttemptNumber = 10;
+		private int m_iPINChangeAttemptNumber = DPM.DpmHandler.PIN_ATTEMPTS;
 
 		public FrmCodeDlg()
 		{
@@ -374,7 +374,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 						MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return m_iPINChangeAttemptNumber <= 0;
 				}
-				m_iPINChangeAttemptNumber = 10;	// the PIN is set: all attempts again, as the device counts them
+				m_iPINChangeAttemptNumber = DPM.DpmHandler.PIN_ATTEMPTS;	// the PIN is set: all attempts again, as the device counts them
 			}
 			return true;
 		}

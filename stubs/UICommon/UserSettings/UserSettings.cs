@@ -47,7 +47,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
 
 		private enWorklistUserRoleEnum RoleNormalized
 		{
-			get { return (int)m_role == 1 ? enWorklistUserRoleEnum.Transcriptionist : enWorklistUserRoleEnum.Author; }
+			get { return m_role == enWorklistUserRoleEnum.Transcriptionist ? enWorklistUserRoleEnum.Transcriptionist : enWorklistUserRoleEnum.Author; }
 		}
 
 		/// <summary>File name of the settings of the user logged on: "&lt;user name&gt;.xml".</summary>
