@@ -349,9 +349,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 					row = m_myGrid.SelectedDictationRow;
 					gridRow = m_myGrid.SelectedRow;
 				}
-				// refreshRow may delete the row when its file is gone; in that case the method
-				// returns before any command is enabled.
-				dictPropObj = refreshRow(ref row, gridRow);
+				// A virtual row has no data row, and refreshRow may delete the row when its file
+				// is gone; in both cases the method returns before any command is enabled.
+				if (row != null) dictPropObj = refreshRow(ref row, gridRow);
 				
 				if (row == null)
 				{

@@ -250,6 +250,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
 			disableSettChangedHandler();
 
+			if ( FolderDSManager.I != null )
+			{
+				FolderDSManager.I.DeletedDirectory -= new DeletedDirectoryDelegate(onDeletedDirectory);
+				FolderDSManager.I.FolderContentsChanged -= new FolderContentsChangedEventHandler(onFolderContentsChanged);
+			}
+
 			if ( TREE != null ) 
 			{
 				// Selection and expanded state are saved before the nodes are cleared, because
